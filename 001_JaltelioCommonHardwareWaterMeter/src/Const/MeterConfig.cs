@@ -1,0 +1,15 @@
+/*
+ * Fixed calibration defaults: a default calibration value, the channel count, and a tolerance
+ * limit in percent.
+ */
+namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisConfig.Const
+{
+    public static class MeterConfig
+    {
+        public const ushort CalibrationDefault = 0X3D09;
+
+        public const int CalibChannels = 3;
+
+        public const double DefaultMaxCalibFactorTolerancePercent = 100;
+    }
+}

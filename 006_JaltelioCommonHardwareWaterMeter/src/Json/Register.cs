@@ -1,0 +1,5 @@
+using Jaltelio.Common.Hardware.WaterMeter.Genesis.Registers.DataTypes;
+
+namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.Registers.Json
+{
+}

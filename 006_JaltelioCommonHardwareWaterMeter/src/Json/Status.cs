@@ -1,0 +1,3 @@
+namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.Registers.Json
+{
+}

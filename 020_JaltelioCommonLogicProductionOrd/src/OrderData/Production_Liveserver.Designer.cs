@@ -1,0 +1,2 @@
+namespace Jaltelio.Common.Logic.ProductionOrderCore.OrderData {
+}
