@@ -21,7 +21,7 @@ namespace Jaltelio.Common.Utils.ProcessExec;
 ///     Final (executed after everything done, receives the resulting status)
 /// </summary>
 [Serializable]
-public class ProcessExec
+public partial class ProcessExec
 {
     /// <summary>
     /// The continuation reads this field, so a second call before the first completes changes what

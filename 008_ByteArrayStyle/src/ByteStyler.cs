@@ -5,11 +5,11 @@
 using System;
 using System.Linq;
 
-namespace ByteArrayStyle
+namespace Jaltelio.Common.Utils.ByteArrayStyle
 {
-    public static class ByteStyler
+    public static partial class ByteStyler
     {
-        public static byte[] Parse(string inputValue, bool reverse)
+        public static byte[] Parse(this string inputValue, bool reverse)
         {
             byte[] returnedData = null;
             try
@@ -36,9 +36,5 @@ namespace ByteArrayStyle
             return returnedData;
         }
 
-        public static string ToString(byte[] v)
-        {
-            return BitConverter.ToString(v);
-        }
     }
 }

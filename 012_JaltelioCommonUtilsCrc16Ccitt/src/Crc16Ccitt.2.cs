@@ -5,7 +5,7 @@ namespace Jaltelio.Common.Utils.Crc16Ccitt
     /// <summary>
     /// Helper class to calculate the CRC16 CCITT checksum as used by various Jaltelio Apps
     /// </summary>
-    public static class Crc16Ccitt
+    public static partial class Crc16Ccitt
     {
         private const UInt16 CrcSeedFfff = 0xFFFF;
         private const UInt16 CrcSeed3791 = 0x3791;  //lsb first calculation is done first with seed value 3791
@@ -57,42 +57,6 @@ namespace Jaltelio.Common.Utils.Crc16Ccitt
         {
             // Same as CalculateMsb1021 with all bits flipped; empty input gives 0x0000.
             return (UInt16)~CalculateMsb1021(data);
-        }
-
-        /// <summary>
-        /// Calculate the crc for the bytes provided
-        /// </summary>
-        /// <param name="data">bytes to calculate crc with</param>
-        /// <returns>crc value calculated</returns>
-        public static UInt16 CalculateMsb1021(byte[] data)
-        {
-            // Empty input returns the seed 0xFFFF unchanged.
-            UInt16 wCrc = CrcSeedFfff;
-            foreach (byte t in data)
-            {
-                // Data byte sits in the high byte so its bits line up with the register's top bit
-                // as both shift left.
-                UInt16 ab = (UInt16)((t << 8) & 0xFF00);
-
-                for (int i = 0; i < 8; i++)
-                {
-                    // Top register bit XOR the next data bit (MSB first) selects the polynomial;
-                    // bits shifted past bit 15 are dropped by the UInt16 cast.
-                    if (0x8000 == ((wCrc ^ ab) & 0x8000))
-                    {
-                        wCrc <<= 1;
-                        wCrc ^= CrcGp1021;
-                    }
-                    else
-                    {
-                        wCrc <<= 1;
-                    }
-
-                    ab <<= 1;
-                }
-            }
-
-            return wCrc;
         }
 
         /// <param name="data">bytes to calculate crc with</param>

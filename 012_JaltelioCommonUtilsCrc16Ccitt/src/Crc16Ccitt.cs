@@ -9,59 +9,12 @@ using System;
 
 namespace Jaltelio.Common.Utils.Crc16Ccitt
 {
-    public static class Crc16Ccitt
+    public static partial class Crc16Ccitt
     {
     #region private fields
-    private const ushort CrcSeedFfff = 0xffff;
-    private const ushort CrcSeed3791 = 0x3791;
     private const ushort CrcGpA001 = 0xa001;
-
-    //FCS-16 Generator
-    private const ushort CrcGp1021 = 0X1021;
-    private const ushort CrcGp0408 = 0X0408;
-    private const ushort CrcGp8408 = 0X8408;
     #endregion
     #region public methods
-
-    /// <summary>
-    /// Reflected form: bits of each byte are used low bit first, and the register shifts right. The
-    /// polynomial 0x8408 is XORed in when the bit shifted out differs from the data bit, and the
-    /// final register is complemented.
-    /// </summary>
-    public static ushort CalculateReversedLsb8408(byte[] data) // 4.9.2 
-        {
-            var crcValue = CrcSeedFfff;
-
-            foreach (var c in data)
-            {
-                var b = (ushort) (c & 0x00FF);
-
-                for (var i = 0; i < 8; ++i)
-                {
-                    if (1 == ((crcValue ^ b) & 0x0001))
-                    {
-                        crcValue >>= 1;
-                        crcValue ^= CrcGp8408;
-                    }
-                    else
-                    {
-                        crcValue >>= 1;
-                    }
-
-                    b >>= 1;
-                }
-            }
-
-            return (ushort) ~crcValue;
-        }
-
-        /// <summary>
-        /// Ones' complement of the plain MSB-first result over the whole array.
-        /// </summary>
-        public static ushort CalculateInvertedMsb1021(byte[] data) // 4.9.1 
-        {
-            return (ushort) ~CalculateMsb1021(data);
-        }
 
         /// <summary>
         ///     Generates CRC for Modbus RTU
@@ -134,44 +87,6 @@ namespace Jaltelio.Common.Utils.Crc16Ccitt
         return BitConverter.GetBytes(crcValue);
     }
 
-        public static ushort CalculateLsb0408(byte[] data) // 4.9.8 
-        {
-            // Starts from 0x3791 rather than all ones.
-            var crcValue = CrcSeed3791;
-
-            foreach (var c in data)
-            {
-                var b = c;
-
-                for (var i = 0; i < 8; ++i)
-                {
-                    // Data bits enter the top of the register low bit first, and bit 15 is flipped
-                    // when the bit shifted out was set.
-                    if (1 == (crcValue & 0x0001))
-                    {
-                        crcValue >>= 1;
-
-                        if (1 == (b & 0x01)) crcValue |= 0x8000;
-
-                        crcValue ^= 0x8000;
-                    }
-                    else
-                    {
-                        crcValue >>= 1;
-
-                        if (1 == (b & 0x01)) crcValue |= 0x8000;
-                    }
-
-                    // Reduction by 0x0408 happens after the new bit has entered, whenever bit 15
-                    // ends up set.
-                    if (0x8000 == (crcValue & 0x8000)) crcValue ^= CrcGp0408;
-
-                    b >>= 1;
-                }
-            }
-
-            return crcValue;
-        }
         #endregion
     }
 }

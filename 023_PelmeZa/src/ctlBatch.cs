@@ -771,7 +771,7 @@ namespace PelmeZa
                                     //read the current display code
                                     byte[] DisplaysCodes = ((GenesisMeter)g).ReadRegister(Register.Genesisflow.TriggerIdle, null, 4);
                                     //its the basic display code which was writen after "end of sw test" code aka 0xFF FF FF 00
-                                    string hexRepsentation = ByteArrayStyle.ByteStyler.ToString(DisplaysCodes);
+                                    string hexRepsentation = Jaltelio.Common.Utils.ByteArrayStyle.ByteStyler.ToString(DisplaysCodes);
                                     // The first two hex characters are the first byte of the
                                     // register. Anything other than FF selects 0xFF55.
                                     if (hexRepsentation.Substring(0, 2) != "FF")

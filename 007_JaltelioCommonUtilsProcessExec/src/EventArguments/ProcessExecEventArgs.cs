@@ -8,7 +8,7 @@ using Jaltelio.Common.CommonCore.Consts;
 namespace Jaltelio.Common.Utils.ProcessExec.EventArguments;
 
 [Serializable]
-public class ProcessExecEventArgs : EventArgs
+public partial class ProcessExecEventArgs : EventArgs
 {
     /// <summary>
     /// Only the overall message is required; the status defaults to Ok.
@@ -30,10 +30,6 @@ public class ProcessExecEventArgs : EventArgs
         SpecificInfoObj = specificInfoObj;
     }
 
-    public string OverallProcessMessage { get; }
-    public string ActualProcessMessage { get; }
-    public double? OverallProcessPercent { get; }
-    public double? ActualProcessPercent { get; }
     public StatusReturn StatusReturn { get; }
     public object SpecificInfoObj { get; }
 }

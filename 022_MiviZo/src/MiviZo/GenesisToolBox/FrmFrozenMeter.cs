@@ -1,4 +1,4 @@
-using ByteArrayStyle;
+using Jaltelio.Common.Utils.ByteArrayStyle;
 using Newtonsoft.Json;
 using NLog;
 using System;
