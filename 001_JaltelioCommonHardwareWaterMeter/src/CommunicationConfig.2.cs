@@ -4,7 +4,7 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisConfig
     /// Compile-time constants are copied into calling assemblies, so changing one needs those
     /// assemblies rebuilt; only RequestRetries can change at run time.
     /// </summary>
-    public static class CommunicationConfig
+    public static partial class CommunicationConfig
     {
         /// <summary>
         /// Error code which are skip retries from the ICB's side
@@ -30,16 +30,6 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisConfig
         /// in the cascade from the meter, the delay should be incrementally increased.
         /// </summary>
         public const int InterRecordSendDelayMs = 5;
-
-        /// <summary>
-        /// Timeout in milliseconds for a serial device response.
-        /// </summary>
-        public const int ResponseTimeoutMs = 100;
-
-        /// <summary>
-        /// A standard timeout for serial device response when the device is actively measuring.
-        /// </summary>
-        public const int BusyTimeoutMs = 1000;
 
         /// <summary>
         /// USB protocol timeout (3 minutes) that causes breaky reporting on the measurement.

@@ -5,7 +5,7 @@ using System.IO;
 
 namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisConfig
 {
-    public class ProcessConfig
+    public partial class ProcessConfig
     {
         /// <summary>
         /// DefaultValue with Populate makes Json.NET set ProductionMode to true when the key is
@@ -68,14 +68,5 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisConfig
                 filePath = Path.Combine(file);
             File.WriteAllText(filePath, JsonConvert.SerializeObject(this));
         }
-
-        public bool UseRegisterWatchService { get; set; }
-        public string RegisterWatchServiceUrl { get; set; }
-        public bool UseMinMaxCheck { get; set; }
-        public bool UseErrorLogger { get; set; }
-        public string ErrorLoggerServiceUrl { get; set; }
-        public bool UseCalibrationLogger { get; set; }
-        public string CalibrationLoggerServiceUrl { get; set; }
-        public bool AutoUpdateFiles { get; set; }
     }
 }

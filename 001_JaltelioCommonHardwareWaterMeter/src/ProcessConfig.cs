@@ -11,7 +11,7 @@ using System.ComponentModel;
 
 namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisConfig
 {
-    public class ProcessConfig
+    public partial class ProcessConfig
     {
         
 
@@ -83,14 +83,6 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisConfig
 
         public Boolean AutoUpdateFiles { get; set; }
         
-        /// <summary>
-        /// When the file has no ProductionMode entry, Populate makes deserialization set it to true
-        /// instead of false. A newly constructed instance still starts false until it is read.
-        /// </summary>
-        [JsonProperty(DefaultValueHandling = DefaultValueHandling.Populate)]
-        [DefaultValue(true)]
-        public Boolean ProductionMode { get; set; }
-
         public void Update()
         {
             string configFilePath = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Genesis", "MeterConfig.json");

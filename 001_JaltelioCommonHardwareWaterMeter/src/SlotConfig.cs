@@ -13,6 +13,7 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisConfig
     public enum SlotType
     {
         DutMeter,
-        TemperatureMeter
+        TemperatureMeter,
+        WT = TemperatureMeter
     }
 }

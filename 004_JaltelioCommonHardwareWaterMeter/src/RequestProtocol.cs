@@ -16,8 +16,7 @@ using NLog;
 using Jaltelio.Common.CommonCore.Consts;
 using Jaltelio.Common.Hardware.Interfaces.Ports.PortCore;
 using Jaltelio.Common.Hardware.Interfaces.Ports.PortCore.EventArguments;
-using Jaltelio.Common.Hardware.Interfaces.Protocols.ProtocolCore;
-using Jaltelio.Common.Hardware.Interfaces.Protocols.ProtocolCore.EventArguments;
+using Jaltelio.Common.Hardware.WaterMeter.Genesis.Protocols.ProtocolCore;
 using Jaltelio.Common.Hardware.Interfaces.Protocols.TransmitProtocol;
 using Jaltelio.Common.Hardware.WaterMeter.Genesis.DataPackages.EventArguments;
 using Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisConfig;
@@ -306,7 +305,7 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.Protocols.RequestProtocol
         /// Matches a received frame against _recordInProcess and sets the outcome fields that
         /// ProcessRecordList is polling; frames are dropped while _recordInProcess is null.
         /// </summary>
-        protected override void DecodeRecord([NotNull] IPortDataEventArgs data)
+        public override void DecodeRecord([NotNull] IPortDataEventArgs data)
         {
             if (_recordInProcess == null)
                 return;

@@ -158,7 +158,11 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.Registers
         NA, // Don't care
         RO, // ReadOnly
         WO, // WriteOnly
-        RW // ReadWrite
+        RW, // ReadWrite
+        NoAccess = NS,
+        R = RO,
+        ReadOnly = RO,
+        W = WO
     } ;
 
     public enum RegisterRecoveryAccess
@@ -214,6 +218,7 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.Registers
             public static readonly string Privilege = "CONFIGEXCHANGE_Privilege";
             public static readonly string Password = "CONFIGEXCHANGE_Password";
             public static readonly string PcbSerialNumber = "CONFIGEXCHANGE_PCBSerialNumber";
+            public static readonly string PCBSerialNumber = PcbSerialNumber;
             public static readonly string FileOpen = "CONFIGEXCHANGE_FOpen";
             public static readonly string FileClose = "CONFIGEXCHANGE_FClose";
             public static readonly string FileWrite = "CONFIGEXCHANGE_FWrite";

@@ -49,6 +49,14 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.Registers
         /// Returns Failure with a message on a breach, an unknown type or a conversion error.
         /// Returns IgnoreWarning when checkIfValueIsDefault is set and the value equals Default.
         /// </summary>
+        /// <summary>
+        /// The message of a failed range check, "" when the value may be written.
+        /// </summary>
+        public static string CheckWrite(RegisterDefinition regDef, byte[] value)
+        {
+            return CheckRange(regDef, value, out var msg) == StatusReturn.Failure ? msg : "";
+        }
+
         public static StatusReturn CheckRange(RegisterDefinition regDef, byte[] value, out string msg, bool checkIfValueIsDefault = false)
         {
             // Cleared first, so every Success path leaves an empty message.

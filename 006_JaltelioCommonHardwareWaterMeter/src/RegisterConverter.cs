@@ -249,6 +249,10 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.Registers
         /// Marshal.SizeOf(T) bytes. Every error is rethrown as an ApplicationException that names
         /// T.
         /// </summary>
+        public static T ConvertTo<T>(byte[] rawByteArray) => ByteArrayToValue<T>(rawByteArray);
+
+        public static byte[] ConvertFrom<T>(T value) => ValueToByteArray(value);
+
         public static T ByteArrayToValue<T>(byte[] rawByteArray)
         {
             if (rawByteArray == null)

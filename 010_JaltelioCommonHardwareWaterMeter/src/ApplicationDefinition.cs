@@ -5,16 +5,9 @@ using System;
 
 namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.Applications
 {
-    public class ApplicationDefinition
+    public partial class ApplicationDefinition
     {
-        public string   AppName;                   // name of application
-        public UInt16   AppId;                     // ID of application
         public Nullable<int> AppVersion;
 
-        public string GetIdent()
-        {
-            // Returns an empty string instead of null when AppName is unset.
-            return AppName ?? "";
-        }
     }
 }

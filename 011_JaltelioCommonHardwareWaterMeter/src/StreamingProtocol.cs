@@ -7,8 +7,7 @@
  */
 using System;
 using Jaltelio.Common.Hardware.Interfaces.Ports.PortCore.EventArguments;
-using Jaltelio.Common.Hardware.Interfaces.Protocols.ProtocolCore;
-using Jaltelio.Common.Hardware.Interfaces.Protocols.ProtocolCore.EventArguments;
+using Jaltelio.Common.Hardware.WaterMeter.Genesis.Protocols.ProtocolCore;
 using Jaltelio.Common.Hardware.WaterMeter.Genesis.DataPackages.EventArguments;
 
 namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.Protocols.StreamingProtocol
@@ -24,7 +23,7 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.Protocols.StreamingProtoco
 		public override event EventHandler<BaseDataEventArgs> OnRecordIsDecoded;
 		//-----------------------------------------------------------
 		//-----------------------------------------------------------
-		protected override void DecodeRecord(IPortDataEventArgs dataArgs)
+		public override void DecodeRecord(IPortDataEventArgs dataArgs)
 		{
 			string rawMsg = (string)dataArgs.GetData();
 			// A new decoder per record means all three record properties start null. Only the

@@ -7,7 +7,7 @@ using Newtonsoft.Json.Linq;
 using Jaltelio.Common.Hardware.WaterMeter.Genesis.Applications;
 using Jaltelio.Common.Hardware.WaterMeter.Genesis.Registers;
 using Jaltelio.Common.Hardware.WaterMeter.Genesis.Registers.DataTypes;
-using Jaltelio.Common.Hardware.WaterMeter.Genesis.Registers.RegisterProperties;
+using Jaltelio.Common.Hardware.WaterMeter.Genesis.Registers.Json;
 using Jaltelio.Common.Hardware.WaterMeter.WaterMeterRegisters;
 
 namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore
@@ -112,7 +112,7 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore
                                                     regDef.RegAddressInApp = regInAppAddress;
                                                     regDef.AppName = jApplicationDef.Key;
                                                     regDef.AppAddress = appId;
-                                                    regDef.RegisterDetail = new RegisterDetail();
+                                                    regDef.RegisterDetail = new Details();
                                                     regDef.RegisterName = jRegister.Name;
                                                     // Each entry in "details" becomes its own
                                                     // RegisterDefinition under the same name and

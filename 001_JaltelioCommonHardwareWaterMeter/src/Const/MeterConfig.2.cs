@@ -4,13 +4,8 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisConfig.Const
     /// With the default 100% tolerance, an acceptable factor ranges from 0 to 31250, that is 15625
     /// plus or minus 15625.
     /// </summary>
-    public static class MeterConfig
+    public static partial class MeterConfig
     {
-        /// <summary>
-        /// This value is the default and initial meter calibration factor.
-        /// </summary>
-        public const ushort CalibrationDefault = 15625;
-
         /// <summary>
         /// Number of calibration channels, currently defaulted to 3.
         /// </summary>

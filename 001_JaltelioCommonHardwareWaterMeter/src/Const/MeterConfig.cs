@@ -4,12 +4,8 @@
  */
 namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisConfig.Const
 {
-    public static class MeterConfig
+    public static partial class MeterConfig
     {
         public const ushort CalibrationDefault = 0X3D09;
-
-        public const int CalibChannels = 3;
-
-        public const double DefaultMaxCalibFactorTolerancePercent = 100;
     }
 }

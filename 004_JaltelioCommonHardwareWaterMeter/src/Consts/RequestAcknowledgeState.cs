@@ -21,5 +21,10 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.Protocols.RequestProtocol.
         [UsedImplicitly]
         Ok,
 
+        ACKNOWLEDGE = Ok,
+        UNAUTHORIZED = AuthorizationRequired,
+        TIMEOUT = NoResponse,
+        REJECT = CommandError,
+
     }
 }

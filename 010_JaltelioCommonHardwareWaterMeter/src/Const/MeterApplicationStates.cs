@@ -35,7 +35,9 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.Applications.Const
         /// <summary>
         /// Value 16, equal to the array length; it has no slot, so GetTextFromState throws for it.
         /// </summary>
-        MeterAppStateListDelimiter
+        MeterAppStateListDelimiter,
+        APP_OK = MeterAppInstalledUnchecked,
+        APP_MISSING = MeterAppNotInstalled
     }
 
 
