@@ -10,7 +10,7 @@ using System.Text;
 using System.Threading;
 using System.Timers;
 using System.Reflection;
-using Logic.ProductionToProductMapper.Galravel;
+using Logic.ProductionToProductMapper.Cordonel;
 using Newtonsoft.Json;
 using NLog;
 using Timer = System.Timers.Timer;
@@ -43,6 +43,10 @@ using Jaltelio.Common.Metrology.Measurements;
 using Jaltelio.Common.Metrology.Measurements.Consts;
 using Jaltelio.Common.Utils.ByteArrayStyle;
 using Jaltelio.Common.Utils.Logging;
+using PortConfig = Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisConfig.PortConfig;
+using ProcessState = Jaltelio.Common.Hardware.WaterMeter.WaterMeterCore.Consts.ProcessState;
+using SlotConfig = Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisConfig.SlotConfig;
+using Access = Jaltelio.Common.Hardware.WaterMeter.Genesis.Registers.Access;
 
 
 namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore
@@ -565,7 +569,7 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore
         public RequestRecord QueryCaps()
         {
             _logger.Debug($"Slot:{Slot} - Request capabilities");
-            return RequestProtocol.CommandToMeter(Command.READ_CAPABILITIES, null, null);
+            return RequestProtocol.CommandToMeter(Commands.QueryCaps, null, null);
         }
 
         public bool PrivilegeCommandToMeter(int loginLvl, bool runImmediately = true)
@@ -589,6 +593,7 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore
         {
             var passwordReg = _configRegister.GetRegisterDefinitionByName(Register.Configexchange.Password);
 
+            var autoLogon = _autoLogon;
             StopKeepSession();
 
             if (string.IsNullOrEmpty(password))
@@ -603,7 +608,7 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore
 
             _logger.Debug($"Slot:{Slot} - Login with password");
             // The password is sent as ASCII in a single fixed-length long write.
-            var record = RequestProtocol.CommandToMeter(Command.WRITE_LONG_FIXED_LENGTH, passwordReg,
+            var record = RequestProtocol.CommandToMeter(Commands.MultipleWriteData, passwordReg,
                 Encoding.ASCII.GetBytes(password), null, true, 4);
 
             if (runImmediately)
@@ -611,6 +616,7 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore
                 RequestProtocolProcess();
             }
 
+            _autoLogon = autoLogon;
             StartKeepSession();
 
             return record;
@@ -967,8 +973,8 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore
         }
 
         /// <summary>
-        /// This disables auto logon, so StartKeepSession does nothing afterwards until
-        /// EnableAutoLogon is called again.
+        /// This disables auto logon, so StartKeepSession does nothing afterwards until auto logon
+        /// is enabled again; a login restores the setting it found. The thread is woken to end.
         /// </summary>
         private void StopKeepSession()
         {
@@ -982,9 +988,9 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore
 
             if (_keepSessionThread != null)
             {
-                _onSyncKeepSessionThread.Dispose();
-
                 _keepSessionThread = null;
+
+                _onSyncKeepSessionThread.Set();
             }
         }
 
@@ -1197,7 +1203,7 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore
 
             // Payloads longer than one chunk need the long fixed-length write command; shorter
             // ones use a single acknowledged register write.
-            var cmd = (data.Length > RegisterDefinition.ChunkSize) ? Command.WRITE_LONG_FIXED_LENGTH : Command.WRITE_REGISTER_WITH_ACK;
+            var cmd = (data.Length > RegisterDefinition.ChunkSize) ? Commands.MultipleWriteData : Commands.WriteData;
             var record = RequestProtocol.CommandToMeter(cmd, regDef, data, skipRetryErrorCode: skipRetryErrorCode);
             // Without waiting or checking, the record is only queued; true here means only that it
             // was queued.
@@ -1241,13 +1247,13 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore
             // length applies.
             if (expectedLength != null && expectedLength > RegisterDefinition.ChunkSize)
             {
-                RequestProtocol?.CommandToMeter(Command.READ_LONG_FIXED_LENGTH, regDef,
+                RequestProtocol?.CommandToMeter(Commands.MultipleReadData, regDef,
                     expectedLength: expectedLength,
                     skipRetryErrorCode: skipRetryErrorCode);
             }
             else
             {
-                RequestProtocol?.CommandToMeter(Command.READ_REGISTER, regDef, skipRetryErrorCode: skipRetryErrorCode);
+                RequestProtocol?.CommandToMeter(Commands.ReadData, regDef, skipRetryErrorCode: skipRetryErrorCode);
             }
             
             RequestProtocolProcess();
@@ -1452,15 +1458,15 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore
 
         public void PushProgress(string ProgressName, string Version)
         {
-            List<GalravelAppVersion> galravelAppVersions = new List<GalravelAppVersion>();
+            List<CordonelAppVersion> galravelAppVersions = new List<CordonelAppVersion>();
             foreach(var app in MeterAppListVersion)
             {
-                galravelAppVersions.Add(new GalravelAppVersion(
+                galravelAppVersions.Add(new CordonelAppVersion(
                     (int)app.AppId, 
                     app.StrVersion, 
                     app.AppId != 15));                
             }
-            GalravelAppVersion galravel = new GalravelAppVersion(-1, CoreRevision, false);
+            CordonelAppVersion galravel = new CordonelAppVersion(-1, CoreRevision, false);
             galravelAppVersions.Add(galravel);
 
             var url = ServiceUrls.MeterProcessStateUrl() +  "SetGalravelProgress" + "?PcbId=" + PcbId 
@@ -1894,7 +1900,7 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore
             {
                 // First throws when no measurement has this channel; the null check that follows
                 // is never reached.
-                var onlyChannel = _listOfIMeasurement.First(f => f.GetChannel() == onlyChannelNr);
+                var onlyChannel = _listOfIMeasurement.FirstOrDefault(f => f.GetChannel() == onlyChannelNr);
                 if (onlyChannel == null)
                 {
                     return MeasurementStates.IDLE;
