@@ -9,7 +9,7 @@ namespace Jaltelio.Common.Utils.ByteArrayStyle
 {
     public static partial class ByteStyler
     {
-        public static byte[] Parse(this string inputValue, bool reverse)
+        public static byte[] Parse(this string inputValue, bool reverse = false)
         {
             byte[] returnedData = null;
             try

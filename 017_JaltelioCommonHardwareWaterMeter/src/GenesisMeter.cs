@@ -65,6 +65,7 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore
             REBOOT = 0x0001,
             LOW_BATTERY = 0x0002,
             EMPTY_PIPE = 0x0010,
+            NO_FLOW = 0x0020,
             REVERSE_FLOW = 0x0040,
             SUSPECT_LEAK = 0x0080,
             BROKEN_PIPE = 0x0100,
@@ -1807,7 +1808,7 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore
             return true;
         }
 
-        public MeasurementResults GetMainMeasurementResult(double? refVolume, double? refTimeS, bool intermediateMeasurement = false)
+        public MeasurementResults GetMainMeasurementResult(double? refVolume = null, double? refTimeS = null, bool intermediateMeasurement = false)
         {
             // Channel 0 is the main flow measurement.
             if (intermediateMeasurement || GetMeasurementState(0) == MeasurementStates.MEASUREMENT_COMPLETE)

@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
 using Jaltelio.Common.Metrology.Measurements;
-using MiviZo.CordonelPreadjustmentUi;
 using PelmeZa.DataPackage;
 
 namespace PelmeZa

@@ -15,7 +15,6 @@ using Jaltelio.Common.CommonCore.Configuration;
 using System.Runtime.InteropServices;
 using CordonelPreadjustmentUi;
 using CordonelPreadjustmentUi.Processes.Execution;
-using CordonelPreadjustmentUi.Processes.Itinerary;
 using CordonelPreadjustmentUi.Parameters;
 
 namespace PelmeZa

@@ -55,6 +55,18 @@ namespace PelmeZa
 
         public event EventHandler ErrorOnSlot;
 
+        /// <summary>
+        /// The message of the exception the slot's search ended with, String.Empty when there was
+        /// none or the slot is unknown.
+        /// </summary>
+        public string GetErrorText(int Slot)
+        {
+            var index = getSlotIndex(Slot);
+            if (index == -1 || exs == null || exs.Length <= index || exs[index] == null)
+                return String.Empty;
+            return exs[index].Message;
+        }
+
         public string GetSerialNumber(int Slot)
         {
             // Slots that are unknown, that have not been searched yet or that have no mapped

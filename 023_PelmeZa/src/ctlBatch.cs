@@ -1459,7 +1459,7 @@ namespace PelmeZa
                     updateCell("Seriennummer", Slot, g.SerialNumber);
                     // The PCB id is read from the meter with 2 retries, which can delay the grid
                     // update for this slot.
-                    updateCell("PcbId", Slot, g.GetPcbId(12, RetryCount: 2));
+                    updateCell("PcbId", Slot, g.GetPcbId(12, 2));
                     TryInvoke(new Action(() =>
                     {
                         // A slot's column becomes visible here. This is why a slot with no meter

@@ -247,6 +247,22 @@ namespace PelmeZa
             }
         }
 
+        /// <summary>
+        /// Read back by the bench container (ctlBenchRdy), which answers ICtlTestBench from its rows.
+        /// </summary>
+        internal bool GetPreadjustmentValue() => this.cbxDoPreajdustment.Checked;
+
+        internal bool GetFlowCalibration() => this.cbDoFlowCalibration.Checked;
+
+        internal decimal GetCalibrationTarget() => this.nudCalibrationTarget.Value;
+
+        internal string GetSerialNumber() => this.lblSerialNr.Text;
+
+        /// <summary>
+        /// True once the slot's meter is in the batch and nothing failed fatally.
+        /// </summary>
+        internal bool IsPresent() => this.meter != null && this.currentState != TaskState.Fatal;
+
         internal void SetPreadjustmentValue(bool p)
         {
             this.cbxDoPreajdustment.Checked = p;

@@ -212,7 +212,8 @@ namespace ServiceStandIn
                     return "true";
                 case "RegisterWatch/GetRegisterHistory":
                     var address = Bytes(q("Address"));
-                    return Json(_registers.Where(r => r.PcbId == q("PcbID") && r.Address.SequenceEqual(address)).OrderByDescending(r => r.Date).ToList());
+                    // no address: every register of the PCB
+                    return Json(_registers.Where(r => r.PcbId == q("PcbID") && (address.Length == 0 || r.Address.SequenceEqual(address))).OrderByDescending(r => r.Date).ToList());
 
                 case "GenesisMeter/PostCalibrationResult":
                     _calibrations.Add(new JObject

@@ -31,5 +31,6 @@ namespace Logic.ProductionToProductMapper.Cordonel
         /// </summary>
         DNMAX = 18,
         NAN = 19,
+        D19 = NAN,
     }
 }

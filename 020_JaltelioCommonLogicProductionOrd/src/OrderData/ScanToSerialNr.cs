@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using Jaltelio.Common.Logic.ProductionOrderCore.Cordonel;
 using System.Data.SqlClient;
 using Service.Core;
 using Jaltelio.Common.Logic.ProductionOrderCore.Vako;

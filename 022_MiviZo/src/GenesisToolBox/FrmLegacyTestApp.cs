@@ -12,7 +12,6 @@ using Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisConfig;
 using Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore;
 using Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisFile;
 using Jaltelio.Common.Hardware.WaterMeter.WaterMeterCore;
-using Jaltelio.Common.Logic.ServiceCore;
 using Jaltelio.Common.Metrology.Measurements;
 using Jaltelio.Common.Utils.Logging;
 using PelmeZa;
@@ -567,7 +566,7 @@ namespace GenesisToolBox
                                 break;
                             // A flush request is acknowledged right after the user dismisses the
                             // message box, and polling then continues.
-                            case PelmeZa.DataPackage.PollingAction.RequestFlush:
+                            case PelmeZa.DataPackage.PollingAction.DoFlush:
                                 MessageBox.Show("Request flush");
                                 controlPreAdjWr.SetFlushIsDone();
                                 break;

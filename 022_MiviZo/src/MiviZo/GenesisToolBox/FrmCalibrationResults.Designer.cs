@@ -54,7 +54,7 @@ namespace MiviZo.GenesisToolBox
             dgvAdditionalLoginfo = new System.Windows.Forms.DataGridView();
             ID = new System.Windows.Forms.DataGridViewTextBoxColumn();
             Key = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            Text = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            colText = new System.Windows.Forms.DataGridViewTextBoxColumn();
             ((System.ComponentModel.ISupportInitialize)dgvCalibrationResults).BeginInit();
             ((System.ComponentModel.ISupportInitialize)calibrationResultBindingSource).BeginInit();
             ((System.ComponentModel.ISupportInitialize)dgvAdditionalLoginfo).BeginInit();
@@ -256,7 +256,7 @@ namespace MiviZo.GenesisToolBox
             dgvAdditionalLoginfo.AllowUserToResizeRows = false;
             dgvAdditionalLoginfo.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right;
             dgvAdditionalLoginfo.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.AutoSize;
-            dgvAdditionalLoginfo.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] { ID, Key, Text });
+            dgvAdditionalLoginfo.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] { ID, Key, colText });
             dgvAdditionalLoginfo.Location = new System.Drawing.Point(15, 212);
             dgvAdditionalLoginfo.MultiSelect = false;
             dgvAdditionalLoginfo.Name = "dgvAdditionalLoginfo";
@@ -277,11 +277,11 @@ namespace MiviZo.GenesisToolBox
             Key.Name = "Key";
             Key.ReadOnly = true;
             // 
-            // Text
+            // colText
             // 
-            Text.HeaderText = "Text";
-            Text.Name = "Text";
-            Text.ReadOnly = true;
+            colText.HeaderText = "Text";
+            colText.Name = "Text";
+            colText.ReadOnly = true;
             // 
             // FrmCalibrationResults
             // 
@@ -294,6 +294,7 @@ namespace MiviZo.GenesisToolBox
             Controls.Add(label1);
             Controls.Add(txtPcbId);
             Name = "FrmCalibrationResults";
+            Text = "Calibration Results";
             ((System.ComponentModel.ISupportInitialize)dgvCalibrationResults).EndInit();
             ((System.ComponentModel.ISupportInitialize)calibrationResultBindingSource).EndInit();
             ((System.ComponentModel.ISupportInitialize)dgvAdditionalLoginfo).EndInit();
@@ -328,6 +329,6 @@ namespace MiviZo.GenesisToolBox
         private System.Windows.Forms.DataGridView dgvAdditionalLoginfo;
         private System.Windows.Forms.DataGridViewTextBoxColumn ID;
         private System.Windows.Forms.DataGridViewTextBoxColumn Key;
-        private System.Windows.Forms.DataGridViewTextBoxColumn Text;
+        private System.Windows.Forms.DataGridViewTextBoxColumn colText;
     }
 }

@@ -193,7 +193,7 @@ namespace MiviZo.GenesisToolBox
 
         /// <summary>
         /// This handler is not wired in the designer. The LegacyTestApp button uses
-        /// btnLegacyTestApp_Click, which opens FrmLegacyTestAppStart.
+        /// btnLegacyTestApp_Click, which opens the same form.
         /// </summary>
         private void BtnLegacyTestApp_Click(object sender, EventArgs e)
         {
@@ -302,7 +302,7 @@ namespace MiviZo.GenesisToolBox
 
         private void btnLegacyTestApp_Click(object sender, EventArgs e)
         {
-            var frm = new FrmLegacyTestAppStart();
+            var frm = new FrmLegacyTestApp();
             frm.Show();
             frm.Closed += Form_Closed;
             Hide();

@@ -57,8 +57,8 @@ namespace MiviZo.GenesisToolBox
             }
 
             cbxRegister.DataSource = new BindingSource(registerSelection, null);
-            cbxRegister.DisplayMember = "Value";
-            cbxRegister.ValueMember = "Key";
+            cbxRegister.DisplayMember = "Key";
+            cbxRegister.ValueMember = "Value";
         }
 
         /// <summary>
@@ -73,8 +73,8 @@ namespace MiviZo.GenesisToolBox
             registerSelection = new Dictionary<string, byte[]>();
             registerSelection.Add(_registerDefinition.GetIdent(), _registerDefinition.RegisterAddress);
             cbxRegister.DataSource = new BindingSource(registerSelection, null);
-            cbxRegister.DisplayMember = "Value";
-            cbxRegister.ValueMember = "Key";
+            cbxRegister.DisplayMember = "Key";
+            cbxRegister.ValueMember = "Value";
             cbxRegister.SelectedIndex = 0;
             txtPcbId.Text = _pcbID;
             txtPcbId.Enabled = false;
@@ -83,15 +83,14 @@ namespace MiviZo.GenesisToolBox
         private void btnLoadHistory_Click(object sender, EventArgs e)
         {
             var regAdd = ((KeyValuePair<string, byte[]>)cbxRegister.SelectedItem).Value;
-            // == compares array references here, so a freshly made empty array never matches and
-            // regAdd is never set to null by this check.
-            if (regAdd == new byte[0])
+            // The "ALL" entry has an empty address.
+            if (regAdd.Length == 0)
             {
                 regAdd = null;
             }
             // The address goes out as dashed hex, e.g. "01-2A"; the "ALL" entry sends an empty
-            // string.
-            var url = ServiceUrls.RegisterWatchServiceUrl() + "GetRegisterHistory?PcbID=" + txtPcbId.Text +"&Address=" +BitConverter.ToString(regAdd);
+            // string, which asks for every register of the PCB.
+            var url = ServiceUrls.RegisterWatchServiceUrl() + "GetRegisterHistory?PcbID=" + txtPcbId.Text +"&Address=" + (regAdd == null ? "" : BitConverter.ToString(regAdd));
             var historyRaw = LocalWebRequest.GetRequest(url);
             var history= JsonConvert.DeserializeObject<List<RegisterHisory>>(historyRaw);
 

@@ -1,11 +1,8 @@
 using System.Windows.Forms;
-using Jaltelio.Common.CommonCore.CommandLine;
-using Jaltelio.Common.CommonCore.CommandLine.Attributes;
 using Jaltelio.Common.Hardware.Interfaces.Ports.PortCore;
 using Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore;
 using Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisFile;
 using Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisPwd;
-using Jaltelio.Common.Logic.ServiceCore;
 using Jaltelio.Common.Utils.ByteArrayStyle;
 
 namespace MiviZo.GenesisToolBox
