@@ -259,9 +259,9 @@ namespace PelmeZa
         internal string GetSerialNumber() => this.lblSerialNr.Text;
 
         /// <summary>
-        /// True once the slot's meter is in the batch and nothing failed fatally.
+        /// True once the slot's meter is set up and in the batch.
         /// </summary>
-        internal bool IsPresent() => this.meter != null && this.currentState != TaskState.Fatal;
+        internal bool IsPresent() => this.meter != null && this.overallMeterBatch != null && this.overallMeterBatch.ListOfMeters.Contains(this.meter);
 
         internal void SetPreadjustmentValue(bool p)
         {

@@ -3,12 +3,14 @@
  * It has only the members PelmeZa's PreAdjWr calls and runs its steps in order as the wrapper
  * drives it: AutoStart asks for a flush of the enabled meters (OnRequestFlush), SetFlushIsDone asks
  * for the bench temperature (OnRequestTemperatur), and SetTestBenchTemp ends the run: OnIsDone with
- * the enabled meters when the temperature lies within the settings' limits, else OnAbort. It does
- * no adjustment of its own.
+ * the enabled meters when the temperature lies within the settings' limits, else OnAbort. Like a
+ * control at work, it raises each event a moment after the call that causes it. It does no
+ * adjustment of its own.
  */
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using CordonelPreadjustmentUi.Parameters;
 using CordonelPreadjustmentUi.Processes.Execution;
@@ -46,23 +48,36 @@ namespace CordonelPreadjustmentUi
         {
             if (_settings == null || !_enabledMeters.Any())
             {
-                OnAbort?.Invoke(this, new EventArgsMeterSuccsessfull(new List<int>()));
+                Later(() => OnAbort?.Invoke(this, new EventArgsMeterSuccsessfull(new List<int>())));
                 return;
             }
-            OnRequestFlush?.Invoke(this, new EventArgsFlushRequest(new FlushParams(_settings.FlushingDurationForPcbS, (int)_settings.FlushFlowrateForPcbQmH)));
+            Later(() => OnRequestFlush?.Invoke(this, new EventArgsFlushRequest(new FlushParams(_settings.FlushingDurationForPcbS, (int)_settings.FlushFlowrateForPcbQmH))));
         }
 
         public void SetFlushIsDone()
         {
-            OnRequestTemperatur?.Invoke(this, EventArgs.Empty);
+            Later(() => OnRequestTemperatur?.Invoke(this, EventArgs.Empty));
         }
 
         public void SetTestBenchTemp(double temperatureC)
         {
+            var passed = _enabledMeters.Keys.ToList();
             if (temperatureC >= _settings.TemperaturMinBeforeTestC && temperatureC <= _settings.TemperaturMaxBeforeTestC)
-                OnIsDone?.Invoke(this, new EventArgsMeterSuccsessfull(_enabledMeters.Keys.ToList()));
+                Later(() => OnIsDone?.Invoke(this, new EventArgsMeterSuccsessfull(passed)));
             else
-                OnAbort?.Invoke(this, new EventArgsMeterSuccsessfull(new List<int>()));
+                Later(() => OnAbort?.Invoke(this, new EventArgsMeterSuccsessfull(new List<int>())));
+        }
+
+        /// <summary>Raises on the control's own thread once it has one.</summary>
+        private void Later(Action raise)
+        {
+            Task.Delay(50).ContinueWith(_ =>
+            {
+                if (IsHandleCreated && !IsDisposed)
+                    BeginInvoke(raise);
+                else
+                    raise();
+            });
         }
 
         public void CloseConnections()

@@ -224,7 +224,8 @@ namespace ServiceStandIn
                         ["CalFactor3"] = uint.Parse(q("flowCalibrationPath3")),
                         ["Date"] = DateTimeOffset.UtcNow,
                         ["DbId"] = _calibrations.Count + 1,
-                        ["Succesfull"] = true
+                        ["Succesfull"] = true,
+                        ["AdditionalLogInfos"] = new JObject { ["Version"] = q("version") ?? "", ["Posted"] = DateTimeOffset.UtcNow.ToString("o") }
                     });
                     return "true";
                 case "GenesisMeter/GetCalibrationResults":

@@ -63,12 +63,11 @@ namespace Jaltelio.Common.Tests
         }
 
         [Fact]
-        public void MeterThatFailsToConnectStillLeavesWithTheBatch()
+        public void MeterThatFailsToConnectIsDisposedAndLeftOut()
         {
             var broken = new RecordingMeter { Slot = 1, FailToConnect = true };
             var batch = new MeterBatch("");
             Assert.Throws<ApplicationException>(() => batch.AddMeter(broken));
-            batch.RemoveAllMeters();
             Assert.Empty(batch.ListOfMeters);
             Assert.Equal(new[] { "Connect", "Dispose" }, broken.Calls);
         }

@@ -23,14 +23,22 @@ namespace Jaltelio.Common.Hardware.WaterMeter.WaterMeterCore
         }
 
         /// <summary>
-        /// The meter joins the batch first, so that it is disposed with the batch even when its
-        /// configuration or its ports fail; that failure then goes to the caller.
+        /// A meter whose configuration or ports fail is disposed and left out; the failure goes to
+        /// the caller.
         /// </summary>
         public void AddMeter(IMeter meter)
         {
             ListOfMeters.Add(meter);
-            (meter as IWaterMeterWithRegisters)?.LoadConfiguration(_configurationLocation);
-            meter.ConnectMeter();
+            try
+            {
+                (meter as IWaterMeterWithRegisters)?.LoadConfiguration(_configurationLocation);
+                meter.ConnectMeter();
+            }
+            catch (Exception)
+            {
+                RemoveMeter(meter);
+                throw;
+            }
         }
 
         public void RemoveMeter(IMeter meter)

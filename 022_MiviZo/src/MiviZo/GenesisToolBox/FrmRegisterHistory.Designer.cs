@@ -103,13 +103,13 @@ namespace MiviZo.GenesisToolBox
             // dgvHist
             // 
             this.dgvHist.AutoGenerateColumns = false;
-            this.dgvHist.AutoSizeColumnsMode = System.Windows.Forms.DataGridViewAutoSizeColumnsMode.AllCells;
             this.dgvHist.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.AutoSize;
             this.dgvHist.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] {
             this.pcbIdDataGridViewTextBoxColumn,
             this.addressDataGridViewImageColumn,
             this.valueDataGridViewImageColumn,
             this.dateDataGridViewTextBoxColumn});
+            this.dgvHist.AutoSizeColumnsMode = System.Windows.Forms.DataGridViewAutoSizeColumnsMode.AllCells;
             this.dgvHist.DataSource = this.registerHisoryBindingSource;
             this.dgvHist.Location = new System.Drawing.Point(15, 82);
             this.dgvHist.Name = "dgvHist";
