@@ -29,5 +29,38 @@ namespace GenesisToolBox.Tests
                 Assert.True(File.Exists(Path.Combine(_fixture.AppData, "Genesis", "NlogConfig.xml")));
             }
         }
+
+        [Fact]
+        public void EachEnabledButtonOpensItsForm()
+        {
+            var serialConfig = Path.Combine(_fixture.AppData, "Genesis", "SerialConfig.json");
+            Directory.CreateDirectory(Path.GetDirectoryName(serialConfig));
+            File.WriteAllText(serialConfig, "[{\"Slot\":1,\"Request\":{\"PortName\":\"/dev/no-meter\",\"Type\":\"Jaltelio.Common.Hardware.Interfaces.Ports.SerialPorts.UartSerialPort\"},\"Type\":0}]");
+            try
+            {
+                using (var form = new FrmMainForm())
+                {
+                    form.ShowAnswering();
+                    var buttons = form.Controls.Cast<Control>().SelectMany(g => g.Controls.OfType<Button>()).Where(b => b.Enabled).ToList();
+                    Assert.Contains(buttons, b => b.Name == "btnRegisterStore");
+                    foreach (var button in buttons)
+                    {
+                        var before = Application.OpenForms.Count;
+                        button.PerformClick();
+                        var opened = Application.OpenForms.Cast<Form>().Last();
+                        Assert.True(Application.OpenForms.Count > before, button.Name + " opened nothing");
+                        Assert.False(form.Visible);
+                        opened.Close();
+                        Application.DoEvents();
+                        // closing the tool brings the main window back
+                        Assert.True(form.Visible, button.Name);
+                    }
+                }
+            }
+            finally
+            {
+                File.Delete(serialConfig);
+            }
+        }
     }
 }
