@@ -298,12 +298,25 @@ namespace Jaltelio.Common.Hardware.Interfaces.Ports.SerialPorts
         }
 
         /// <summary>
+        /// Waits for the port's DataReceived callback. Bytes that raise none (they came in before
+        /// the subscription, or the port's event was missed) are found by looking every 20 ms.
+        /// </summary>
+        private void WaitForData()
+        {
+            while (!_onSyncReceiveThread.WaitOne(20) && !_receiveToken.IsCancellationRequested)
+            {
+                if (_serialPort.IsOpen && _serialPort.BytesToRead > 0)
+                    PhysicalDataReceived(this, null);
+            }
+        }
+
+        /// <summary>
         /// Reading loop: waits for the first wake-up, reads one record per pass, then either keeps
         /// reading while bytes remain or resubscribes and sleeps.
         /// </summary>
         private void ReadingThreadLoop()
         {
-            _onSyncReceiveThread.WaitOne();
+            WaitForData();
 
             try
             {
@@ -450,7 +463,7 @@ namespace Jaltelio.Common.Hardware.Interfaces.Ports.SerialPorts
                             if (_serialPort.BytesToRead == 0)
                             {
                                 _serialPort.DataReceived += PhysicalDataReceived; 
-                                _onSyncReceiveThread.WaitOne();               
+                                WaitForData();
                             }
                         }
                     }

@@ -1344,7 +1344,9 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore
 
                 if (_keepSessionThread.ThreadState != ThreadState.Stopped)
                 {
+#if NETFRAMEWORK
                     _keepSessionThread.Abort();
+#endif
                 }
             }
 

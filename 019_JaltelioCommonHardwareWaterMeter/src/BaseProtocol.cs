@@ -67,8 +67,10 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.Protocols.ProtocolCore
                 cnt--;
             }
 
+#if NETFRAMEWORK
             if (_decodingThread.ThreadState != ThreadState.Stopped)
                 _decodingThread.Abort();
+#endif
         }
 
         public void FillDecodingBuffer(IPortDataEventArgs data)

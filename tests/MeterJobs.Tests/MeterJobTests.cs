@@ -1,0 +1,175 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using Jaltelio.Common.Hardware.Interfaces.Ports.PortCore.EventArguments;
+using Jaltelio.Common.Hardware.Interfaces.Ports.SerialPorts;
+using Jaltelio.Common.Hardware.Interfaces.Protocols.TransmitProtocol;
+using Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore;
+using Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisFile;
+using Jaltelio.Common.Hardware.WaterMeter.Genesis.Registers;
+using Jaltelio.Common.Hardware.WaterMeter.WaterMeterCore;
+using Jaltelio.Common.Metrology.Measurements.Consts;
+using Xunit;
+
+namespace MeterJobs.Tests
+{
+    [Collection("meter")]
+    public class MeterJobTests
+    {
+        private readonly MeterFixture _fixture;
+
+        public MeterJobTests(MeterFixture fixture) => _fixture = fixture;
+
+        [Fact]
+        public void UartFrameIsReadBackByTheBytePort()
+        {
+            var transmit = new UartTransmitProtocol(_fixture.Meter.RequestPort);
+            var port = new UartSerialPort("frame test", new System.IO.Ports.SerialPort(_fixture.Meter.RequestPort), transmit.GetTransmitPortSettings());
+            var received = new List<byte>();
+            var done = new ManualResetEventSlim();
+            port.OnRawRecordReceived += (s, e) => { received.AddRange((List<byte>)e.GetData()); done.Set(); };
+            port.Open();
+            try
+            {
+                port.PortWrite(transmit.DecodeDataForPhysicalLayer("t", 0x01, new byte[0], false).ToArray());
+                Assert.True(done.Wait(2000));
+                Assert.Equal(new byte[] { 0x02, 0, 0, 1, 0, 0, 0 }, transmit.DecodeDataForLogicLayer("t", received, false));
+            }
+            finally
+            {
+                port.Dispose();
+            }
+        }
+
+        [Fact]
+        public void LoginReadsPcbIdAndFirmware()
+        {
+            using (var batch = new MeterBatch(""))
+            {
+                var meter = _fixture.Connect<GenesisMeter>(batch);
+                Assert.Equal(MeterFixture.PcbId, meter.PcbId);
+                Assert.Equal("1.2.3", meter.CoreRevision);
+                Assert.All(meter.MeterAppListVersion, a => Assert.Equal("2.15", a.StrVersion));
+                Assert.Equal(MeterFixture.PcbId, meter.GetPcbId(12, 2));
+                Assert.True(meter.Logout());
+                // a wrong password is refused
+                Assert.False(meter.Login("NotThePassword"));
+            }
+        }
+
+        [Fact]
+        public void RegistersAreWrittenReadAndStored()
+        {
+            using (var batch = new MeterBatch(""))
+            {
+                var meter = _fixture.Connect<GenesisMeter>(batch);
+                Assert.True(meter.WriteRegister(Register.Genesisflow.CalFactor1, (ushort)15700, true, true));
+                Assert.Equal(15700, RegisterConverter.ConvertTo<ushort>(meter.ReadRegister(Register.Genesisflow.CalFactor1)));
+                Assert.Equal(new byte[] { 0x54, 0x3D, 0, 0 }, _fixture.Meter.Value(Register.Genesisflow.CalFactor1));
+                Assert.True(meter.StoreAllApps());
+            }
+        }
+
+        [Fact]
+        public void AlarmsAreReadAndReset()
+        {
+            using (var batch = new MeterBatch(""))
+            {
+                var meter = _fixture.Connect<GenesisMeter>(batch);
+                _fixture.Meter.Alarms = (uint)(GenesisMeter.Alarm.REBOOT | GenesisMeter.Alarm.EMPTY_PIPE);
+                Assert.True(meter.HasAlarms(GenesisMeter.Alarm.REBOOT | GenesisMeter.Alarm.EMPTY_PIPE));
+                meter.ResetAlarm(GenesisMeter.Alarm.REBOOT);
+                Assert.Equal(GenesisMeter.Alarm.EMPTY_PIPE, meter.GetAlarms());
+                meter.ResetAlarm(GenesisMeter.Alarm.EMPTY_PIPE);
+                Assert.Equal((GenesisMeter.Alarm)0, meter.GetAlarms());
+            }
+        }
+
+        [Fact]
+        public void MeterFilesAreWrittenReadListedAndErased()
+        {
+            using (var batch = new MeterBatch(""))
+            {
+                var meter = _fixture.Connect<GenesisMeter>(batch);
+                var files = new MeterFile(meter);
+                var content = Enumerable.Range(0, 150).Select(i => (byte)i).ToArray();
+                Assert.True(files.UnlockEraseWriteMeterFile("1\\app.bin"));
+                Assert.True(files.WriteMeterFile("1\\app.bin", content));
+                Assert.Equal(content, _fixture.Meter.Files["1\\app.bin"]);
+                Assert.True(files.ReadMeterFile("1\\app.bin", out var read, content.Length));
+                Assert.Equal(content, read);
+                Assert.True(files.CreateEmptyMeterFile("1\\app.bin", 20));
+                Assert.True(files.ReadMeterFileCatalog(out var catalogue, MeterFile.StrMeterDrive1, "*"));
+                Assert.Equal(new[] { "1\\app.bin" }, catalogue);
+                Assert.True(files.EraseMeterFile("1\\app.bin"));
+                Assert.False(files.ReadMeterFileCatalog(out catalogue, MeterFile.StrMeterDrive1, "*"));
+            }
+        }
+
+        [Fact]
+        public void StreamingQualityCountsTheLines()
+        {
+            using (var batch = new MeterBatch(""))
+            {
+                var meter = _fixture.Connect<GenesisMeterStreamingQuality>(batch);
+                Assert.True(meter.WriteRegister(Register.Genesisflow.SampleRate, (byte)40));
+                Assert.True(meter.WriteRegister(Register.Genesisflow.LedMode, (byte)6));
+                try
+                {
+                    meter.StartStreamingQualityCheck();
+                    Thread.Sleep(1500);
+                    var result = meter.StopStreamingQualityCheck(40);
+                    Assert.True(result.TotalDecodedCount >= 8, result.TotalDecodedCount.ToString());
+                    Assert.Equal(0, result.TotalTransportErrorCount);
+                    Assert.Equal(result.TotalDecodedCount, result.TotalValidationWithoutErrorsCount);
+                }
+                finally
+                {
+                    meter.WriteRegister(Register.Genesisflow.LedMode, (byte)0);
+                }
+            }
+        }
+
+        [Fact]
+        public void MeasurementRunsBetweenStartAndStop()
+        {
+            using (var batch = new MeterBatch(""))
+            {
+                var meter = _fixture.Connect<GenesisMeter>(batch);
+                batch.MetersInitMeasurement();
+                Assert.True(meter.WriteRegister(Register.Genesisflow.SampleRate, (byte)40));
+                try
+                {
+                    batch.MetersStartMeasurement();
+                    Thread.Sleep(1500);
+                    Assert.Equal(MeasurementStates.Running, meter.GetMeasurementState());
+                    batch.MetersStopMeasurement();
+                    for (var i = 0; i < 50 && meter.GetMeasurementState() != MeasurementStates.Finished; i++)
+                        Thread.Sleep(100);
+                    Assert.Equal(MeasurementStates.Finished, meter.GetMeasurementState());
+                    var result = meter.GetMainMeasurementResult(0.0001, 1.0);
+                    Assert.True(result.DutVolumeCm > 0, result.DutVolumeCm.ToString());
+                }
+                finally
+                {
+                    meter.WriteRegister(Register.Genesisflow.LedMode, (byte)0);
+                }
+            }
+        }
+
+        [Fact]
+        public void PortScanFindsTheMeterOfTheSlot()
+        {
+            using (var scanner = new MeterPortScanner("Jaltelio.Common.Hardware.Interfaces.Ports.SerialPorts.UartSerialPort"))
+            {
+                var updates = new List<string>();
+                scanner.OnProcessUpdate += (s, e) => updates.Add(e.ActualProcessMessage);
+                Assert.True(scanner.ScanAllSerialPorts(1, _fixture.SerialConfigFile));
+                Assert.Equal(_fixture.Meter.RequestPort, scanner.AutoDetectedPortName);
+                Assert.Contains(updates, u => u != null && u.EndsWith("Port successfully accessed"));
+            }
+        }
+    }
+}
