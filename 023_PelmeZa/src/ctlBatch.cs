@@ -1352,7 +1352,7 @@ namespace PelmeZa
             try
             {
                 // An empty dictionary here means no slot was prepared for adjustment.
-                if (CalibrationIsDone == null && !CalibrationIsDone.Any())
+                if (CalibrationIsDone == null || !CalibrationIsDone.Any())
                 {
                     throw new ApplicationException("No Calibration is running");
                 }
