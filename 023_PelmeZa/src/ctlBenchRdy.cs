@@ -51,7 +51,7 @@ namespace PelmeZa
 
         public TestSetupContainer GetContainer()
         {
-            _container.MeterSize = _rows.Values.Select(r => r.Metersize).FirstOrDefault();
+            _container.MeterSize = BenchMeterSize();
             _container.meterTestSettings = _rows.Select(r => new MeterTestSettings
             {
                 Slot = r.Key,
@@ -77,7 +77,10 @@ namespace PelmeZa
         public bool GetWatingForDecision() => _container.WatingForDecision;
         public bool GetDirectStart() => _container.DirectStart;
         public TempSouceType GetTempSouce() => _container.TempSouce;
-        public int GetMeterSize() => MeterSizeConverter.ConvertToOrder(GetContainer().MeterSize);
+        public int GetMeterSize() => MeterSizeConverter.ConvertToOrder(BenchMeterSize());
+
+        /// <summary>The bench tests one size: the first row's.</summary>
+        private MeterSize BenchMeterSize() => _rows.Values.Select(r => r.Metersize).FirstOrDefault();
         public int GetDelayInSBeforStart() => _container.DelayInSBeforStart;
         public bool GetAllChanelsRequired() => _container.AllChanelsRequired;
         public bool GetProductionMode() => _container.ProductionMode;

@@ -264,7 +264,12 @@ namespace MeterStandIn
             }
             if (ident == Register.Configexchange.FileOpen) return BitConverter.GetBytes(OpenFile());
             if (ident == Register.Configexchange.FileClose) return BitConverter.GetBytes(CloseFile());
-            if (ident == Register.Configexchange.FileWrite) return BitConverter.GetBytes(Arguments(ident, false) == null ? 0 : _fileWritten);
+            if (ident == Register.Configexchange.FileWrite)
+            {
+                // marks the read, so that the next write starts a new transfer
+                Arguments(ident, false);
+                return BitConverter.GetBytes(_fileWritten);
+            }
             if (ident == Register.Configexchange.FileRead) return multiple ? ReadFileData(length) : BitConverter.GetBytes(ReadFileChunk());
             if (ident == Register.Configexchange.GetFilePointerOffset) return BitConverter.GetBytes(_openFiles.TryGetValue(Int(Arguments(ident, false)[0]), out var told) ? told.Position : -1);
             if (ident == Register.Configexchange.SetFilePointerOffset) return BitConverter.GetBytes(SeekFile());

@@ -27,7 +27,7 @@ namespace MiviZo.GenesisToolBox
             try
             {
                 _currentGenesis = MeterSlots.Connect<GenesisMeter>(_meterBatch, (int)cbSlot.SelectedItem);
-                lblState.Text = _currentGenesis.IsLoggedOn ? $"Logged on: {_currentGenesis.PcbId}" : "Login failed";
+                lblState.Text = MeterSlots.LoginState(_currentGenesis);
                 ReadAlarms();
             }
             catch (Exception ex)

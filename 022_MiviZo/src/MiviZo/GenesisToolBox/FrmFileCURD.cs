@@ -33,7 +33,7 @@ namespace MiviZo.GenesisToolBox
             {
                 _currentGenesis = MeterSlots.Connect<GenesisMeter>(_meterBatch, (int)cbSlot.SelectedItem);
                 _meterFile = new MeterFile(_currentGenesis);
-                lblState.Text = _currentGenesis.IsLoggedOn ? $"Logged on: {_currentGenesis.PcbId}" : "Login failed";
+                lblState.Text = MeterSlots.LoginState(_currentGenesis);
             }
             catch (Exception ex)
             {

@@ -38,7 +38,7 @@ namespace MiviZo.GenesisToolBox
             try
             {
                 _currentGenesis = MeterSlots.Connect<GenesisMeter>(_meterBatch, (int)cbSlot.SelectedItem);
-                ShowStep(FwUpdateState.Idle, _currentGenesis.IsLoggedOn ? $"Logged on: {_currentGenesis.PcbId}" : "Login failed");
+                ShowStep(FwUpdateState.Idle, MeterSlots.LoginState(_currentGenesis));
                 ShowMeterApplications();
             }
             catch (Exception ex)

@@ -32,7 +32,7 @@ namespace MiviZo.GenesisToolBox
             {
                 _currentGenesis = MeterSlots.Connect<GenesisMeter>(_meterBatch, (int)cbSlot.SelectedItem);
                 txtPcbId.Text = _currentGenesis.PcbId;
-                lblState.Text = _currentGenesis.IsLoggedOn ? $"Logged on: {_currentGenesis.PcbId}" : "Login failed";
+                lblState.Text = MeterSlots.LoginState(_currentGenesis);
             }
             catch (Exception ex)
             {

@@ -26,7 +26,7 @@ namespace MiviZo.GenesisToolBox
             try
             {
                 _currentGenesis = MeterSlots.Connect<GenesisMeterStreamingQuality>(_meterBatch, (int)cbSlot.SelectedItem);
-                txtResult.Text = _currentGenesis.IsLoggedOn ? $"Logged on: {_currentGenesis.PcbId}" : "Login failed";
+                txtResult.Text = MeterSlots.LoginState(_currentGenesis);
             }
             catch (Exception ex)
             {

@@ -45,5 +45,8 @@ namespace MiviZo.GenesisToolBox
             meter.Login();
             return meter;
         }
+
+        /// <summary>What a tool shows after connecting.</summary>
+        public static string LoginState(GenesisMeter meter) => meter.IsLoggedOn ? $"Logged on: {meter.PcbId}" : "Login failed";
     }
 }
