@@ -55,7 +55,7 @@ namespace Jaltelio.Common.Logic.RelatePcb
 
         public static bool MarriagePcbIdWIthSerialNumber(string baseUrl, string pcbId, string serialNumber)
         {
-            HttpWebResponse res = (HttpWebResponse)WebRequest.Create($"{baseUrl}SetPcbToSerial?PcbId={pcbId}&SerialNumber={serialNumber}").GetResponse();
+            using HttpWebResponse res = (HttpWebResponse)WebRequest.Create($"{baseUrl}SetPcbToSerial?PcbId={pcbId}&SerialNumber={serialNumber}").GetResponse();
 
             // Success depends only on the status code, and the body is not inspected.
             if (res.StatusCode == HttpStatusCode.OK)

@@ -1566,7 +1566,7 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore
                     }
 
                     //Get the response
-                    var response = (HttpWebResponse)request.GetResponse();
+                    using var response = (HttpWebResponse)request.GetResponse();
                     if ((response.StatusCode != HttpStatusCode.OK) && (response.StatusCode != HttpStatusCode.Accepted))
                     {
                         _logger.Error(new Exception($"HTTP status not OK({response.StatusCode})"), "can not store at RegisterWatchService");

@@ -124,6 +124,12 @@ namespace GenesisToolBox.Tests
                 form.Field<TextBox>("txtSerialNumber").Text = "777001";
                 form.Call("btnMarry_Click");
                 Assert.Equal("Married", form.Field<Label>("lblState").Text);
+                // a second marriage: the lookups after it still answer
+                form.Field<TextBox>("txtPcbId").Text = "000000000905";
+                form.Field<TextBox>("txtSerialNumber").Text = "777002";
+                form.Call("btnMarry_Click");
+                Assert.Equal("Married", form.Field<Label>("lblState").Text);
+                form.Field<TextBox>("txtSerialNumber").Text = "777001";
                 form.Field<TextBox>("txtPcbId").Text = "";
                 form.Call("btnGetPcbId_Click");
                 Assert.Equal("000000000903", form.Field<TextBox>("txtPcbId").Text);
