@@ -16,6 +16,7 @@ using System.Text;
 using System.Threading;
 using Jaltelio.Common.Hardware.Interfaces.Protocols.TransmitProtocol;
 using Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore;
+using Jaltelio.Common.Hardware.WaterMeter.Genesis.Protocols.RequestProtocol.Consts;
 using Jaltelio.Common.Hardware.WaterMeter.Genesis.Registers;
 using Jaltelio.Common.Utils.Crc16Ccitt;
 using Newtonsoft.Json.Linq;
@@ -65,7 +66,7 @@ namespace MeterStandIn
             foreach (var definition in new GenesisConfigurationReader(configurationFile).ConfigRegistersDefinitions.OfType<RegisterDefinition>())
             {
                 _definitions[Address(definition.AppAddress, definition.RegAddressInApp)] = definition;
-                _values[definition.GetIdent()] = BitConverter.GetBytes(definition.Default ?? 0).Take(4).ToArray();
+                _values[definition.GetIdent()] = DefaultValue(definition);
             }
             SetText(Register.Configexchange.PcbSerialNumber, pcbId);
             SetText(Register.System.CoreRevision, "galravel 1.2.3");
@@ -107,6 +108,8 @@ namespace MeterStandIn
         }
 
         private static ushort Address(ushort app, byte register) => (ushort)(app << 8 | register);
+
+        private static byte[] DefaultValue(RegisterDefinition definition) => BitConverter.GetBytes(definition.Default ?? 0).Take(4).ToArray();
 
         private void SetText(string ident, string text) => _values[ident] = Encoding.ASCII.GetBytes(text + "\0");
 
@@ -190,10 +193,15 @@ namespace MeterStandIn
             return Padded(reply);
         }
 
-        /// <summary>A reply shorter than 4 bytes would count as a wake-up frame.</summary>
+        /// <summary>
+        /// A reply, refused or not, as long as its command's normal reply: ReadData's carries 4 data
+        /// bytes, the Multiple ones a 2-byte error position, and one shorter than 4 bytes would
+        /// count as a wake-up frame.
+        /// </summary>
         private static List<byte> Padded(List<byte> reply)
         {
-            while (reply.Count < 4) reply.Add(0);
+            var length = reply[0] == Commands.ReadDataReply ? 7 : reply[0] == Commands.MultipleReadDataReply || reply[0] == Commands.MultipleWriteDataReply ? 5 : 4;
+            while (reply.Count < length) reply.Add(0);
             return reply;
         }
 
@@ -237,6 +245,19 @@ namespace MeterStandIn
                 return Files.Remove(Text(data));
             if (ident == Register.Configexchange.FileWrite)
                 return WriteFile(data);
+            if (ident == Register.Configexchange.Catalogue)
+            {
+                // a drive and pattern, then a position: the listing starts anew
+                _catalogueEntry = null;
+                _readCursor.Remove(ident);
+            }
+            if (ident == Register.Sensusradio.SystemState && data[0] == 0xFF)
+            {
+                // a radio reset: the radio comes back in state 0x02 with its alarm masks at their defaults
+                foreach (var mask in _definitions.Values.Where(d => d.AppName == "SENSUSRADIO" && d.RegisterName.EndsWith("AlarmMask")))
+                    _values[mask.GetIdent()] = DefaultValue(mask);
+                data = new byte[] { 0x02 };
+            }
             if (ident.StartsWith("CONFIGEXCHANGE_F") || ident == Register.Configexchange.Catalogue)
             {
                 Arguments(ident, true).Add(data);

@@ -54,8 +54,9 @@ namespace MeterJobs.Tests
                 Assert.All(meter.MeterAppListVersion, a => Assert.Equal("2.15", a.StrVersion));
                 Assert.Equal(MeterFixture.PcbId, meter.GetPcbId(12, 2));
                 Assert.True(meter.Logout());
-                // a wrong password is refused
+                // a wrong password is refused, and so is the next read, while the process goes on
                 Assert.False(meter.Login("NotThePassword"));
+                Assert.Null(meter.ReadRegister(Register.Genesisflow.SampleRate));
             }
         }
 
@@ -69,6 +70,25 @@ namespace MeterJobs.Tests
                 Assert.Equal(15700, RegisterConverter.ConvertTo<ushort>(meter.ReadRegister(Register.Genesisflow.CalFactor1)));
                 Assert.Equal(new byte[] { 0x54, 0x3D, 0, 0 }, _fixture.Meter.Value(Register.Genesisflow.CalFactor1));
                 Assert.True(meter.StoreAllApps());
+            }
+        }
+
+        [Fact]
+        public void RadioResetBringsBackItsStateAndAlarmMask()
+        {
+            using (var batch = new MeterBatch(""))
+            {
+                // RegisterStore's radio reset, in its order
+                var meter = _fixture.Connect<GenesisMeter>(batch);
+                Assert.True(meter.StoreAllApps());
+                Assert.True(meter.WriteRegister("SENSUSRADIO_SystemState", 0x01));
+                Assert.True(meter.WriteRegister("SENSUSRADIO_MainAlarmMask", 0));
+                Assert.True(meter.WriteRegister("SENSUSRADIO_ExtendedAlarmMask", 0));
+                Assert.True(meter.WriteRegister("SENSUSRADIO_SystemState", 0xff));
+                meter.Logout();
+                Assert.True(meter.Login());
+                Assert.Equal(0x02, meter.ReadRegister("SENSUSRADIO_SystemState")[0]);
+                Assert.NotEqual(0, meter.ReadRegister("SENSUSRADIO_MainAlarmMask")[0]);
             }
         }
 
@@ -103,6 +123,9 @@ namespace MeterJobs.Tests
                 Assert.True(files.CreateEmptyMeterFile("1\\app.bin", 20));
                 Assert.True(files.ReadMeterFileCatalog(out var catalogue, MeterFile.StrMeterDrive1, "*"));
                 Assert.Equal(new[] { "1\\app.bin" }, catalogue);
+                // a second listing starts anew
+                Assert.True(files.ReadMeterFileCatalog(out var again, MeterFile.StrMeterDrive1, "*"));
+                Assert.Equal(catalogue, again);
                 Assert.True(files.EraseMeterFile("1\\app.bin"));
                 Assert.False(files.ReadMeterFileCatalog(out catalogue, MeterFile.StrMeterDrive1, "*"));
             }
