@@ -5,7 +5,7 @@
  * MultipleReadData, MultipleWriteData, reply code = request + 1, with reason and base), logs in with
  * its PCB's password, keeps meter files in memory behind the CONFIGEXCHANGE file registers, holds
  * alarms, and streams @f and @h lines with their CRC while its LED mode is set, at a quarter of its
- * SampleRate register in lines per second.
+ * SampleRate register in lines per second: the @f line, then the three channels' @h lines in turn.
  *   dotnet MeterStandIn.dll <configuration.json> <meters.json> <PCB id> <SerialConfig.json to write>
  */
 using System;
@@ -425,6 +425,7 @@ namespace MeterStandIn
         private void Stream()
         {
             double volumeMl = 0, timeS = 0;
+            var sample = 0;
             var sinceLast = System.Diagnostics.Stopwatch.StartNew();
             while (!_stop.IsCancellationRequested)
             {
@@ -441,13 +442,14 @@ namespace MeterStandIn
                 timeS += 1 / rate;
                 volumeMl += 50 / rate;
                 var cpu = (uint)(timeS * 65536) ;
-                var lines = new List<string> { $"@f {(int)volumeMl:X8} {cpu:X8} " };
-                for (var channel = 1; channel <= 3; channel++)
-                    lines.Add($"@h {channel:X} 0 00100000 00000400 00001000 {(uint)(volumeMl * 1024):X8} 400 {(uint)(65536 / rate):X} 01000000 01000000 A00 7 {cpu:X8} ");
+                // one line a sample: the flow line, then each channel's calibration line in turn
+                var channel = sample++ % 4;
+                var line = channel == 0
+                    ? $"@f {(int)volumeMl:X8} {cpu:X8} "
+                    : $"@h {channel:X} 0 00100000 00000400 00001000 {(uint)(volumeMl * 1024):X8} 400 {(uint)(65536 / rate):X} 01000000 01000000 A00 7 {cpu:X8} ";
                 try
                 {
-                    foreach (var line in lines)
-                        _streaming.Write(Encoding.ASCII.GetBytes($"{line}{Crc16Ccitt.CalculateMsb1021(Encoding.ASCII.GetBytes(line)):X4}\n"));
+                    _streaming.Write(Encoding.ASCII.GetBytes($"{line}{Crc16Ccitt.CalculateMsb1021(Encoding.ASCII.GetBytes(line)):X4}\n"));
                 }
                 catch (IOException)
                 {

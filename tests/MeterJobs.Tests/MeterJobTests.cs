@@ -132,19 +132,41 @@ namespace MeterJobs.Tests
         }
 
         [Fact]
+        public void FirmwareUpdateWritesTheFileAndTriggersTheUpgrade()
+        {
+            using (var batch = new MeterBatch(""))
+            {
+                // Firmware Update's calls, in its order
+                var meter = _fixture.Connect<GenesisMeter>(batch);
+                var firmware = Enumerable.Range(0, 103).Select(i => (byte)(i * 7)).ToArray();
+                var restorer = new RegisterRestorer(meter);
+                restorer.PreUpdateReadRegisters();
+                meter.ReLogin();
+                var meterFile = new MeterFile(meter);
+                meterFile.UnlockEraseWriteMeterFile("1\\fw.bin");
+                Assert.True(meterFile.WriteMeterFile("1\\fw.bin", firmware));
+                Assert.True(meter.WriteRegister(Register.System.TriggerFwUpgrade, (byte)1));
+                meter.ReLogin();
+                restorer.PostUpdateReadRegisters();
+                Assert.Equal(firmware, _fixture.Meter.Files["1\\fw.bin"]);
+                Assert.Equal(1, _fixture.Meter.Value(Register.System.TriggerFwUpgrade)[0]);
+            }
+        }
+
+        [Fact]
         public void StreamingQualityCountsTheLines()
         {
             using (var batch = new MeterBatch(""))
             {
+                // Streaming Quality's calls, in its order: Start switches the stream on at 4 Hz
                 var meter = _fixture.Connect<GenesisMeterStreamingQuality>(batch);
-                Assert.True(meter.WriteRegister(Register.Genesisflow.SampleRate, (byte)40));
-                Assert.True(meter.WriteRegister(Register.Genesisflow.LedMode, (byte)6));
                 try
                 {
+                    meter.InitMeasurement();
                     meter.StartStreamingQualityCheck();
-                    Thread.Sleep(1500);
-                    var result = meter.StopStreamingQualityCheck(40);
-                    Assert.True(result.TotalDecodedCount >= 8, result.TotalDecodedCount.ToString());
+                    Thread.Sleep(3000);
+                    var result = meter.StopStreamingQualityCheck(4);
+                    Assert.InRange(result.TotalLinesCount, result.ExpectedLinesCount - 2, result.ExpectedLinesCount + 2);
                     Assert.Equal(0, result.TotalTransportErrorCount);
                     Assert.Equal(result.TotalDecodedCount, result.TotalValidationWithoutErrorsCount);
                 }

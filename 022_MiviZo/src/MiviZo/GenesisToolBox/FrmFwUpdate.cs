@@ -95,6 +95,8 @@ namespace MiviZo.GenesisToolBox
             restorer.OnProcessUpdate += (s, a) => ShowStep(FwUpdateState.StartInitial, a.ActualProcessMessage);
             ShowStep(FwUpdateState.StartInitial, "Read registers");
             restorer.PreUpdateReadRegisters();
+            // the backup logs the meter out at its end
+            _currentGenesis.ReLogin();
 
             var meterFile = new MeterFile(_currentGenesis);
             meterFile.OnProcessUpdate += (s, a) => ShowStep(FwUpdateState.UploadFileApps, $"{a.OverallProcessPercent:0}%");

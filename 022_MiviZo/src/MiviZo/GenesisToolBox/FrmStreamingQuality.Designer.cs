@@ -53,7 +53,7 @@ namespace MiviZo.GenesisToolBox
             this.nudSampleRate.Minimum = new decimal(new int[] { 1, 0, 0, 0 });
             this.nudSampleRate.Name = "nudSampleRate";
             this.nudSampleRate.Size = new System.Drawing.Size(65, 20);
-            this.nudSampleRate.Value = new decimal(new int[] { 10, 0, 0, 0 });
+            this.nudSampleRate.Value = new decimal(new int[] { 4, 0, 0, 0 });
             // 
             // btnStart
             // 

@@ -36,6 +36,8 @@ namespace MiviZo.GenesisToolBox
 
         private void btnStart_Click(object sender, EventArgs e)
         {
+            // switches the meter's stream on: 4 Hz (SampleRate 16), LED flow-test mode
+            _currentGenesis?.InitMeasurement();
             _currentGenesis?.StartStreamingQualityCheck();
             txtResult.Text = "Collecting...";
         }
