@@ -695,7 +695,8 @@ namespace PelmeZa
                     g.CurrentActionText = "FlowTest";
                     g.SetupFromConfigFile(slot, false, _useRequest, true);
                     g.LogRawData(_rawLogging);
-                    g.RequestProtocol.AdditionalRetryTimeoutMs = 100;
+                    if (g.RequestProtocol != null)
+                        g.RequestProtocol.AdditionalRetryTimeoutMs = 100;
                     g.EnableAutoLogon();
                     batch.AddMeter(g);
                 });
@@ -1005,7 +1006,7 @@ namespace PelmeZa
                             // and NotStarted.
                             if (state != MeasurementConsts.MeasurementStates.WaitInit && state != MeasurementConsts.MeasurementStates.NotStarted)
                             {
-                                var main = ((GenesisMeter)meter).GetMainMeasurementResult();
+                                var main = ((GenesisMeter)meter).GetMainMeasurementResult(null, null, true);
                                 // Any non-zero volume since the start counts as progress and ends
                                 // the wait for this meter.
                                 if (main.DutVolumeCm != 0)
@@ -1081,7 +1082,7 @@ namespace PelmeZa
                         Thread.Sleep(delay * 1000);
                         try
                         {
-                            var main = ((GenesisMeter)meter).GetMainMeasurementResult();
+                            var main = ((GenesisMeter)meter).GetMainMeasurementResult(null, null, true);
                             // The budget is reduced only after a read succeeds. A read that throws
                             // leaves the budget unchanged and the loop keeps going.
                             loopsleftTimeBeat = loopsleftTimeBeat - delay;
@@ -1640,18 +1641,18 @@ namespace PelmeZa
                         if (currentMeterMeasurementState != MeasurementConsts.MeasurementStates.NotStarted)
                         {
                             List<MeasurementResults> Measures = new List<MeasurementResults>();
-                            // While a meter is running, results are taken with the default of the
-                            // last parameter. Once it is Finished, that parameter is passed as
+                            // While a meter is running, intermediate results are taken (the last
+                            // parameter true). Once it is Finished, that parameter is passed as
                             // false, as in GetMeasurementResult.
                             if (currentMeterMeasurementState == MeasurementConsts.MeasurementStates.Running || currentMeterMeasurementState == MeasurementConsts.MeasurementStates.Thermal)
                             {
                                 if (_checkAllChannels)
                                 {
-                                    Measures = theMeter.GetAllMeasurementResults(CurrentRefVolume, refTimeS);
+                                    Measures = theMeter.GetAllMeasurementResults(CurrentRefVolume, refTimeS, true);
                                 }
                                 else
                                 {
-                                    Measures.Add(theMeter.GetMainMeasurementResult(CurrentRefVolume, refTimeS));
+                                    Measures.Add(theMeter.GetMainMeasurementResult(CurrentRefVolume, refTimeS, true));
                                 }
                             }
                             else if (currentMeterMeasurementState == MeasurementConsts.MeasurementStates.Finished)

@@ -259,9 +259,10 @@ namespace PelmeZa
         internal string GetSerialNumber() => this.lblSerialNr.Text;
 
         /// <summary>
-        /// True once the slot's meter is set up and in the batch.
+        /// True once the slot's check has logged in to its meter. The check takes its meter out of
+        /// the batch when it ends, so this answers from the state the check reached.
         /// </summary>
-        internal bool IsPresent() => this.meter != null && this.overallMeterBatch != null && this.overallMeterBatch.ListOfMeters.Contains(this.meter);
+        internal bool IsPresent() => this.currentState >= TaskState.LoginDone && this.currentState != TaskState.LoginFailed && this.currentState != TaskState.Fatal;
 
         internal void SetPreadjustmentValue(bool p)
         {
