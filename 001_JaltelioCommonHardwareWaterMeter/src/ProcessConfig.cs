@@ -86,8 +86,8 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisConfig
         public void Update()
         {
             string configFilePath = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Genesis", "MeterConfig.json");
-            // Both files get the same text. If the Genesis folder is missing, this write throws
-            // and the second write is skipped.
+            // Both files get the same text. A missing Genesis folder is created first.
+            Directory.CreateDirectory(Path.GetDirectoryName(configFilePath));
             File.WriteAllText(configFilePath, JsonConvert.SerializeObject(this));
             File.WriteAllText("MeterConfig.json", JsonConvert.SerializeObject(this));   
         }

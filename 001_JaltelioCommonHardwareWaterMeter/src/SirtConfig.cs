@@ -72,8 +72,8 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisConfig
         public void Update()
         {
             string configFilePath = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Genesis", "SirtConfig.json");
-            // If the Genesis folder does not exist, this write throws and the working-directory
-            // copy is not written.
+            // The Genesis folder is created first, as on a machine where nothing was saved yet.
+            Directory.CreateDirectory(Path.GetDirectoryName(configFilePath));
             File.WriteAllText(configFilePath, JsonConvert.SerializeObject(this));
             File.WriteAllText("SirtConfig.json", JsonConvert.SerializeObject(this));   
         }

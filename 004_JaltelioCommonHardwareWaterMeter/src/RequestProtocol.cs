@@ -343,6 +343,10 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.Protocols.RequestProtocol
                     {
                         _recordInProcess.WakeupMessageRetryCtr++;
                         _logger.Debug($"{_ident} Wakeup message({_recordInProcess.WakeupMessageRetryCtr}) received");
+                        // -1 lets the retry loop's post-increment land on 0, so the first two
+                        // wake-up frames of a record do not use up a retry; later ones and other
+                        // 3-byte frames do.
+                        _recordInProcess.RetryCtr = -1;
                     }
                 }
                 else
@@ -351,9 +355,6 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.Protocols.RequestProtocol
                     _logger.Debug($"{_ident} Message decoding error.");
                 }
 
-                // -1 lets the retry loop's post-increment land on 0, so a 3-byte frame does not
-                // use up a retry.
-                _recordInProcess.RetryCtr = -1;
                 if (_maxTimeOutMs > 500)
                     _maxTimeOutMs = 500;
             }
@@ -418,15 +419,14 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.Protocols.RequestProtocol
                 }
                 else
                 {
-                    // Requires a register on the record; a successful Password reply signals that
-                    // authorization was granted.
-                    if (_recordInProcess.Register.GetIdent() == Register.Configexchange.Password)
+                    // A successful Password reply signals that authorization was granted.
+                    if (_recordInProcess.Register?.GetIdent() == Register.Configexchange.Password)
                     {
                         OnAuthorizationGrant?.Invoke(null, null);
                     }
                     // The payload is never null here, so write replies also raise an update
-                    // carrying an empty array.
-                    if (_recordInProcess.ResponsePayload != null)
+                    // carrying an empty array; a request without a register raises none.
+                    if (_recordInProcess.Register != null && _recordInProcess.ResponsePayload != null)
                     {
                         OnMeterRegisterUpdated?.Invoke(this, new RegisterUpdatedEventArgs(_recordInProcess.Register, _recordInProcess.ResponsePayload.ToArray()));
                     }

@@ -107,6 +107,8 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.Registers
             {
                 return null;
             }
+            // The filters below compare exactly, so they take the configured spelling.
+            register = regDef.GetIdent();
 
             // When several entries share the identifier and at least one holds bytes, the last one
             // that holds bytes wins. For example, entries A with null and B with {0x01, 0x02}

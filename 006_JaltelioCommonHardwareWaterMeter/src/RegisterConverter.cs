@@ -275,6 +275,8 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.Registers
                 }
                 else if (type == typeof(sbyte))
                 {
+                    // Cleared on a copy, so the caller's bytes stay as they are.
+                    rawByteArray = (byte[])rawByteArray.Clone();
                     for (int i = 1; i < rawByteArray.Length; i++)
                         rawByteArray[i] = 0x00;
                     obj = Convert.ToSByte((sbyte)rawByteArray[0]);

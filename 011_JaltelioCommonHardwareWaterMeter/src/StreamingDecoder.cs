@@ -2,10 +2,10 @@
  * Parses one space-separated text record, checks its trailing CRC-16 against the text before it,
  * and converts the hex fields into engineering values. DecodeMsg picks the record type from the
  * first token. It fills one of the cached working records through the matching DecodeProtocol
- * method and exposes it through DataFlowTest, DataCalib or DataBendDetectTest. The working records
- * start as defaults built in the constructor and are reused across calls on one instance. Fields
- * that a record type does not send keep their earlier or default values. The ProtXsubString enums
- * give each field's token index.
+ * method and exposes a copy of it through DataFlowTest, DataCalib or DataBendDetectTest. The
+ * working records start as defaults built in the constructor and are reused across calls on one
+ * instance. Fields that a record type does not send keep their earlier or default values. The
+ * ProtXsubString enums give each field's token index.
  */
 using System;
 using System.Collections.Generic;
@@ -171,7 +171,8 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.Protocols.StreamingProtoco
 
 				// IsValid is set before decoding, so a record accepted despite a bad CRC is still
 				// marked invalid. When corrupted data is ignored and the CRC fails, the public
-				// property is not assigned.
+				// property is not assigned. The properties get copies of the working records, so
+				// a record already handed out is not changed by later messages.
 				switch (substrings[0])
 				{
 					case "@m":
@@ -179,7 +180,7 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.Protocols.StreamingProtoco
 						if (!_ignoreCorruptedData || result)
 						{
 							DecodeProtocolM(ref _dataBendDetectRec, substrings);
-							DataBendDetectTest = _dataBendDetectRec;
+							DataBendDetectTest = (BendDetectionRecord)_dataBendDetectRec.Clone();
 						}
 						break;
 
@@ -188,7 +189,7 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.Protocols.StreamingProtoco
 						if (!_ignoreCorruptedData || result)
 						{
 							DecodeProtocolF(ref _dataFlowTestRec, substrings);
-							DataFlowTest = _dataFlowTestRec;
+							DataFlowTest = (FlowTestRecord)_dataFlowTestRec.Clone();
 						}
 						break;
 
@@ -197,7 +198,7 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.Protocols.StreamingProtoco
 						if (!_ignoreCorruptedData || result)
 						{
 							DecodeProtocolG(ref _dataCalibRec, substrings);
-							DataCalib = _dataCalibRec;
+							DataCalib = (CalibrationRecord)_dataCalibRec.Clone();
 						}
 						break;
 
@@ -209,7 +210,7 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.Protocols.StreamingProtoco
 						if (!_ignoreCorruptedData || result)
 						{
 							DecodeProtocolH(ref _dataCalibRec, substrings);
-							DataCalib = _dataCalibRec;
+							DataCalib = (CalibrationRecord)_dataCalibRec.Clone();
 						}
 						break;
 				}

@@ -154,9 +154,14 @@ namespace Jaltelio.Common.Hardware.Interfaces.Ports.SerialPorts
 
         public void SendDataViaRfid(byte[] data)
         {
-            // Data shorter than one 6-byte chunk is silently ignored.
+            // Data shorter than one 6-byte chunk is not sent, and the exchange fails without a
+            // retry.
             if (data.Length < RfidRawPayLoadLength)
+            {
+                _rfidCommRetryCounter = 0;
+                _rfidRxState = RfidRxState.CommunicationFailed;
                 return;
+            }
 
             // Uses the retry counter before it is reset below; this only sizes the buffer until
             // the real reply length is known from the start sync.

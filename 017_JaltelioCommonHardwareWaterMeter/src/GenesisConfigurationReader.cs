@@ -52,7 +52,9 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore
             {
                 foreach (var jApplicationDef in rawObject)
                 {
-                    var blaAppDef = (JObject)jApplicationDef.Value;
+                    // An entry that is not an object holds no application and is passed over.
+                    if (!(jApplicationDef.Value is JObject blaAppDef))
+                        continue;
 
                     var appDef = new ApplicationDefinition();
                     // An application's registers take appId as it stands when "registers" is read,
@@ -119,9 +121,9 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore
                                                     // address, one per firmware version.
                                                     var jRegisterDetailObject = (JObject)jRegisterDetail;
                                                     // Property returns null when the key is absent, so a
-                                                    // detail without "privilege", "type", "description"
-                                                    // or "version" throws here and the catch drops the
-                                                    // whole register.
+                                                    // detail without "privilege", "type" or "version"
+                                                    // throws here and the catch drops the whole
+                                                    // register; "description" may be left out.
                                                     var jProp = jRegisterDetailObject.Property("privilege");
                                                     if (jProp.Name == "privilege")
                                                     {
@@ -189,7 +191,7 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore
                                                         }
                                                     }
                                                     jProp = jRegisterDetailObject.Property("description");
-                                                    if (jProp.Name == "description")
+                                                    if (jProp != null && jProp.Name == "description")
                                                     {
                                                         regDef.RegisterDetail.Description = jProp.Value.ToString();
                                                     }
@@ -207,7 +209,7 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore
                                                         // element is an object; only default, maximum and
                                                         // minimum are read from it, and other keys are
                                                         // ignored.
-                                                        foreach (JToken jValues in jProp.Children().First().Children())
+                                                        foreach (JToken jValues in jProp.Value.First().Children())
                                                         {
                                                             switch (((JProperty)jValues).Name)
                                                             {
@@ -278,6 +280,7 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore
                     }
                 }
             }
+            ConfigRegistersDefinitions = new List<IRegister>(lreg);
             #endregion
         }
         /// <summary>

@@ -706,44 +706,49 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore
 
         /// <summary>
         /// Request retries are switched off during login, so that a wrong password fails at once
-        /// instead of being resent. The old value is restored before returning.
+        /// instead of being resent. The old value is restored on every way out, a throw included.
         /// </summary>
         private bool Login(string password, bool runImmediately)
         {
             var oldRetryValue = CommunicationConfig.RequestRetries;
 
             CommunicationConfig.RequestRetries = 0;
-            PrivilegeCommandToMeter(8, runImmediately);
-            var record = LoginCommandToMeter(password, runImmediately);
-            // When the writes were only queued, the privilege record is moved ahead so that it is
-            // sent before the password write.
-            if (!runImmediately)
+            try
             {
-                RequestProtocol.ReorderRecordList(Register.Configexchange.Privilege);
-            }
-            RequestProtocol.ProcessRecordList();
-            // A login counts as successful only when the password write is acknowledged and both
-            // error fields are zero.
-            IsLoggedOn = record.Acknowledge == RequestAcknowledgeState.ACKNOWLEDGE &&
-                         record.ResponseErrorBase == 0 && record.ResponseErrorReason == 0;
-            _password = password;
-
-            if (IsLoggedOn)
-            {
-                _logger.Info($"Slot:{Slot} - Successful logged in to meter");
-                StartKeepSession();
-                if(_configuration != null && !_configuration.ProductionMode) {
-                    IsDevelopmentUsage = true;
+                PrivilegeCommandToMeter(8, runImmediately);
+                var record = LoginCommandToMeter(password, runImmediately);
+                // When the writes were only queued, the privilege record is moved ahead so that it is
+                // sent before the password write.
+                if (!runImmediately)
+                {
+                    RequestProtocol.ReorderRecordList(Register.Configexchange.Privilege);
                 }
-                ReadMeterFirmwareAndAssignRegisters();
-            }
-            else
-            {
-                _logger.Warn($"Slot:{Slot} - Login to meter failed");
-            }
+                RequestProtocol.ProcessRecordList();
+                // A login counts as successful only when the password write is acknowledged and both
+                // error fields are zero.
+                IsLoggedOn = record.Acknowledge == RequestAcknowledgeState.ACKNOWLEDGE &&
+                             record.ResponseErrorBase == 0 && record.ResponseErrorReason == 0;
+                _password = password;
 
-            CommunicationConfig.RequestRetries = oldRetryValue;
-            return IsLoggedOn;
+                if (IsLoggedOn)
+                {
+                    _logger.Info($"Slot:{Slot} - Successful logged in to meter");
+                    StartKeepSession();
+                    if(_configuration != null && !_configuration.ProductionMode) {
+                        IsDevelopmentUsage = true;
+                    }
+                    ReadMeterFirmwareAndAssignRegisters();
+                }
+                else
+                {
+                    _logger.Warn($"Slot:{Slot} - Login to meter failed");
+                }
+                return IsLoggedOn;
+            }
+            finally
+            {
+                CommunicationConfig.RequestRetries = oldRetryValue;
+            }
         }
 
         public static string BuildFwVersionString(byte msb, byte lsb)
@@ -1057,9 +1062,9 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore
         public bool HasAlarms(Alarm alarmToCheck)
         {
             var alarms = GetAlarms();
-            // HasFlag is true only when every requested bit is set. A combined mask such as REBOOT
-            // | EMPTY_PIPE therefore needs both alarms active, not just one of them.
-            return alarms.HasFlag(alarmToCheck);
+            // True when any of the requested alarms is active, so REBOOT | EMPTY_PIPE asks for
+            // either of them.
+            return (alarms & alarmToCheck) != 0;
         }
 
         public Alarm GetAlarms()
@@ -1357,6 +1362,7 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore
 
             RequestProtocol?.Dispose();
             StreamingProtocol?.Dispose();
+            _listOfIMeasurement.ForEach(m => m.Dispose());
             _logger.Trace($"Slot:{Slot} - Dispose is finished");
         }
 
@@ -1756,7 +1762,8 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore
         public void StartMeasurement()
         {
             // Every start builds fresh measurements: one main flow record on channel 0, plus
-            // calibration channels 1 to 3.
+            // calibration channels 1 to 3. The earlier ones are disposed, which stops their timers.
+            _listOfIMeasurement.ForEach(m => m.Dispose());
             _listOfIMeasurement = new List<IMeasurement>()
             {
                 new BaseMeasurement(Slot, typeof(FlowTestRecord), IntermediateUpdateTimeS)
@@ -1901,8 +1908,7 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore
 
             if (onlyChannelNr != null)
             {
-                // First throws when no measurement has this channel; the null check that follows
-                // is never reached.
+                // A channel that no measurement has counts as IDLE.
                 var onlyChannel = _listOfIMeasurement.FirstOrDefault(f => f.GetChannel() == onlyChannelNr);
                 if (onlyChannel == null)
                 {

@@ -71,6 +71,7 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore
             if (this._currentGenesis == null) return false;
             if (_pcbIdPostUpdate == _currentGenesis.PcbId) return false; // We just backup if PCB ID has changed
             _pcbIdPostUpdate = _currentGenesis.PcbId;
+            _registersPostUpdate.MeterRegisterDic.Clear();
             if (_pcbIdPreUpdate != _pcbIdPostUpdate)
             {
                 _registersPreUpdate.MeterRegisterDic.Clear();
@@ -105,6 +106,7 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore
             _pcbIdPreUpdate = _currentGenesis.PcbId;
 
             MeterRegisters regs = _currentGenesis.GetConfigRegistersDefinitions();
+            _registersPreUpdate.MeterRegisterDic.Clear();
             _restoreRegNames.Clear();
             _logRegNames.Clear();
 
@@ -144,6 +146,9 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore
             _currentGenesis.ReLogin();
             if (_currentGenesis.IsLoggedOn == false)
                 return false;
+
+            // A register that cannot be read makes the whole set fail; the others are still read.
+            var success = true;
 
             foreach (string registerName in registerNames)
             {
@@ -192,12 +197,12 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore
                 }
                 catch (Exception)
                 {
-                    // ign
+                    success = false;
                 }
             }
 
             _currentGenesis.Logout();
-            return true;
+            return success;
         }
     }
 }

@@ -25,6 +25,9 @@ namespace Jaltelio.Common.Metrology.Measurements
         public IMeasurementRecord IntermediateRecord;
         private double _accuDutOverflowVolumeCm;
         private double _accuDutOverflowTimeS;
+        private double _lastDutOverflowVolumeCm;
+        private double _lastDutOverflowTimeS;
+        private readonly Timer _timer;
         public readonly NLog.ILogger LoggerMeasurement;
         public readonly int Slot;
         private readonly int _channel;
@@ -66,11 +69,11 @@ namespace Jaltelio.Common.Metrology.Measurements
         public BaseMeasurement(int slot, Type measurementRecordType, int intermediateUpdateTimeS, int channel = 0)
         {
             // The interval is in milliseconds, so intermediateUpdateTimeS 10 gives 10000. The
-            // timer runs from construction and is never stopped here, so ticks reach every state
-            // and are filtered by the state check.
-            var timer = new System.Timers.Timer(intermediateUpdateTimeS * 1000);
-            timer.Start();
-            timer.Elapsed += RequestIntermediateRecordByTimer;
+            // timer runs from construction until Dispose, so ticks reach every state and are
+            // filtered by the state check.
+            _timer = new System.Timers.Timer(intermediateUpdateTimeS * 1000);
+            _timer.Start();
+            _timer.Elapsed += RequestIntermediateRecordByTimer;
             
             Slot = slot;
             _channel = channel;
@@ -119,12 +122,15 @@ namespace Jaltelio.Common.Metrology.Measurements
             _last2IntermediateRecord = null;
             _accuDutOverflowVolumeCm = 0;
             _accuDutOverflowTimeS = 0;
+            _lastDutOverflowVolumeCm = 0;
+            _lastDutOverflowTimeS = 0;
             // NotStarted passes both setter guards, so Clear always resets the state.
             MeasurementState = MeasurementStates.NotStarted;
         }
 
         public void Dispose()
         {
+            _timer.Dispose();
             Clear();
         }
 
@@ -134,10 +140,9 @@ namespace Jaltelio.Common.Metrology.Measurements
         /// </summary>
         public MeasurementResults GetShortTermMeasurementResult(double? refVolumeCm = null, double? refTimeS = null)
         {
-            // Overflow totals accumulated over the whole run are applied here even though the span
-            // covers only the last two records.
+            // Only the rollover found between these two records is applied.
             if (_last2IntermediateRecord == null || _lastIntermediateRecord == null) throw new ApplicationException("Measurement records missing");
-            return new MeasurementResults(_last2IntermediateRecord, _lastIntermediateRecord, _accuDutOverflowVolumeCm, _accuDutOverflowTimeS, refVolumeCm, refTimeS, _channel);
+            return new MeasurementResults(_last2IntermediateRecord, _lastIntermediateRecord, _lastDutOverflowVolumeCm, _lastDutOverflowTimeS, refVolumeCm, refTimeS, _channel);
         }
         public MeasurementResults GetIntermediateMeasurementResult(double? refVolumeCm = null, double? refTimeS = null)
         {
@@ -157,6 +162,8 @@ namespace Jaltelio.Common.Metrology.Measurements
         private void CheckForOverFlowVolumeAndTime()
         {
             if (IntermediateRecord == null || _lastIntermediateRecord == null) return;
+            var accuVolumeBefore = _accuDutOverflowVolumeCm;
+            var accuTimeBefore = _accuDutOverflowTimeS;
             var overflowVolume = IntermediateRecord.GetOverflowVolumeCm();
         
             var currentVolumeQm = IntermediateRecord.GetVolumeCm();
@@ -188,6 +195,8 @@ namespace Jaltelio.Common.Metrology.Measurements
             {
                 _accuDutOverflowTimeS += overflowTime;
             }
+            _lastDutOverflowVolumeCm = _accuDutOverflowVolumeCm - accuVolumeBefore;
+            _lastDutOverflowTimeS = _accuDutOverflowTimeS - accuTimeBefore;
             _last2IntermediateRecord = _lastIntermediateRecord;
             _lastIntermediateRecord = IntermediateRecord;
         }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisConfig;
+using Jaltelio.Common.Hardware.WaterMeter.Genesis.DataPackages.MeasurementRecords;
 using Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore;
 using Jaltelio.Common.Hardware.WaterMeter.WaterMeterCore;
 using Jaltelio.Common.Hardware.WaterMeter.WaterMeterCore.Consts;
@@ -107,6 +108,68 @@ namespace Jaltelio.Common.Tests
             finally
             {
                 meter.Dispose();
+            }
+        }
+
+        private static FlowTestRecord Record(double volumeCm, double timeS, CommonCore.Consts.SyncMarkRecord mark = default) =>
+            new FlowTestRecord { VolumeCm = volumeCm, OverflowVolumeCm = 1000, TimeS = timeS, OverflowTimeS = 65536, SyncMarkRecord = mark };
+
+        [Fact]
+        public void ShortTermResultLeavesOutAnEarlierRollover()
+        {
+            using (var measurement = new BaseMeasurement(1, typeof(FlowTestRecord), 1000))
+            {
+                measurement.StartMeasurement();
+                measurement.AddData(Record(990, 10, CommonCore.Consts.SyncMarkRecord.SyncMarkStart));
+                measurement.RequestIntermediateRecord();
+                measurement.AddData(Record(10, 20));
+                measurement.RequestIntermediateRecord();
+                measurement.AddData(Record(30, 30));
+                Assert.Equal(40, measurement.GetIntermediateMeasurementResult().DutVolumeCm, 9);
+                var shortTerm = measurement.GetShortTermMeasurementResult();
+                Assert.Equal(20, shortTerm.DutVolumeCm, 9);
+                Assert.Equal(10, shortTerm.DutTimeS, 9);
+            }
+        }
+
+        [Fact]
+        public void FailedLoginKeepsTheRequestRetries()
+        {
+            var meter = new GenesisMeter(1, null, new PortConfig { PortName = "not-a-port" });
+            try
+            {
+                var retries = CommunicationConfig.RequestRetries;
+                Assert.ThrowsAny<Exception>(() => meter.Login(""));
+                Assert.Equal(retries, CommunicationConfig.RequestRetries);
+            }
+            finally
+            {
+                meter.Dispose();
+            }
+        }
+
+        [Fact]
+        public void SettingsAreSavedWhereNoGenesisFolderIsYet()
+        {
+            var appData = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "NoGenesis" + Guid.NewGuid().ToString("N"));
+            var before = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+            System.IO.Directory.CreateDirectory(appData);
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", appData);
+            try
+            {
+                var genesis = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Genesis");
+                new SirtConfig { SirtBoxNo = 3 }.Update();
+                new ProcessConfig { UseMinMaxCheck = true }.Update();
+                Assert.True(System.IO.File.Exists(System.IO.Path.Combine(genesis, "SirtConfig.json")));
+                Assert.True(System.IO.File.Exists(System.IO.Path.Combine(genesis, "MeterConfig.json")));
+                Assert.True(System.IO.File.Exists("SirtConfig.json"));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", before);
+                System.IO.Directory.Delete(appData, true);
+                System.IO.File.Delete("SirtConfig.json");
+                System.IO.File.Delete("MeterConfig.json");
             }
         }
     }

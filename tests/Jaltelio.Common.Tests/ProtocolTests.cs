@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Jaltelio.Common.Hardware.Interfaces.Ports.PortCore.EventArguments;
+using Jaltelio.Common.Hardware.Interfaces.Ports.SerialPorts;
 using Jaltelio.Common.Hardware.Interfaces.Protocols.TransmitProtocol;
 using Jaltelio.Common.Hardware.WaterMeter.Genesis.Protocols.RequestProtocol;
 using Jaltelio.Common.Hardware.WaterMeter.Genesis.Protocols.RequestProtocol.Consts;
@@ -15,8 +16,8 @@ namespace Jaltelio.Common.Tests
         private static readonly RegisterDefinition SampleRate = new RegisterDefinition
             { AppName = "GENESISFLOW", RegisterName = "SampleRate", AppAddress = 3, RegAddressInApp = 27, DataType = typeof(byte) };
 
-        /// <summary>Answers every request the protocol sends with the given reason, base and data.</summary>
-        private static RequestAcknowledgeState Exchange(byte[] replyAfterCommand, out RequestRecord record, out byte[] update)
+        /// <summary>Answers every request the protocol sends with the given reason, base and data (or with the given reply command).</summary>
+        private static RequestAcknowledgeState Exchange(byte[] replyAfterCommand, out RequestRecord record, out byte[] update, bool withRegister = true, byte? replyCommand = null)
         {
             var transmit = new UartTransmitProtocol("test");
             byte[] updated = null;
@@ -28,10 +29,10 @@ namespace Jaltelio.Common.Tests
                     protocol.OnRecordReadyToSend += (s, e) =>
                     {
                         var request = transmit.DecodeDataForLogicLayer("test", (List<byte>)e.GetData(), false);
-                        var reply = transmit.DecodeDataForPhysicalLayer("test", (byte)(request[0] + 1), replyAfterCommand, false);
+                        var reply = transmit.DecodeDataForPhysicalLayer("test", replyCommand ?? (byte)(request[0] + 1), replyAfterCommand, false);
                         protocol.FillDecodingBuffer(new ListBytePortDataEventArgs(reply));
                     };
-                record = protocol.CommandToMeter(Commands.ReadData, SampleRate);
+                record = protocol.CommandToMeter(Commands.ReadData, withRegister ? SampleRate : null);
                 var state = protocol.ProcessRecordList();
                 update = updated;
                 return state;
@@ -56,6 +57,27 @@ namespace Jaltelio.Common.Tests
             Assert.Null(update);
             Assert.Equal(RequestAcknowledgeState.AuthorizationRequired, Exchange(new byte[] { 1, 4, 0, 0, 0, 0 }, out _, out _));
             Assert.Equal(RequestAcknowledgeState.NoResponse, Exchange(null, out _, out _));
+        }
+
+        [Fact]
+        public void ReplyWithoutRegisterAndRepeatedWakeupsEndTheRequest()
+        {
+            // a command sent without a register is answered
+            Assert.Equal(RequestAcknowledgeState.Ok, Exchange(new byte[] { 0, 0, 1, 0, 0, 0 }, out _, out var update, withRegister: false));
+            Assert.Null(update);
+            // a line that answers every send with a wake-up frame uses up the retries
+            var wakeups = System.Threading.Tasks.Task.Run(() => Exchange(new byte[] { 0xFF, 0xFF }, out _, out _, replyCommand: 0x00));
+            Assert.True(wakeups.Wait(15000));
+            Assert.Equal(RequestAcknowledgeState.WakeupMessage, wakeups.Result);
+        }
+
+        [Fact]
+        public void RfidPortFailsDataShorterThanOneChunk()
+        {
+            var settings = new RfidTransmitProtocol("t").GetTransmitPortSettings();
+            var port = new RfidSerialPort("rfid test", new System.IO.Ports.SerialPort(), settings);
+            port.SendDataViaRfid(new byte[] { 1, 2, 3 });
+            Assert.Equal(RfidRxState.CommunicationFailed, port.RfidCommStateMachine());
         }
 
         [Fact]
@@ -105,6 +127,13 @@ namespace Jaltelio.Common.Tests
             var dropping = new StreamingDecoder();
             Assert.False(dropping.DecodeMsg("@f 000F4240 00010000 E6E9"));
             Assert.Null(dropping.DataFlowTest);
+
+            // a record already handed out keeps its values when a later line of its type fails
+            var published = new StreamingDecoder();
+            Assert.True(published.DecodeMsg("@g 0 1 00001000 00000400 40000000 400 1999 01000000 01000000 80 80 A00 7 00010000 41FE"));
+            var first = published.DataCalib;
+            Assert.False(published.DecodeMsg("@g 0 1 00001000 00000400 40000000 400 1999 01000000 01000000 80 80 A00 7 00010000 41FF"));
+            Assert.True(first.IsValid);
 
             var keeping = new StreamingDecoder(false);
             Assert.False(keeping.DecodeMsg("@f 000F4240 00010000 E6E9"));

@@ -27,6 +27,43 @@ namespace Jaltelio.Common.Tests
         }
 
         [Fact]
+        public void ReaderKeepsTheNewestDetailAndTheEntriesAfterABadOne()
+        {
+            var file = System.IO.Path.GetTempFileName();
+            System.IO.File.WriteAllText(file, @"{ ""comment"": ""register map"",
+  ""GENESISFLOW"": { ""id"": 3, ""registers"": {
+    ""SampleRate"": { ""id"": 27, ""details"": [
+      { ""privilege"": { ""lvl8"": ""RW"" }, ""type"": ""uint8_t"", ""description"": ""old"", ""version"": { ""first"": 1, ""last"": 1 } },
+      { ""privilege"": { ""lvl8"": ""RW"" }, ""type"": ""uint8_t"", ""version"": { ""first"": 2, ""last"": 2 }, ""values"": [ { ""default"": 4, ""minimum"": 1, ""maximum"": 40 } ] } ] } } } }");
+            try
+            {
+                var reader = new GenesisConfigurationReader(file);
+                Assert.Contains(reader.ConfigApplicationDefinitions, a => a.AppName == "GENESISFLOW");
+                var sampleRate = Assert.Single(reader.ConfigRegistersDefinitions.Cast<RegisterDefinition>());
+                Assert.Equal(2, sampleRate.RegisterDetail.Version.Last);
+                Assert.Equal(4, sampleRate.Default);
+                Assert.Equal(40, sampleRate.Maximum);
+            }
+            finally
+            {
+                System.IO.File.Delete(file);
+            }
+        }
+
+        [Fact]
+        public void RegisterValuesAreFoundInAnyCaseAndLeftAsGiven()
+        {
+            var registers = new MeterRegisters();
+            var sampleRate = new RegisterDefinition { AppName = "GENESISFLOW", RegisterName = "SampleRate", AppAddress = 3, RegAddressInApp = 27, DataType = typeof(byte) };
+            registers.AddRegistersDefinitions(new System.Collections.Generic.List<Jaltelio.Common.Hardware.WaterMeter.WaterMeterRegisters.IRegister> { sampleRate });
+            registers.Set(sampleRate, new byte[] { 10, 0, 0, 0 });
+            Assert.Equal(new byte[] { 10, 0, 0, 0 }, registers.Get("genesisflow_samplerate"));
+            var raw = new byte[] { 0xFF, 0x01 };
+            Assert.Equal((sbyte)-1, RegisterConverter.ConvertTo<sbyte>(raw));
+            Assert.Equal(new byte[] { 0xFF, 0x01 }, raw);
+        }
+
+        [Fact]
         public void ConverterGoesBetweenTextValueAndBytes()
         {
             Assert.Equal(new byte[] { 0x09, 0x3D }, RegisterConverter.ConvertFrom((ushort)15625));
