@@ -16,7 +16,7 @@ namespace Jaltelio.Common.Logic.RelatePcb
         {
             string result = string.Empty;
 
-            HttpWebResponse res = (HttpWebResponse)WebRequest.Create($"{baseUrl}GetPcbId?SerialNumber={serialNumber}").GetResponse();
+            using HttpWebResponse res = (HttpWebResponse)WebRequest.Create($"{baseUrl}GetPcbId?SerialNumber={serialNumber}").GetResponse();
 
             if (res.StatusCode != HttpStatusCode.OK)
                 return result;
@@ -39,7 +39,7 @@ namespace Jaltelio.Common.Logic.RelatePcb
             if (string.IsNullOrEmpty(pcbId))
                 return result;
 
-            HttpWebResponse res = (HttpWebResponse)WebRequest.Create($"{baseUrl}GetSerialNumber?PcbId={pcbId}").GetResponse();
+            using HttpWebResponse res = (HttpWebResponse)WebRequest.Create($"{baseUrl}GetSerialNumber?PcbId={pcbId}").GetResponse();
 
             if (res.StatusCode != HttpStatusCode.OK)
                 return result;

@@ -48,13 +48,13 @@ namespace Jaltelio.Common.Utils.Crc16Ccitt
         public static ushort CalculateMsb1021(byte[] data, int start = 0, int length = 0) // 4.9.3, 4.9.4 
         {
             var count = data.Length;
-            // A length of zero or less, or one larger than the array, is replaced by the array
-            // length.
-            if (length <= 0 || length > count) length = count;
+            // A length of zero or less, or one reaching past the array, is replaced by the rest of
+            // the array from start.
+            if (length <= 0 || start + length > count) length = count - start;
 
             var crcValue = CrcSeedFfff;
 
-            for (var i = start; i < length; i++)
+            for (var i = start; i < start + length; i++)
             {
                 // Moves the data byte into the high half so its top bit lines up with register bit
                 // 15.

@@ -183,6 +183,7 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisFile
         public bool ReadMeterFile(string fileName, out List<byte> readBackData, int readBackCount)
         {
             ProcessedBytesCtr = 0;
+            _overallBytesCtr = readBackCount;
             OnProcessUpdate?.Invoke(this, new ProcessExecEventArgs("",
                                                                      0,
                                                                      null));
@@ -225,6 +226,7 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisFile
             success &= CloseMeterFile();
 
             ProcessedBytesCtr = 0;
+            _overallBytesCtr = 0;
             OnProcessUpdate?.Invoke(this, new ProcessExecEventArgs("",
                                                                      0,
                                                                      null));
@@ -297,7 +299,8 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisFile
                     success &= (fileSize - 1) == ReadFilePointerOffset();
                 }
 
-                if (success && !_stopProcess) // start upload
+                // A size of 0 leaves the new file empty; otherwise one byte is written at its end.
+                if (success && !_stopProcess && fileSize > 0) // start upload
                 {
                     _currentGenesis.TransmitProtocol.SetResponseTimeout(_fileWriteTimeOutMs);
 
@@ -339,6 +342,7 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisFile
             if (!OpenMeterFile(fileName, StrOpenFileReadOnlyMode))
                 return false;
 
+            CloseMeterFile();
             return true;
         }
 
@@ -358,12 +362,12 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisFile
             _currentGenesis.TransmitProtocol.SetResponseTimeout(ExtendedFileIoTimeoutMs);
 
             GenesisConfig.CommunicationConfig.RequestRetries = 0;
-            _currentGenesis.WriteRegister(Register.Configexchange.FileRemove, fileName, true, true);  // uses as "dataBytes": "0\file" (complete path including "0\")!
+            var success = _currentGenesis.WriteRegister(Register.Configexchange.FileRemove, fileName, true, true);  // uses as "dataBytes": "0\file" (complete path including "0\")!
 
             _currentGenesis.TransmitProtocol.SetDefaultResponseTimeout();
 
             GenesisConfig.CommunicationConfig.RequestRetries = CommandWriteRetries; // restore setting
-            return true;
+            return success;
         }
 
         /// <summary>
@@ -484,6 +488,7 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisFile
 
             GenesisConfig.CommunicationConfig.RequestRetries = 0;
             var success = _currentGenesis.WriteRegister(Register.Configexchange.FileClose, _filePointer, true);
+            _filePointer = 0; // the handle is not used again after its close
 
             if (success)
             {

@@ -173,7 +173,7 @@ namespace PelmeZa
                 }
             }
 
-            StreamReader sr = new System.IO.StreamReader(fn);
+            using StreamReader sr = new System.IO.StreamReader(fn);
             SlotConfig[] conf = JsonConvert.DeserializeObject<SlotConfig[]>(sr.ReadToEnd());
 
             for (int i = 0; i < conf.Length; ++i)
@@ -252,6 +252,7 @@ namespace PelmeZa
             {
                 _logger.Fatal(ex);
                 System.Windows.Forms.MessageBox.Show("FATAL " + ex.Message);
+                pollingAction = DataPackage.PollingAction.IsOnError;
             }
         }
 

@@ -60,7 +60,7 @@ namespace PelmeZa
         /// This maps slot to calibration outcome. It is filled only for adjustments in request
         /// mode, and btnOk_Click updates it.
         /// </summary>
-        private Dictionary<int, Enums.LegacyCalibrationResult> CalibrationIsDone = new Dictionary<int, Enums.LegacyCalibrationResult>();
+        private ConcurrentDictionary<int, Enums.LegacyCalibrationResult> CalibrationIsDone = new ConcurrentDictionary<int, Enums.LegacyCalibrationResult>();
         private GenesisMeter.Alarm TestBenchReleAlarms = default(GenesisMeter.Alarm);
         /// <summary>
         /// Both alarm maps are keyed by slot and are renewed in PrepareMeters.
@@ -774,17 +774,17 @@ namespace PelmeZa
                                     //its the basic display code which was writen after "end of sw test" code aka 0xFF FF FF 00
                                     string hexRepsentation = Jaltelio.Common.Utils.ByteArrayStyle.ByteStyler.ToString(DisplaysCodes);
                                     // The first two hex characters are the first byte of the
-                                    // register. Anything other than FF selects 0xFF55.
-                                    if (hexRepsentation.Substring(0, 2) != "FF")
+                                    // register. FF, the basic code, selects 0xFF55.
+                                    if (hexRepsentation.Substring(0, 2) == "FF")
                                     {
-                                        //if its an hardware error code.
+                                        //if its the basic display code.
                                         displaycode = (MeterConsts.DisplayCodes)0xFF55;
                                     }
                                     else
                                     {
                                         //in case of hardware error code. write Log, continue.
                                         ((GenesisMeter)g).WriteLog("meter not active because display code has an error on code:"  + hexRepsentation);
-                                        // With FF in the first byte, no display code is written.
+                                        // With any other first byte, no display code is written.
                                         // Only the log entry records the slot.
                                         return;
                                     }
@@ -883,14 +883,14 @@ namespace PelmeZa
                 {
                     // The grid and labels are built before meters are walked, because
                     // AddMeterToGrid writes into the fresh table.
-                    initAction(meterDn, refPulseValence, predictedQFlow, predictedTs, refError, isFlyingStartStop);
+                    initAction(meterDn, refPulseValence, predictedQFlow, predictedTs, refError, IsFlyingStartStop);
                     _isAdjustment = isAdjustment;
                     List<Task> taskList = new List<Task>();
                     if (isAdjustment)
                     {
                         // The calibration state is reset only for an adjustment. A plain
                         // measurement keeps the last results for GetCalibrationResult.
-                        CalibrationIsDone = new Dictionary<int, Enums.LegacyCalibrationResult>();
+                        CalibrationIsDone = new ConcurrentDictionary<int, Enums.LegacyCalibrationResult>();
                     }
 
                     foreach (var meter in batch.ListOfMeters)
@@ -907,7 +907,7 @@ namespace PelmeZa
                             _logger.Debug(string.Format("Add Meter To Grid {0}", meter.Slot));
                             TryInvoke(new Action(() =>
                             {
-                                AddMeterToGrid(meter.Slot, meter.SerialNumber, isFlyingStartStop);
+                                AddMeterToGrid(meter.Slot, meter.SerialNumber, IsFlyingStartStop);
                             }));
                             // In streaming mode meters are only shown. There is no login,
                             // calibration tracking or init command for them.
@@ -918,8 +918,8 @@ namespace PelmeZa
                             if (isAdjustment)
                             {
                                 // Only slots added here can later report Good, BadRetry and so on.
-                                // Add throws if the same slot appears twice.
-                                CalibrationIsDone.Add(meter.Slot, Enums.LegacyCalibrationResult.Pending);
+                                // A slot that appears twice keeps its first entry.
+                                CalibrationIsDone.TryAdd(meter.Slot, Enums.LegacyCalibrationResult.Pending);
                             }
 
                             if (!((GenesisMeter)meter).IsLoggedOn)
@@ -1020,7 +1020,7 @@ namespace PelmeZa
                         }
                         catch (Exception ex)
                         {
-
+                            _logger.Warn(ex, string.Format(" Meter {0} state or result not read", meter.Slot));
                         }
 
                         TryInvoke(new Action(() =>
@@ -1099,7 +1099,7 @@ namespace PelmeZa
                         }
                         catch (Exception ex)
                         {
-
+                            _logger.Warn(ex, string.Format(" Meter {0} state or result not read", meter.Slot));
                         }
 
                         TryInvoke(new Action(() =>
@@ -1177,9 +1177,9 @@ namespace PelmeZa
                 {
                     batch.MetersStopCalibration();
                     int retrys = 0;
-                    // The loop goes on while no meter reports Finished. It ends as soon as any one
-                    // meter finishes, or after 40 passes of 100 ms, which is about 4 s.
-                    while (batch.ListOfMeters.All(a => a.GetCalibrationState() != MeasurementConsts.MeasurementStates.Finished) && retrys < retrycount)
+                    // The loop goes on while any meter has not reported Finished. It ends when all
+                    // meters have finished, or after 40 passes of 100 ms, which is about 4 s.
+                    while (batch.ListOfMeters.Any(a => a.GetCalibrationState() != MeasurementConsts.MeasurementStates.Finished) && retrys < retrycount)
                     {
                         // Halfway through, at pass 20 (about 2 s), the stop command is sent again
                         // for meters that did not react to the first one.
@@ -1200,9 +1200,9 @@ namespace PelmeZa
                     // A null channel means the state covers all channels. Channel 0 limits it to
                     // the main channel only. The same rule is used in UpdateBatch.
                     int? onlyChnl = _checkAllChannels ? null : (int?)0;
-                    // This uses the same wait rule as the calibration branch: leave once any meter
+                    // This uses the same wait rule as the calibration branch: leave once every meter
                     // is Finished, or after 40 × 100 ms.
-                    while (batch.ListOfMeters.All(a => a.GetMeasurementState(onlyChnl) !=
+                    while (batch.ListOfMeters.Any(a => a.GetMeasurementState(onlyChnl) !=
                                                        MeasurementConsts.MeasurementStates.Finished) && retrys < retrycount)
                     {
                         // At pass 20 the stop is repeated once, about 2 s after the first one.
@@ -1508,6 +1508,7 @@ namespace PelmeZa
                 intiLableValueCollection();
                 MeterDn = meterDn;
                 RefPulseValence = refPulseValence;
+                PredictedQFlow = predictedQFlow;
                 PredictedTs = predictedTs;
                 RefError = refError;
                 currentMode = Mode.AutoRefresh;
@@ -1634,7 +1635,7 @@ namespace PelmeZa
                         double? refTimeS = null;
                         // The reference time is passed only in flying start/stop mode. Otherwise
                         // results are based on volume alone.
-                        if (isFlyingStartStop)
+                        if (IsFlyingStartStop)
                         {
                             refTimeS = RefTestTime;
                         }

@@ -401,7 +401,6 @@ namespace PelmeZa
                         RadioAdress = answerArray[2];
                         CustomerSerialNr = answerArray[3];
                         CalibrationRun = answerArray[4];
-                        CalibrationRun = answerArray[5];
                         LastTestBechState = 0;
                         bool? flowTest = null;
                         bool? preadjustment = null;
@@ -469,10 +468,10 @@ namespace PelmeZa
                 return; //if we are gust busy - do nithing.
             }
 
+            this.isBusy = true; //set busy before the worker starts, so a second Start returns above.
             //start worker, for async opration
             Task preared = new Task(() =>
             {
-                this.isBusy = true; //set busy.
                 this.changeCurrentSlotState(TaskState.SetPcbId); //re-start from init
                 this.setMeterInfo("-", null, null); //reset meter info.
                 try

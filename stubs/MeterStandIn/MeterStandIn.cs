@@ -48,6 +48,7 @@ namespace MeterStandIn
         /// <summary>The meter files, by their full name such as 0\password.</summary>
         public readonly Dictionary<string, List<byte>> Files = new Dictionary<string, List<byte>>();
         private readonly Dictionary<int, (string Name, int Position)> _openFiles = new Dictionary<int, (string, int)>();
+        public int OpenFileCount => _openFiles.Count;
         private int _readChunkLeft;
         private byte[] _catalogueEntry;
         private int _cataloguePosition;

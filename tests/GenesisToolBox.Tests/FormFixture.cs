@@ -24,6 +24,15 @@ namespace GenesisToolBox.Tests
             Service = new ServiceStandIn.ServiceStandIn("meters.json", "http://127.0.0.1:5082/");
         }
 
+        /// <summary>Writes a SerialConfig.json whose slot 1 names a port with no meter; returns its path.</summary>
+        public string WriteSerialConfig()
+        {
+            var serialConfig = Path.Combine(AppData, "Genesis", "SerialConfig.json");
+            Directory.CreateDirectory(Path.GetDirectoryName(serialConfig));
+            File.WriteAllText(serialConfig, "[{\"Slot\":1,\"Request\":{\"PortName\":\"/dev/no-meter\",\"Type\":\"Jaltelio.Common.Hardware.Interfaces.Ports.SerialPorts.UartSerialPort\"},\"Type\":0}]");
+            return serialConfig;
+        }
+
         public void Dispose()
         {
             Service.Dispose();
@@ -39,6 +48,18 @@ namespace GenesisToolBox.Tests
     {
         public static T Field<T>(this object form, string name) =>
             (T)form.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(form);
+
+        /// <summary>Pumps the message loop until the condition holds or the time is up.</summary>
+        public static bool WaitFor(Func<bool> condition, int milliseconds = 5000)
+        {
+            var watch = System.Diagnostics.Stopwatch.StartNew();
+            while (!condition() && watch.ElapsedMilliseconds < milliseconds)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(10);
+            }
+            return condition();
+        }
 
         public static void Call(this object form, string handler) =>
             form.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { form, EventArgs.Empty });

@@ -1,9 +1,9 @@
 using System;
-using System.Diagnostics;
 using System.Windows.Forms;
 using PelmeZa;
 using PelmeZa.DataPackage;
 using Xunit;
+using static GenesisToolBox.Tests.FormExtensions;
 
 namespace GenesisToolBox.Tests
 {
@@ -12,18 +12,6 @@ namespace GenesisToolBox.Tests
     {
         public PelmeZaTests(FormFixture fixture)
         {
-        }
-
-        /// <summary>Pumps the message loop until the condition holds or 5 s pass.</summary>
-        private static bool WaitFor(Func<bool> condition)
-        {
-            var watch = Stopwatch.StartNew();
-            while (!condition() && watch.ElapsedMilliseconds < 5000)
-            {
-                Application.DoEvents();
-                System.Threading.Thread.Sleep(10);
-            }
-            return condition();
         }
 
         [Fact]
@@ -96,6 +84,22 @@ namespace GenesisToolBox.Tests
         }
 
         [Fact]
+        public void BatchInitShowsTheTestPoint()
+        {
+            using (var host = new Form())
+            {
+                var batch = new ctlBatch();
+                host.Controls.Add(batch);
+                host.Show();
+                batch.Init("50", 1, 3.5, 60, 2);
+                Application.DoEvents();
+                Assert.Equal("50", batch.MeterDn);
+                Assert.Equal(3.5, batch.PredictedQFlow);
+                Assert.Equal(60, batch.PredictedTs);
+            }
+        }
+
+        [Fact]
         public void AutoDetectKeepsEachSlotsError()
         {
             using (var host = new Form())
@@ -103,7 +107,10 @@ namespace GenesisToolBox.Tests
                 var detect = new ctlAutoDetect();
                 host.Controls.Add(detect);
                 host.Show();
+                // before Init and before a search there is no serial number yet
+                Assert.Equal("", detect.GetSerialNumber(1));
                 detect.Init(2);
+                Assert.Equal("", detect.GetSerialNumber(1));
                 detect.Start();
                 Assert.True(WaitFor(() => detect.GetErrorText(2) != ""));
                 Assert.Contains("SerialConfig.json", detect.GetErrorText(1));

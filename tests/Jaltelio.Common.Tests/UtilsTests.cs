@@ -18,6 +18,7 @@ namespace Jaltelio.Common.Tests
             Assert.Equal(0x4B37, Crc.ModbusRtuLsbA001(Check));
             Assert.Equal(0x26B1, Crc.CalculateLsb0408(Check));
             Assert.Equal(Crc.CalculateMsb1021(Check, 0, 4), Crc.CalculateMsb1021(Encoding.ASCII.GetBytes("1234")));
+            Assert.Equal(Crc.CalculateMsb1021(Encoding.ASCII.GetBytes("5678")), Crc.CalculateMsb1021(Check, 4, 4));
         }
 
         [Fact]

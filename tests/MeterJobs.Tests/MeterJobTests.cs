@@ -102,6 +102,8 @@ namespace MeterJobs.Tests
                 Assert.True(meter.HasAlarms(GenesisMeter.Alarm.REBOOT | GenesisMeter.Alarm.EMPTY_PIPE));
                 meter.ResetAlarm(GenesisMeter.Alarm.REBOOT);
                 Assert.Equal(GenesisMeter.Alarm.EMPTY_PIPE, meter.GetAlarms());
+                // one of the two alarms is enough
+                Assert.True(meter.CheckStateAfterMeasurement());
                 meter.ResetAlarm(GenesisMeter.Alarm.EMPTY_PIPE);
                 Assert.Equal((GenesisMeter.Alarm)0, meter.GetAlarms());
             }
@@ -118,8 +120,15 @@ namespace MeterJobs.Tests
                 Assert.True(files.UnlockEraseWriteMeterFile("1\\app.bin"));
                 Assert.True(files.WriteMeterFile("1\\app.bin", content));
                 Assert.Equal(content, _fixture.Meter.Files["1\\app.bin"]);
+                var progress = new List<double>();
+                files.OnProcessUpdate += (s, e) => progress.Add(files.ProcessCtrPercent);
                 Assert.True(files.ReadMeterFile("1\\app.bin", out var read, content.Length));
                 Assert.Equal(content, read);
+                Assert.InRange(progress.Max(), 1, 100);
+                Assert.True(files.VerifyMeterFile("1\\app.bin", content));
+                Assert.Equal(0, _fixture.Meter.OpenFileCount);
+                Assert.True(files.CreateEmptyMeterFile("1\\app.bin"));
+                Assert.Empty(_fixture.Meter.Files["1\\app.bin"]);
                 Assert.True(files.CreateEmptyMeterFile("1\\app.bin", 20));
                 Assert.True(files.ReadMeterFileCatalog(out var catalogue, MeterFile.StrMeterDrive1, "*"));
                 Assert.Equal(new[] { "1\\app.bin" }, catalogue);
@@ -128,6 +137,8 @@ namespace MeterJobs.Tests
                 Assert.Equal(catalogue, again);
                 Assert.True(files.EraseMeterFile("1\\app.bin"));
                 Assert.False(files.ReadMeterFileCatalog(out catalogue, MeterFile.StrMeterDrive1, "*"));
+                // a file that is not there is not erased
+                Assert.False(files.EraseMeterFile("1\\app.bin"));
             }
         }
 
@@ -140,7 +151,7 @@ namespace MeterJobs.Tests
                 var meter = _fixture.Connect<GenesisMeter>(batch);
                 var firmware = Enumerable.Range(0, 103).Select(i => (byte)(i * 7)).ToArray();
                 var restorer = new RegisterRestorer(meter);
-                restorer.PreUpdateReadRegisters();
+                Assert.True(restorer.PreUpdateReadRegisters());
                 meter.ReLogin();
                 var meterFile = new MeterFile(meter);
                 meterFile.UnlockEraseWriteMeterFile("1\\fw.bin");

@@ -55,9 +55,10 @@ namespace Jaltelio.Common.Logic.ProductionOrderCore.OrderData
                 string dnString = "";
 
 
-                // Rows come newest first (ID_TEST desc), and each passing test overwrites the
-                // earlier values, so the oldest non-failing test is the one that counts.
-                foreach (DataRow drRadio in dbRadio.Select())
+                // Rows come newest first (ID_TEST desc) and are walked oldest first, so each passing
+                // test overwrites the older values and the newest non-failing test is the one
+                // that counts.
+                foreach (DataRow drRadio in dbRadio.Select().Reverse())
                 {
                     string jsonContent = drRadio["JSON"].ToString();
                     // Length and DN come from the same variables in every row; the value left
@@ -158,7 +159,7 @@ namespace Jaltelio.Common.Logic.ProductionOrderCore.OrderData
                 if (radioPramas.PowerLevel == 0 && dnString == "50" && LengthString != "200" && LengthString != "311")
                 {
 
-                    foreach (DataRow drRadio in dbRadio.Select())
+                    foreach (DataRow drRadio in dbRadio.Select().Reverse())
                     {
                         string jsonContent = drRadio["JSON"].ToString();
                         // LengthString is overwritten here, so the match below uses "-200" +

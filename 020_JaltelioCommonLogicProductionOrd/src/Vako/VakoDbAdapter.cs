@@ -36,13 +36,15 @@ namespace Jaltelio.Common.Logic.ProductionOrderCore.Vako
                     return new RawVako();
                 }
 
+                // An order item missing from the Identnr table comes back from the outer join as
+                // DBNull, which gives empty text and zero numbers.
                 return new RawVako()
                 {
                     VakoString = result.Rows[0]["VakoCode"].ToString(),
-                    VakoIdent = (int)result.Rows[0]["Identnr"],
+                    VakoIdent = result.Rows[0]["Identnr"] as int? ?? 0,
                     Type = result.Rows[0]["Typ"].ToString(),
-                    Dn = (int)result.Rows[0]["Nennweite"],
-                    Length = (int)result.Rows[0]["Baulaenge"],
+                    Dn = result.Rows[0]["Nennweite"] as int? ?? 0,
+                    Length = result.Rows[0]["Baulaenge"] as int? ?? 0,
                 };
 
              }

@@ -50,8 +50,11 @@ namespace Jaltelio.Common.Logic.ProductionOrderCore.WelnelinTestResults
                         case "20.0":
                             return new UpperLimit { Enum = DReferencePowerHigh1.The200 };
                     }
-                    // Any other string becomes Empty instead of failing, so unknown limits are
-                    // lost and rewritten as "".
+                    // An integer, as WriteJson writes it, comes back as the Integer member. Any other
+                    // string becomes Empty instead of failing, so unknown limits are lost and
+                    // rewritten as "".
+                    if (long.TryParse(value, out var integer))
+                        return new UpperLimit { Integer = integer };
                     return new UpperLimit { Enum = DReferencePowerHigh1.Empty };
             }
             throw new Exception("Cannot unmarshal type UpperLimit");
