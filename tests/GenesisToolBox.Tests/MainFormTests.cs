@@ -33,9 +33,7 @@ namespace GenesisToolBox.Tests
         [Fact]
         public void EachEnabledButtonOpensItsForm()
         {
-            var serialConfig = Path.Combine(_fixture.AppData, "Genesis", "SerialConfig.json");
-            Directory.CreateDirectory(Path.GetDirectoryName(serialConfig));
-            File.WriteAllText(serialConfig, "[{\"Slot\":1,\"Request\":{\"PortName\":\"/dev/no-meter\",\"Type\":\"Jaltelio.Common.Hardware.Interfaces.Ports.SerialPorts.UartSerialPort\"},\"Type\":0}]");
+            var serialConfig = _fixture.WriteSerialConfig();
             try
             {
                 using (var form = new FrmMainForm())

@@ -62,6 +62,11 @@ namespace GenesisToolBox.Tests
                 form.Field<TextBox>("txtHexInput").Text = "10-27-00-00";
                 form.Call("btnCalFromHEx_Click");
                 Assert.Equal(10000, form.Field<NumericUpDown>("nudSeconds").Value);
+                // seconds past the int range still give their date, and no date before 2000 is offered
+                form.Field<NumericUpDown>("nudSeconds").Value = 3000000000;
+                form.Call("btnCalDate_Click");
+                Assert.Equal(new DateTime(2095, 1, 24), form.Field<DateTimePicker>("dtpDate").Value);
+                Assert.Throws<ArgumentOutOfRangeException>(() => form.Field<DateTimePicker>("dtpDate").Value = new DateTime(1999, 12, 31));
             }
         }
 
@@ -112,6 +117,37 @@ namespace GenesisToolBox.Tests
             var parts = FrmLogSplit.SplitFile(file, 10);
             Assert.Equal(3, parts.Count);
             Assert.Equal(new[] { "line 21", "line 22", "line 23", "line 24", "line 25" }, File.ReadAllLines(Path.Combine(logs, "Test_3.log")));
+        }
+
+        [Fact]
+        public void ToolsWithoutAMeterOrBatchLeaveTheirButtonsUsable()
+        {
+            var serialConfig = _fixture.WriteSerialConfig();
+            try
+            {
+                using (var form = new FrmRegisterStore())
+                {
+                    form.ShowAnswering();
+                    form.Call("button2_Click_1");
+                    // the radio reset without a meter ends black and frees the form
+                    form.Call("button5_Click");
+                    Assert.True(FormExtensions.WaitFor(() => !form.IsBusy, 60000));
+                    Assert.Equal(System.Drawing.Color.Black, form.Field<Button>("button5").BackColor);
+                    form.Call("btnConnect_Click");
+                    Assert.True(FormExtensions.WaitFor(() => form.Field<Label>("lblState").Text.Contains("Connected"), 60000));
+                    Assert.Equal("Not Connected to PCB", form.Field<Label>("lblState").Text);
+                }
+                using (var form = new global::GenesisToolBox.FrmLegacyTestApp())
+                {
+                    form.ShowAnswering();
+                    form.Call("btnshow_Click");
+                    form.Call("btnUpdate_Click");
+                }
+            }
+            finally
+            {
+                File.Delete(serialConfig);
+            }
         }
 
         [Fact]

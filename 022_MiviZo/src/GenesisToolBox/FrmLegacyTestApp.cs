@@ -93,7 +93,7 @@ namespace GenesisToolBox
             {
                 throw new ApplicationException("Configuration file " + file + " not found ");
             }
-            var jsonFile = new StreamReader(file);
+            using var jsonFile = new StreamReader(file);
 
             // Each configured slot becomes one entry in the slot list, in file order, and starts
             // unchecked.
@@ -257,7 +257,7 @@ namespace GenesisToolBox
             {
                 timeInS = (DateTime.Now - startTime.Value).TotalSeconds;
             }
-            controlBatch.SetBatchInfos(val, timeInS, 11, 5, 0, 20, "b", false);
+            controlBatch?.SetBatchInfos(val, timeInS, 11, 5, 0, 20, "b", false);
         }
 
         private void btnMeasurementStop_Click(object sender, EventArgs e)
@@ -454,7 +454,7 @@ namespace GenesisToolBox
                 // val is treated as a per-hour rate: 90 s at 0.23 gives 90 / 3600 * 0.23 =
                 // 0.00575.
                 volume = timeInS / 3600 * val;
-                controlBatch.StartStoreCalibration(volume, timeInS);
+                controlBatch?.StartStoreCalibration(volume, timeInS);
             }
         }
 
@@ -469,14 +469,14 @@ namespace GenesisToolBox
                 int slot = 0;
                 if (int.TryParse(val.ToString(), out slot))
                 {
-                    controlBatch.AddMeter(slot.ToString() + "9991", slot);
+                    controlBatch?.AddMeter(slot.ToString() + "9991", slot);
                 }
             }
         }
 
         private void btnshow_Click(object sender, EventArgs e)
         {
-            controlBatch.ShowTest();
+            controlBatch?.ShowTest();
         }
 
         /// <summary>

@@ -108,9 +108,17 @@ namespace MiviZo.GenesisToolBox
             }
             Task t2 = new Task(new Action(() =>
             {
-                Task.WaitAll(MeterLoopList.ToArray());
-                _meterBatch.Dispose();
-                requestStop = false;
+                // The batch is released and the stop request cleared even when a meter's loop
+                // threw.
+                try
+                {
+                    Task.WaitAll(MeterLoopList.ToArray());
+                }
+                finally
+                {
+                    _meterBatch.Dispose();
+                    requestStop = false;
+                }
             }));
 
             t2.ContinueWith((a) =>
@@ -152,16 +160,16 @@ namespace MiviZo.GenesisToolBox
                 {
                     if (useStreaming)
                     {
-                        _meterBatch.MetersStartMeasurement();
-                        new AutoResetEvent(false).WaitOne(testtime / 2);
-                        _meterBatch.MetersStopMeasurement();
-                        AutoResetEvent autoResetEvent = new AutoResetEvent(false);
-                        autoResetEvent.WaitOne(testtime / 2);
+                        // Each meter's loop starts and stops its own measurement only.
+                        _currentGenesis.StartMeasurement();
+                        Thread.Sleep(testtime / 2);
+                        _currentGenesis.StopMeasurement();
+                        Thread.Sleep(testtime / 2);
                         var status = _currentGenesis.GetMeasurementState(0);
                     }
                     else
                     {
-                        new AutoResetEvent(false).WaitOne(testtime);
+                        Thread.Sleep(testtime);
                     }
                 }
                 catch (Exception ex)
@@ -275,7 +283,7 @@ namespace MiviZo.GenesisToolBox
             {
                 throw new ApplicationException("Configuration file " + ConfigFile + " not found ");
             }
-            System.IO.StreamReader responsestream = new System.IO.StreamReader(ConfigFile);
+            using System.IO.StreamReader responsestream = new System.IO.StreamReader(ConfigFile);
             var array = JsonConvert.DeserializeObject<SlotConfig[]>(responsestream.ReadToEnd());
             clbSlots.Items.Clear();
             List<int> Slots = new List<int>();

@@ -22,7 +22,6 @@ namespace MiviZo.GenesisToolBox
 
             if (result == DialogResult.OK)
             {
-                folderDlg.SelectedPath = @"Z:\TESTPC-01\2021-03-01\Pruef2000_SAMPLE HOTFIX";
                 DirectoryInfo selDir    =   new DirectoryInfo(folderDlg.SelectedPath);
                 CheckDir(selDir);
                 foreach (var item in selDir.GetDirectories())

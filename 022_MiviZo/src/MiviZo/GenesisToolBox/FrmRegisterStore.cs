@@ -151,8 +151,8 @@ namespace MiviZo.GenesisToolBox
                     .ContinueWith((a) =>
                     {
                         // The continuation runs on a pool thread, so grid and label updates go
-                        // through Invoke. Success requires every meter in the batch to be logged
-                        // on; an empty batch also gives count == Count (0 == 0).
+                        // through Invoke. Success requires a meter in the batch and every meter
+                        // in it to be logged on.
                         this.Invoke((Action)(() =>
                         {
                             int count = 0;
@@ -168,7 +168,7 @@ namespace MiviZo.GenesisToolBox
                                 }
                             }
 
-                            if (count == _meterBatch.ListOfMeters.Count)
+                            if (count > 0 && count == _meterBatch.ListOfMeters.Count)
                             {
                                 lblState.ForeColor = Color.Green;
                                 lblState.Text = "Connected to PCB " + _currentPcbId;
@@ -206,13 +206,13 @@ namespace MiviZo.GenesisToolBox
                                 registerGridView.Sort(registerGridView.Columns["isChecked"], ListSortDirection.Descending);
                                 registerGridView.Columns["RawValueFile"].Visible = false;
                                 
-                                // A new button column is added on each successful connect, so
-                                // connecting more than once adds one more history column each
-                                // time.
+                                // The history button column is added on the first successful
+                                // connect only.
                                 DataGridViewButtonColumn btnHistory = new DataGridViewButtonColumn();
                                 btnHistory.Name = "btnHistory";
                                 btnHistory.DataPropertyName = "btnHistoryText";
-                                registerGridView.Columns.AddRange(btnHistory);
+                                if (!registerGridView.Columns.Contains(btnHistory.Name))
+                                    registerGridView.Columns.AddRange(btnHistory);
                             }
                             else
                             {
@@ -311,9 +311,8 @@ namespace MiviZo.GenesisToolBox
             {
                 throw new ApplicationException("Configuration file " + filepath + " not found ");
             }
-            // The reader is not disposed, so the config file handle stays open until finalization.
             // A missing file throws out of the Load handler.
-            var config = new StreamReader(filepath);
+            using var config = new StreamReader(filepath);
 
             var slotsConfigData = config.ReadToEnd();
             var slotConfig = Newtonsoft.Json.JsonConvert.DeserializeObject<SlotConfig[]>(slotsConfigData);
@@ -940,6 +939,8 @@ namespace MiviZo.GenesisToolBox
 
         private void button2_Click_1(object sender, EventArgs e)
         {
+            if (_currentGenesis == null)
+                return;
             _currentGenesis_WriteRegister("GENESISFLOW_SealDisplay", new byte[] { 0, 0, 0, 0 }.Reverse().ToArray(), true, true);
             _currentGenesis_WriteRegister("CUSTOMER_Locale", new byte[] { 0, 0, 0, 0xD0 }.Reverse().ToArray(), true, true);
             _currentGenesis_WriteRegister("METROLOGYASST_PulseWeight", new byte[] { 0, 0, 0x3, 0xE8 }.Reverse().ToArray(), true, true);
@@ -1293,9 +1294,9 @@ namespace MiviZo.GenesisToolBox
                     })
                     .ContinueWith((Task<Color> antecedent) =>
                     {
-                        // This continuation is not marshalled to the UI thread, unlike the one in
-                        // btnConnect_Click.
-                        button5.BackColor = antecedent.Result;
+                        // This continuation runs on a pool thread, so the colour goes through
+                        // Invoke; a store that throws, or no meter, shows black too.
+                        this.Invoke((Action)(() => button5.BackColor = antecedent.IsFaulted ? Color.Black : antecedent.Result));
                         SetBusy(false, "");
                     });
                 }
@@ -1347,7 +1348,7 @@ namespace MiviZo.GenesisToolBox
                     })
                     .ContinueWith((Task<Color> antecedent) =>
                     {
-                        button7.BackColor = antecedent.Result;
+                        this.Invoke((Action)(() => button7.BackColor = antecedent.IsFaulted ? Color.Black : antecedent.Result));
                         SetBusy(false, "");
                     });
                 }

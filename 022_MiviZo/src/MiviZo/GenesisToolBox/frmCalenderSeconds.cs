@@ -41,7 +41,7 @@ namespace MiviZo.GenesisToolBox
             date = date.AddHours((double) ((int) this.nudHour.Value));
             date = date.AddMinutes((double) ((int) this.nudMinute.Value));
             TimeSpan span = (TimeSpan) (date - new DateTime(2000, 1, 1));
-            this.nudSeconds.Value = (int) span.TotalSeconds;
+            this.nudSeconds.Value = (long) span.TotalSeconds;
         }
 
         /// <summary>
@@ -51,7 +51,7 @@ namespace MiviZo.GenesisToolBox
         private void btnCalDate_Click(object sender, EventArgs e)
         {
             DateTime time = new DateTime(2000, 1, 1);
-            time = time.AddSeconds((double) ((int) this.nudSeconds.Value));
+            time = time.AddSeconds((double) this.nudSeconds.Value);
             this.dtpDate.Value = time.Date;
             this.nudHour.Value = time.Hour;
             this.nudMinute.Value = time.Minute;
@@ -81,7 +81,7 @@ namespace MiviZo.GenesisToolBox
             {
                 // Bad hex text or fewer than four bytes ends up here, and the seconds field then
                 // keeps its previous value.
-                Console.WriteLine(exception);
+                MessageBox.Show(exception.Message);
             }
         }
 
@@ -112,6 +112,7 @@ namespace MiviZo.GenesisToolBox
             this.nudSeconds.BeginInit();
             base.SuspendLayout();
             this.dtpDate.Location = new Point(12, 0x87);
+            this.dtpDate.MinDate = new DateTime(2000, 1, 1); // calendar seconds count from here
             this.dtpDate.Name = "dtpDate";
             this.dtpDate.Size = new Size(0xdd, 20);
             this.dtpDate.TabIndex = 0;
