@@ -61,7 +61,7 @@ namespace PelmeZa
         /// </summary>
         public string GetErrorText(int Slot)
         {
-            var index = slots == null ? -1 : getSlotIndex(Slot);
+            var index = getSlotIndex(Slot);
             if (index == -1 || exs == null || exs.Length <= index || exs[index] == null)
                 return String.Empty;
             return exs[index].Message;
@@ -71,7 +71,7 @@ namespace PelmeZa
         {
             // Slots that are unknown, that have not been searched yet or that have no mapped
             // serial number all give String.Empty, never null.
-            var index = slots == null ? -1 : getSlotIndex(Slot);
+            var index = getSlotIndex(Slot);
             if (index == -1 || slotSerialNumbers == null || slotSerialNumbers.Length <= index || slotSerialNumbers[index] == null)
             {
                 _logger.Info($"GetSerialNumber for slot {Slot} return Empty");
@@ -170,6 +170,9 @@ namespace PelmeZa
         /// <returns>array index</returns>
         private int getSlotIndex(int Slot)
         {
+            // Before Init no slot is known.
+            if (slots == null)
+                return -1;
             int i = 0;
             foreach (var item in slots)
             {
