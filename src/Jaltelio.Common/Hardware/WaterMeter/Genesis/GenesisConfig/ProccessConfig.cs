@@ -30,9 +30,8 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisConfig
             string path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Genesis", file);
             if (!System.IO.File.Exists(path))
             {
-                // Path.Combine with one argument returns it unchanged, so this checks the name as
-                // given, relative to the working folder unless it is absolute.
-                path = Path.Combine(file);
+                // This checks the name as given, relative to the working folder unless it is absolute.
+                path = file;
                 if (!System.IO.File.Exists(path))
                 {
                     UseRegisterWatchService = false;
@@ -63,7 +62,7 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisConfig
             // file is written or created at the bare path.
             if (!System.IO.File.Exists(path))
             {
-                path = Path.Combine(file);
+                path = file;
             }
             System.IO.File.WriteAllText(path, JsonConvert.SerializeObject(this));
         }

@@ -22,9 +22,7 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisConfig
             // depends on where the process was started.
             if (!System.IO.File.Exists(configFilePath) )
             {
-                configFilePath = Path.Combine(new[] {
-                        "SirtConfig.json"
-                    });
+                configFilePath = "SirtConfig.json";
                 if (!System.IO.File.Exists(configFilePath))
                 {
                     // With neither file present, every setting is cleared to null and false is

@@ -24,9 +24,7 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisConfig
             string configFilePath = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData), "Genesis", "MeterConfig.json");
             if (!System.IO.File.Exists(configFilePath) )
             {
-                 configFilePath = Path.Combine(new[] {
-                        "MeterConfig.json"
-                    });
+                 configFilePath = "MeterConfig.json";
                  if ( !System.IO.File.Exists(configFilePath))
                  {
                     // When no file exists, only these four options get defaults. The service

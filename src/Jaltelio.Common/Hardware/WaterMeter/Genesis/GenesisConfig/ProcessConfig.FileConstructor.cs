@@ -30,7 +30,7 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisConfig
             var filePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), @"Genesis", file);
             if (!File.Exists(filePath))
             {
-                filePath = Path.Combine(file);
+                filePath = file;
                 if (!File.Exists(filePath))
                 {
                     // When neither path exists, the remaining properties keep their type defaults,
@@ -65,7 +65,7 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisConfig
         {
             var filePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), @"Genesis", file);
             if (!File.Exists(filePath))
-                filePath = Path.Combine(file);
+                filePath = file;
             File.WriteAllText(filePath, JsonConvert.SerializeObject(this));
         }
     }
