@@ -74,7 +74,7 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.Protocols.RequestProtocol
         /// </summary>
         public readonly ushort SkipRetryErrorCode;
 
-        public RequestRecord(byte command, List<byte> requestProtocolData=null, List<byte> encodedRequestData = null,int responseTimeoutMs =100, RegisterDefinition register = null, bool hideDataInLog = false, ushort skipRetryErrorCode = 4)
+        public RequestRecord(byte command, List<byte> requestProtocolData=null, List<byte> encodedRequestData = null,int responseTimeoutMs =100, RegisterDefinition register = null, bool hideDataInLog = false, ushort skipRetryErrorCode = CommunicationConfig.SkipRetryErrorCode)
         {
             ResponseCommand = (byte)(command + 0x01);
             Register = register;
@@ -251,7 +251,7 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.Protocols.RequestProtocol
         /// frame, takes the response timeout from its port settings and enqueues the record without
         /// sending it.
         /// </summary>
-        private RequestRecord AddRecordToSendFifo(byte cmd, byte[] payload, RegisterDefinition register = null, bool hideDataInLog = false, ushort skipRetryErrorCode = 4)
+        private RequestRecord AddRecordToSendFifo(byte cmd, byte[] payload, RegisterDefinition register = null, bool hideDataInLog = false, ushort skipRetryErrorCode = CommunicationConfig.SkipRetryErrorCode)
         {
 
             var requestList = new List<byte>
@@ -278,7 +278,7 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.Protocols.RequestProtocol
         /// the caller's ident. Because 0xFF plus one wraps, the record expects a reply whose
         /// command byte is 0x00.
         /// </summary>
-        public RequestRecord AddRecordToSendFifoUI1236(string ident, byte[] payload, RegisterDefinition register = null, bool hideDataInLog = false, ushort skipRetryErrorCode = 4)
+        public RequestRecord AddRecordToSendFifoUI1236(string ident, byte[] payload, RegisterDefinition register = null, bool hideDataInLog = false, ushort skipRetryErrorCode = CommunicationConfig.SkipRetryErrorCode)
         {
 
             var requestList = new List<byte>
@@ -452,7 +452,7 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.Protocols.RequestProtocol
         /// address bytes swapped, a 2-byte unit count for Multiple commands, then the data padded
         /// to 4-byte units. Without a register, only the command byte is sent.
         /// </summary>
-        public RequestRecord CommandToMeter(byte command, RegisterDefinition meterRegister = null, byte[] payload = null, int? expectedLength = null, bool hideDataInLog = false, ushort skipRetryErrorCode = 4)
+        public RequestRecord CommandToMeter(byte command, RegisterDefinition meterRegister = null, byte[] payload = null, int? expectedLength = null, bool hideDataInLog = false, ushort skipRetryErrorCode = CommunicationConfig.SkipRetryErrorCode)
         {
             /* General committing commands to meter procedure used to send requests for reading meter registers*/
 
@@ -466,19 +466,19 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.Protocols.RequestProtocol
                 var responseList = new List<byte>();
                 // Each pass queues one ReadData and runs ProcessRecordList, which also sends
                 // anything queued earlier. Chunks are appended until one contains 0x00: 41 42 43
-                // 44 followed by 45 46 00 00 gives 8 bytes. A failed chunk returns recA without a
+                // 44 followed by 45 46 00 00 gives 8 bytes. A failed chunk returns chunkRecord without a
                 // combined update.
                 while (true)
                 {
-                    var recA = CommandToMeter(Commands.ReadData, meterRegister, payload, expectedLength, hideDataInLog, skipRetryErrorCode);
+                    var chunkRecord = CommandToMeter(Commands.ReadData, meterRegister, payload, expectedLength, hideDataInLog, skipRetryErrorCode);
 
-                    var ak = ProcessRecordList();
+                    var acknowledge = ProcessRecordList();
 
-                    if ((ak == RequestAcknowledgeState.Ok) && (recA?.ResponsePayload != null))
+                    if ((acknowledge == RequestAcknowledgeState.Ok) && (chunkRecord?.ResponsePayload != null))
                     {
-                        responseList.AddRange(recA.ResponsePayload);
+                        responseList.AddRange(chunkRecord.ResponsePayload);
 
-                        if (!recA.ResponsePayload.Contains(0x00))
+                        if (!chunkRecord.ResponsePayload.Contains(0x00))
                         {
                             // end of string, 0x00, there can be senario when register is not having any value
                             // and only 0x00 is set and string is empty then
@@ -487,11 +487,11 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.Protocols.RequestProtocol
 
                         // Replaces the last chunk with the whole string; DecodeRecord has already
                         // raised an update for each chunk.
-                        recA.ResponsePayload = responseList;
+                        chunkRecord.ResponsePayload = responseList;
                         OnMeterRegisterUpdated?.Invoke(this, new RegisterUpdatedEventArgs(meterRegister, responseList.ToArray()));
                     }
 
-                    return recA;
+                    return chunkRecord;
                 }
             }
             int dataUnitSize = 4;
@@ -572,8 +572,8 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.Protocols.RequestProtocol
             // ProcessRecordList requeue the record and return; every other error stays MeterError.
             if (_recordInProcess.ResponseErrorBase == (byte)ConfigExErrors.Base)
             {
-                if ((_recordInProcess.ResponseErrorReason == 0x01 || _recordInProcess.ResponseErrorReason == 0x02)
-                   || _recordInProcess.ResponseErrorReason == 0x00)
+                if ((_recordInProcess.ResponseErrorReason == (byte)ConfigExErrors.AuthenticationFail || _recordInProcess.ResponseErrorReason == (byte)ConfigExErrors.AccessDenied)
+                   || _recordInProcess.ResponseErrorReason == (byte)ConfigExErrors.LockedOut)
                 {
                     _recordInProcess.Acknowledge = RequestAcknowledgeState.AuthorizationRequired;
                 }
