@@ -1389,7 +1389,7 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore
                 url += $"setState?PcbID={PcbId}&code={newState.GetHashCode()}&version={Assembly.GetExecutingAssembly().GetName().Version}";
                 try
                 {
-                    LocalWebRequest.PostRequestAsync(url);
+                    LocalWebRequest.PostRequest(url);
                 }
                 catch (Exception ee)
                 {
@@ -1482,7 +1482,7 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore
                       + "&ProgressName=" + ProgressName 
                       + "&version=" + Version;
 
-            var response = LocalWebRequest.PostRequestAsync(url, null, galravelAppVersions);                 
+            var response = LocalWebRequest.PostRequest(url, null, galravelAppVersions);                 
         }
 
         public void StoreCurrentRegisterDic()
@@ -1508,7 +1508,7 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore
                 }
 
                 var url = baseUrl + "FullRegisters" + "?PcbID=" + PcbId;
-                var response = LocalWebRequest.PostRequestAsync(url, 2000, registerList);                 
+                var response = LocalWebRequest.PostRequest(url, 2000, registerList);                 
                 if (!response)
                 {
                     throw new Exception("Could not store CalibrationResults on server");
@@ -1539,7 +1539,7 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore
                                                                  + "&Address=" + BitConverter.ToString(reg.RegisterAddress)
                                                                  + "&value=" + strvalue;
 
-                    var response = LocalWebRequest.PostRequestAsync(url, 1500, string.Empty);
+                    var response = LocalWebRequest.PostRequest(url, 1500, string.Empty);
 
                     if (!response)
                     {

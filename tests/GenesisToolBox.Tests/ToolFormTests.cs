@@ -23,7 +23,7 @@ namespace GenesisToolBox.Tests
         public void RegisterHistoryListsWhatWasPosted()
         {
             var sampleRate = new RegisterDefinition { AppName = "GENESISFLOW", RegisterName = "SampleRate", AppAddress = 3, RegAddressInApp = 27 };
-            Assert.True(LocalWebRequest.PostRequestAsync(ServiceUrls.RegisterWatchServiceUrl() + "FullRegisters?PcbID=000000000901", 2000,
+            Assert.True(LocalWebRequest.PostRequest(ServiceUrls.RegisterWatchServiceUrl() + "FullRegisters?PcbID=000000000901", 2000,
                 new List<RegisterToDb> { new RegisterToDb(sampleRate.RegisterAddress, new byte[] { 10 }), new RegisterToDb(new byte[] { 2, 1 }, new byte[] { 8 }) }));
             using (var form = new FrmRegisterHistory("000000000901", sampleRate))
             {
@@ -74,7 +74,7 @@ namespace GenesisToolBox.Tests
         public void CalibrationResultsFillGridAndDetails()
         {
             var post = ServiceUrls.GenesisMeter() + "PostCalibrationResult?PcbID=000000000902&flowCalibrationPath1=15600&flowCalibrationPath2=15700&flowCalibrationPath3=15800&version=1.2";
-            Assert.True(LocalWebRequest.PostRequestAsync(post));
+            Assert.True(LocalWebRequest.PostRequest(post));
             using (var form = new FrmCalibrationResults())
             {
                 form.ShowAnswering();

@@ -34,11 +34,11 @@ namespace Jaltelio.Common.Tests
         {
             var url = ServiceUrls.MarriageServiceUrl();
             Assert.Equal(-1, RelatePcb.GetSerialNumber(url, "000000000777"));
-            Assert.True(RelatePcb.MarriagePcbIdWIthSerialNumber(url, "000000000777", "123456"));
+            Assert.True(RelatePcb.MarriagePcbIdWithSerialNumber(url, "000000000777", "123456"));
             Assert.Equal(123456, RelatePcb.GetSerialNumber(url, "000000000777"));
             Assert.Equal("000000000777", RelatePcb.GetPcbId(url, "123456"));
             // a second PCB cannot take the same serial number
-            var conflict = Assert.Throws<WebException>(() => RelatePcb.MarriagePcbIdWIthSerialNumber(url, "000000000778", "123456"));
+            var conflict = Assert.Throws<WebException>(() => RelatePcb.MarriagePcbIdWithSerialNumber(url, "000000000778", "123456"));
             Assert.Equal(HttpStatusCode.Conflict, ((HttpWebResponse)conflict.Response).StatusCode);
         }
 
@@ -47,12 +47,12 @@ namespace Jaltelio.Common.Tests
         {
             var url = ServiceUrls.RegisterWatchServiceUrl();
             var registers = new List<RegisterToDb> { new RegisterToDb(new byte[] { 3, 27 }, new byte[] { 16 }), new RegisterToDb(new byte[] { 2, 1 }, null) };
-            Assert.True(LocalWebRequest.PostRequestAsync(url + "FullRegisters?PcbID=000000000555", 2000, registers));
+            Assert.True(LocalWebRequest.PostRequest(url + "FullRegisters?PcbID=000000000555", 2000, registers));
             var history = JsonConvert.DeserializeObject<List<RegisterHisory>>(LocalWebRequest.GetRequest(url + "GetRegisterHistory?PcbID=000000000555&Address=03-1B"));
             Assert.Equal(new byte[] { 16 }, history.Single().Value);
             Assert.Equal("000000000555", history.Single().PcbId);
             // an unknown service is refused
-            Assert.False(LocalWebRequest.PostRequestAsync(url + "NoSuchAction", 2000, registers));
+            Assert.False(LocalWebRequest.PostRequest(url + "NoSuchAction", 2000, registers));
             Assert.Throws<WebException>(() => LocalWebRequest.GetRequest(url + "NoSuchAction"));
         }
 

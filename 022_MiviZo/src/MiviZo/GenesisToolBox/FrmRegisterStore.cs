@@ -1206,7 +1206,7 @@ namespace MiviZo.GenesisToolBox
             var url = $"{ServiceUrls.MeterProcessStateUrl()}SetCordonelProgress?PcbId={_currentGenesis.PcbId}&ProgressName=toolbox&version={Assembly.GetExecutingAssembly().GetName().Version}";
             // The returned task is never awaited or checked, so a failure of the post is not
             // reported here.
-            var resultCorodonel = PostRequestAsync(url, null, apps, null);
+            var resultCorodonel = PostRequest(url, null, apps, null);
         }
 
         private void timer1_Tick(object sender, EventArgs e)

@@ -37,7 +37,7 @@ namespace MiviZo.GenesisToolBox
 
         private void btnMarry_Click(object sender, EventArgs e)
         {
-            Run(() => RelatePcb.MarriagePcbIdWIthSerialNumber(ServiceUrls.MarriageServiceUrl(), txtPcbId.Text, txtSerialNumber.Text)
+            Run(() => RelatePcb.MarriagePcbIdWithSerialNumber(ServiceUrls.MarriageServiceUrl(), txtPcbId.Text, txtSerialNumber.Text)
                 ? "Married" : "Not married");
         }
 

@@ -1,6 +1,6 @@
 /*
  * Plain HTTP calls to the program's web services. GetRequest returns the body; an error status or
- * an unreachable service throws. PostRequestAsync sends its body as JSON and tells only whether the
+ * an unreachable service throws. PostRequest sends its body as JSON and tells only whether the
  * service took it.
  */
 using System.Collections.Generic;
@@ -23,7 +23,7 @@ namespace Jaltelio.Common.Logic.SoftwareAccessHelper
             }
         }
 
-        public static bool PostRequestAsync(string url, int? timeoutMs = null, object body = null, Dictionary<string, string> headers = null)
+        public static bool PostRequest(string url, int? timeoutMs = null, object body = null, Dictionary<string, string> headers = null)
         {
             var request = CreateRequest(url, "POST", timeoutMs, headers, true);
             request.ContentType = "application/json";

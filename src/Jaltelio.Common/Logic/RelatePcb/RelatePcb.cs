@@ -53,7 +53,7 @@ namespace Jaltelio.Common.Logic.RelatePcb
             }
         }
 
-        public static bool MarriagePcbIdWIthSerialNumber(string baseUrl, string pcbId, string serialNumber)
+        public static bool MarriagePcbIdWithSerialNumber(string baseUrl, string pcbId, string serialNumber)
         {
             using HttpWebResponse res = (HttpWebResponse)WebRequest.Create($"{baseUrl}SetPcbToSerial?PcbId={pcbId}&SerialNumber={serialNumber}").GetResponse();
 
