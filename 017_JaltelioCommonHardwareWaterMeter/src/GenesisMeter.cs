@@ -1128,7 +1128,7 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore
             _logger.Info($"Slot:{Slot} - Get privilege level");
             ReadRegister(Register.Configexchange.Privilege);
             _logger.Info($"Slot:{Slot} - Get PCB identification old{PcbId}");
-            var pcbIdRaw = ReadRegister(Register.Configexchange.PCBSerialNumber, expectedLength);
+            var pcbIdRaw = ReadRegister(Register.Configexchange.PcbSerialNumber, expectedLength);
             if (pcbIdRaw != null)
             {
                 // The PCB ID is ASCII, cut off at the first NUL padding byte.

@@ -63,7 +63,7 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.Registers
         public static string GetRegisterRawText(RegisterDefinition registerDefinition, byte[] regRawByteArray, bool encryptData = false)
         {
             string scanValue;
-            string ident = "?";
+            string hexText = "?";
             try
             {
                 var list = regRawByteArray.ToList();
@@ -81,21 +81,21 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.Registers
                         // The hash covers the bytes as stored, not the reversed list, so the same
                         // content always gives the same hash whatever the register's type.
                         byte[] hash = sha256Hash.ComputeHash(regRawByteArray);
-                        ident = BitConverter.ToString(hash.ToArray());
+                        hexText = BitConverter.ToString(hash);
                     }
-                    scanValue = "SHA256 - " + ident;
+                    scanValue = "SHA256 - " + hexText;
 
                 }
                 else
                 {
-                    ident = BitConverter.ToString(list.ToArray());
-                    scanValue = ident;
+                    hexText = BitConverter.ToString(list.ToArray());
+                    scanValue = hexText;
                 }
             }
             catch (Exception ex)
             {
                 // A null array fails at ToList and returns "?".
-                scanValue = ident;
+                scanValue = hexText;
             }
 
             return scanValue;
@@ -133,8 +133,8 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.Registers
             // ByteArrayToValue reads back as an int.
             if (value.GetType()==typeof(TimeT))
             {
-                if (value is TimeT text)
-                    return BitConverter.GetBytes(Convert.ToInt32(text.SecondsSince2000));
+                if (value is TimeT time)
+                    return BitConverter.GetBytes(time.SecondsSince2000);
             }
             if (value is bool)
                 return BitConverter.GetBytes(Convert.ToBoolean(value));
@@ -184,8 +184,7 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.Registers
             {
                 if (type == typeof(bool))
                 {
-                    bool conv = ByteArrayToValue<bool>(rawByteArray);
-                    return conv.ToString();
+                    return ByteArrayToValue<bool>(rawByteArray).ToString();
                 }
                 if (type == typeof(TimeT))
                 {
@@ -193,50 +192,41 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.Registers
                 }
                 if (type == typeof(ushort))
                 {
-                    var val = ByteArrayToValue<ushort>(rawByteArray);
-                    return val.ToString();
+                    return ByteArrayToValue<ushort>(rawByteArray).ToString();
                 }
                 if (type == typeof(uint))
                 {
-                    var val = ByteArrayToValue<uint>(rawByteArray);
-                    return val.ToString();
+                    return ByteArrayToValue<uint>(rawByteArray).ToString();
                 }
                 if (type == typeof(ulong))
                 {
-                    var val = ByteArrayToValue<ulong>(rawByteArray);
-                    return val.ToString();
+                    return ByteArrayToValue<ulong>(rawByteArray).ToString();
                 }
                 if (type == typeof(short))
                 {
-                    var val = ByteArrayToValue<short>(rawByteArray);
-                    return val.ToString();
+                    return ByteArrayToValue<short>(rawByteArray).ToString();
                 }
                 if (type == typeof(int))
                 {
-                    var val = ByteArrayToValue<int>(rawByteArray);
-                    return val.ToString();
+                    return ByteArrayToValue<int>(rawByteArray).ToString();
                 }
                 if (type == typeof(long))
                 {
-                    var val = ByteArrayToValue<long>(rawByteArray);
-                    return val.ToString();
+                    return ByteArrayToValue<long>(rawByteArray).ToString();
                 }
                 if (type == typeof(byte)
                     || type == typeof(Enum8))
                 {
-                    var val = ByteArrayToValue<byte>(rawByteArray);
-                    return val.ToString();
+                    return ByteArrayToValue<byte>(rawByteArray).ToString();
                 }
                 if (type == typeof(ByteArray) || type == typeof(byte[]))
                     return "";
                 if (type == typeof(sbyte))
                 {
-                    var val = ByteArrayToValue<sbyte>(rawByteArray);
-                    return val.ToString();
+                    return ByteArrayToValue<sbyte>(rawByteArray).ToString();
                 }
 
-                var stringVal = ByteArrayToValue<string>(rawByteArray);
-                return stringVal;
+                return ByteArrayToValue<string>(rawByteArray);
             }
             catch (Exception ex)
             {
@@ -294,32 +284,32 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.Registers
                     int z = 0;
                     for (; rawByteArray.Length > z && rawByteArray[z] == 0x00; z++) ;
 
-                    byte[] passwordArrayCorrect = new byte[rawByteArray.Length - z];
+                    byte[] trimmedBytes = new byte[rawByteArray.Length - z];
                     int x = 0;
                     for (; x < rawByteArray.Length - z; x++)
                     {
-                        passwordArrayCorrect[x] = rawByteArray[x + z];
+                        trimmedBytes[x] = rawByteArray[x + z];
                     }
 
                     int b = 0;
-                    for (; passwordArrayCorrect.Length > b && passwordArrayCorrect[b] != 0x00; b++) ;
+                    for (; trimmedBytes.Length > b && trimmedBytes[b] != 0x00; b++) ;
 
                     ///+1 for 0x00
                     var stringRaw = new byte[b + 1];
                     x = 0;
                     for (; x < b; x++)
                     {
-                        stringRaw[x] = passwordArrayCorrect[x];
+                        stringRaw[x] = trimmedBytes[x];
                     }
                     // String for ASCII character conversion should be terminated by 0x00 i.e the byte 0
-                    if (b < passwordArrayCorrect.Length)
+                    if (b < trimmedBytes.Length)
                     {
                         stringRaw[x] = 0x00;
                         obj = Encoding.ASCII.GetString(stringRaw);
                     }
                     else
                     {
-                        obj = Encoding.ASCII.GetString(passwordArrayCorrect);
+                        obj = Encoding.ASCII.GetString(trimmedBytes);
                     }
                 }
                 else if (type == typeof(TimeT))

@@ -45,11 +45,6 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.Registers
             return msg;
         }
         /// <summary>
-        /// Returns Success when the value is within its limits or the definition has no limits.
-        /// Returns Failure with a message on a breach, an unknown type or a conversion error.
-        /// Returns IgnoreWarning when checkIfValueIsDefault is set and the value equals Default.
-        /// </summary>
-        /// <summary>
         /// The message of a failed range check, "" when the value may be written.
         /// </summary>
         public static string CheckWrite(RegisterDefinition regDef, byte[] value)
@@ -57,6 +52,11 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.Registers
             return CheckRange(regDef, value, out var msg) == StatusReturn.Failure ? msg : "";
         }
 
+        /// <summary>
+        /// Returns Success when the value is within its limits or the definition has no limits.
+        /// Returns Failure with a message on a breach, an unknown type or a conversion error.
+        /// Returns IgnoreWarning when checkIfValueIsDefault is set and the value equals Default.
+        /// </summary>
         public static StatusReturn CheckRange(RegisterDefinition regDef, byte[] value, out string msg, bool checkIfValueIsDefault = false)
         {
             // Cleared first, so every Success path leaves an empty message.

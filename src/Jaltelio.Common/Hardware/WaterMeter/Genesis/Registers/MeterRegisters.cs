@@ -220,7 +220,6 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.Registers
             public static readonly string Privilege = "CONFIGEXCHANGE_Privilege";
             public static readonly string Password = "CONFIGEXCHANGE_Password";
             public static readonly string PcbSerialNumber = "CONFIGEXCHANGE_PCBSerialNumber";
-            public static readonly string PCBSerialNumber = PcbSerialNumber;
             public static readonly string FileOpen = "CONFIGEXCHANGE_FOpen";
             public static readonly string FileClose = "CONFIGEXCHANGE_FClose";
             public static readonly string FileWrite = "CONFIGEXCHANGE_FWrite";

@@ -1,5 +1,0 @@
-using Jaltelio.Common.Hardware.WaterMeter.Genesis.Registers.DataTypes;
-
-namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.Registers.Json
-{
-}

@@ -1,3 +1,0 @@
-namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.Registers.Json
-{
-}
