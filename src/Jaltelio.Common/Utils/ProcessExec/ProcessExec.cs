@@ -71,13 +71,13 @@ public partial class ProcessExec
                 if (preExecFn is null)
                     success = StatusReturn.Success;
                 else if (!cancellationToken.IsCancellationRequested)
-                    success = (StatusReturn)preExecFn.DynamicInvoke();
+                    success = preExecFn();
 
                 // The main step runs only after a successful or absent preparation; otherwise the
                 // callback gets the preparation's status, e.g. Fail.
                 if (execFn is null || success != StatusReturn.Success || cancellationToken.IsCancellationRequested)
                     return;
-                success = (StatusReturn)execFn.DynamicInvoke();
+                success = execFn();
             }, cancellationToken)
             .ContinueWith(e => finalFn?.Invoke(success, _exitObjects), TaskContinuationOptions.NotOnCanceled);
     }

@@ -3,9 +3,6 @@ using System.Threading.Tasks;
 using System.Globalization;
 using System.Threading;
 
-#if DEBUG
-#endif
-
 namespace Jaltelio.Common.Utils.ProcessExec
 {
     public partial class ProcessExec
