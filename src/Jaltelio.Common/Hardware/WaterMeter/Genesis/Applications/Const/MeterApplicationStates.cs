@@ -65,7 +65,7 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.Applications.Const
         {
             // The sixteen slots cover states 0 to 15, and all are filled below; a state numbered
             // 16 or higher would throw IndexOutOfRangeException when assigned.
-            _stateInfos = new MeterAppStateText[16];
+            _stateInfos = new MeterAppStateText[(int)MeterAppState.MeterAppStateListDelimiter];
 
             _stateInfos[(int)MeterAppState.MeterAppNotInstalled].State = MeterAppState.MeterAppNotInstalled;
             // Each resource getter uses Resources.Culture, or the current UI culture when that is
