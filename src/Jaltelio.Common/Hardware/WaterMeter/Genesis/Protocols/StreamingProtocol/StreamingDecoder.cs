@@ -18,8 +18,8 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.Protocols.StreamingProtoco
 	public class StreamingDecoder
 	{
 		private readonly BendDetectionRecord _bendDetectionDefault;
-		private readonly FlowTestRecord _dataDefault;
-		private readonly CalibrationRecord _rawDataDefault;
+		private readonly FlowTestRecord _flowTestDefault;
+		private readonly CalibrationRecord _calibrationDefault;
 		private CalibrationRecord _dataCalibRec;
 		private FlowTestRecord _dataFlowTestRec;
 		private BendDetectionRecord _dataBendDetectRec;
@@ -79,7 +79,7 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.Protocols.StreamingProtoco
 				PreCorrectionVolumeRaw = 0.0,
 				PostCorrectionVolumeRaw = 0.0
 			};
-			_dataDefault = new FlowTestRecord
+			_flowTestDefault = new FlowTestRecord
 			{
 				VolumeCm = 0d,
 				OverflowVolumeCm = DisplayMlSetupDutOverflowVolumeCm,
@@ -88,7 +88,7 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.Protocols.StreamingProtoco
 				Crc = 0xFFFF,
 				IsValid = false
 			};
-			_rawDataDefault = new CalibrationRecord
+			_calibrationDefault = new CalibrationRecord
 			{
 				Channel = 0,
 				Validation = 0xFFFF,
@@ -116,8 +116,8 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.Protocols.StreamingProtoco
 			};
 			// The working records begin as these defaults. The public properties stay null until a
 			// record of their type is accepted.
-			_dataFlowTestRec = _dataDefault;
-			_dataCalibRec = _rawDataDefault;
+			_dataFlowTestRec = _flowTestDefault;
+			_dataCalibRec = _calibrationDefault;
 			_dataBendDetectRec = _bendDetectionDefault;
 			_ignoreCorruptedData = ignoreCorruptedData;
 		}
