@@ -48,7 +48,7 @@ namespace Jaltelio.Common.Tests
             var url = ServiceUrls.RegisterWatchServiceUrl();
             var registers = new List<RegisterToDb> { new RegisterToDb(new byte[] { 3, 27 }, new byte[] { 16 }), new RegisterToDb(new byte[] { 2, 1 }, null) };
             Assert.True(LocalWebRequest.PostRequest(url + "FullRegisters?PcbID=000000000555", 2000, registers));
-            var history = JsonConvert.DeserializeObject<List<RegisterHisory>>(LocalWebRequest.GetRequest(url + "GetRegisterHistory?PcbID=000000000555&Address=03-1B"));
+            var history = JsonConvert.DeserializeObject<List<RegisterHistory>>(LocalWebRequest.GetRequest(url + "GetRegisterHistory?PcbID=000000000555&Address=03-1B"));
             Assert.Equal(new byte[] { 16 }, history.Single().Value);
             Assert.Equal("000000000555", history.Single().PcbId);
             // an unknown service is refused

@@ -22,7 +22,7 @@ namespace MiviZo.GenesisToolBox
         public FrmRegisterHistory()
         {
             InitializeComponent();
-            registerHisoryBindingSource.DataSource =  typeof(RegisterHisory);
+            registerHisoryBindingSource.DataSource =  typeof(RegisterHistory);
             string configurationFileName = "configuration.json";
             FileInfo fileInfo = new FileInfo(configurationFileName);
             if (!fileInfo.Exists)
@@ -68,7 +68,7 @@ namespace MiviZo.GenesisToolBox
         public FrmRegisterHistory(string _pcbID, RegisterDefinition _registerDefinition)
         {
             InitializeComponent();
-            registerHisoryBindingSource.DataSource = typeof(RegisterHisory);
+            registerHisoryBindingSource.DataSource = typeof(RegisterHistory);
             pcbID = _pcbID;
             registerSelection = new Dictionary<string, byte[]>();
             registerSelection.Add(_registerDefinition.GetIdent(), _registerDefinition.RegisterAddress);
@@ -92,7 +92,7 @@ namespace MiviZo.GenesisToolBox
             // string, which asks for every register of the PCB.
             var url = ServiceUrls.RegisterWatchServiceUrl() + "GetRegisterHistory?PcbID=" + txtPcbId.Text +"&Address=" + (regAdd == null ? "" : BitConverter.ToString(regAdd));
             var historyRaw = LocalWebRequest.GetRequest(url);
-            var history= JsonConvert.DeserializeObject<List<RegisterHisory>>(historyRaw);
+            var history= JsonConvert.DeserializeObject<List<RegisterHistory>>(historyRaw);
 
             dgvHist.DataSource = history;
 

@@ -11,6 +11,9 @@ namespace Logic.ProductionToProductMapper.Cordonel
         public int Id { get; set; }
         public string Version { get; set; }
         public bool IsUpdateable { get; set; }
+        /// <summary>
+        /// Versions count as updateable unless the caller passes false.
+        /// </summary>
         public CordonelAppVersion(int id, string version, bool isUpdateable = true)
         {
             Id = id;

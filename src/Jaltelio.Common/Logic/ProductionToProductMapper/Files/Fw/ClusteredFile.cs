@@ -6,6 +6,10 @@ using System;
 
 namespace Logic.ProductionToProductMapper.Files.Fw
 {
+    /// <summary>
+    /// Flat record of one firmware file; the CordonelFwFile_ fields are nullable and stay null when
+    /// the file has no linked Cordonel firmware entry.
+    /// </summary>
     public class ClusteredFile
     {
         public bool IsSelected { get; set; }

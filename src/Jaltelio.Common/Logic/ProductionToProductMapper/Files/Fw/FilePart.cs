@@ -6,6 +6,10 @@ using System;
 
 namespace Logic.ProductionToProductMapper.Files.Fw
 {
+    /// <summary>
+    /// Marked serializable so a file part can be passed or stored as a whole, content bytes
+    /// included.
+    /// </summary>
     [Serializable]
     public class FilePart
     {
@@ -22,6 +26,9 @@ namespace Logic.ProductionToProductMapper.Files.Fw
 
         public int FileContentLength { get; set; }
 
+        /// <summary>
+        /// Checksum over FileContent; keep it in step whenever the content changes.
+        /// </summary>
         public ushort FileContentCrc16CcittMsb { get; set; }
     }
 }

@@ -26,7 +26,7 @@ namespace Logic.ProductionToProductMapper.Cordonel
         private ushort meterSize;
 
 		/// <summary>
-		/// Public field that both constructors set to an empty dictionary, so AddAditonlaLog never
+		/// Public field that both constructors set to an empty dictionary, so AddAdditionalLog never
 		/// meets null unless a caller replaces it.
 		/// </summary>
 		public Dictionary<string, string> AdditionalLogInfos;
@@ -169,7 +169,7 @@ namespace Logic.ProductionToProductMapper.Cordonel
 		/// A repeated key appends the new text on a new line instead of replacing it, so every
 		/// entry stays in the log. A null key throws from the dictionary.
 		/// </summary>
-		public void AddAditonlaLog(string key, string value)
+		public void AddAdditionalLog(string key, string value)
 		{
 			if(AdditionalLogInfos.ContainsKey(key))
 			{

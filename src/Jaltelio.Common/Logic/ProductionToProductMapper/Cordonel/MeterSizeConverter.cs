@@ -98,9 +98,9 @@ namespace Logic.ProductionToProductMapper.Cordonel
         /// For US sizes, vako picks the short code 1..8; otherwise the millimetre style code comes
         /// back. DNMAX and NAN throw.
         /// </summary>
-        public static int ConvertToOrder(MeterSize meterMeterSize, bool vako = false)
+        public static int ConvertToOrder(MeterSize meterSize, bool vako = false)
         {
-            switch (meterMeterSize)
+            switch (meterSize)
             {
                 case MeterSize.DN40: return 40;
                 case MeterSize.DN50: return 50;
@@ -125,7 +125,7 @@ namespace Logic.ProductionToProductMapper.Cordonel
                 case MeterSize.US12: return vako ? 8 : 305;
 
                 default:
-                    throw new NotImplementedException(String.Format("MeterSize {0} has no conversion", meterMeterSize));
+                    throw new NotImplementedException(String.Format("MeterSize {0} has no conversion", meterSize));
             }
         }
     }
