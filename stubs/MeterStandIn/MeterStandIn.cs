@@ -147,7 +147,7 @@ namespace MeterStandIn
                     List<byte> reply;
                     lock (_lock)
                         reply = Answer(request.ToArray());
-                    _request.Write(_framing.DecodeDataForPhysicalLayer("stand-in", reply[0], reply.Skip(1).ToArray(), false).ToArray());
+                    _request.Write(_framing.EncodeDataForPhysicalLayer("stand-in", reply[0], reply.Skip(1).ToArray(), false).ToArray());
                 }
             }
         }

@@ -29,7 +29,7 @@ namespace Jaltelio.Common.Tests
                     protocol.OnRecordReadyToSend += (s, e) =>
                     {
                         var request = transmit.DecodeDataForLogicLayer("test", (List<byte>)e.GetData(), false);
-                        var reply = transmit.DecodeDataForPhysicalLayer("test", replyCommand ?? (byte)(request[0] + 1), replyAfterCommand, false);
+                        var reply = transmit.EncodeDataForPhysicalLayer("test", replyCommand ?? (byte)(request[0] + 1), replyAfterCommand, false);
                         protocol.FillDecodingBuffer(new ListBytePortDataEventArgs(reply));
                     };
                 record = protocol.CommandToMeter(Commands.ReadData, withRegister ? SampleRate : null);
@@ -84,7 +84,7 @@ namespace Jaltelio.Common.Tests
         public void UartFrameIsCheckedOnTheWayBack()
         {
             var transmit = new UartTransmitProtocol("test");
-            var frame = transmit.DecodeDataForPhysicalLayer("t", 0x0B, new byte[] { 1, 2, 3, 4 }, false);
+            var frame = transmit.EncodeDataForPhysicalLayer("t", 0x0B, new byte[] { 1, 2, 3, 4 }, false);
             var settings = transmit.GetTransmitPortSettings();
             Assert.Equal(settings.ProtSyncByte, frame[0]);
             Assert.Equal(frame.Count, frame[settings.ProtLengthIndex.Value] + settings.ProtAddLength);

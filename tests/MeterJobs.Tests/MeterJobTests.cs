@@ -33,7 +33,7 @@ namespace MeterJobs.Tests
             port.Open();
             try
             {
-                port.PortWrite(transmit.DecodeDataForPhysicalLayer("t", 0x01, new byte[0], false).ToArray());
+                port.PortWrite(transmit.EncodeDataForPhysicalLayer("t", 0x01, new byte[0], false).ToArray());
                 Assert.True(done.Wait(2000));
                 Assert.Equal(new byte[] { 0x02, 0, 0, 1, 0, 0, 0 }, transmit.DecodeDataForLogicLayer("t", received, false));
             }

@@ -262,7 +262,7 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.Protocols.RequestProtocol
 
             var transmitProtocol = GetTransmitProtocol();
 
-            var physicalLayerData = transmitProtocol.DecodeDataForPhysicalLayer(_ident,cmd, payload, hideDataInLog);
+            var physicalLayerData = transmitProtocol.EncodeDataForPhysicalLayer(_ident,cmd, payload, hideDataInLog);
 
             var transmitPortSettings = transmitProtocol.GetTransmitPortSettings();
 
@@ -289,7 +289,7 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.Protocols.RequestProtocol
 
             var transmitProtocol = GetTransmitProtocol();
 
-            var physicalLayerData = transmitProtocol.DecodeDataForPhysicalLayerUI1236(ident,payload, hideDataInLog);
+            var physicalLayerData = transmitProtocol.EncodeDataForPhysicalLayerUI1236(ident,payload, hideDataInLog);
 
             var transmitPortSettings = transmitProtocol.GetTransmitPortSettings();
 

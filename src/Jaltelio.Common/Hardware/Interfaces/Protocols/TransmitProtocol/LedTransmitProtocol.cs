@@ -20,12 +20,12 @@ namespace Jaltelio.Common.Hardware.Interfaces.Protocols.TransmitProtocol
             SetDefaultResponseTimeout();
         }
 
-        public List<byte> DecodeDataForPhysicalLayer(string ident, byte command, byte[] payload, bool hideDataInLog)
+        public List<byte> EncodeDataForPhysicalLayer(string ident, byte command, byte[] payload, bool hideDataInLog)
         {
             throw new NotSupportedException($"{_portName}: the LED link sends no requests");
         }
 
-        public List<byte> DecodeDataForPhysicalLayerUI1236(string ident, byte[] payload, bool hideDataInLog)
+        public List<byte> EncodeDataForPhysicalLayerUI1236(string ident, byte[] payload, bool hideDataInLog)
         {
             throw new NotSupportedException($"{_portName}: the LED link sends no requests");
         }

@@ -36,7 +36,7 @@ namespace Jaltelio.Common.Hardware.Interfaces.Protocols.TransmitProtocol
             SetDefaultResponseTimeout();
         }
 
-        public List<byte> DecodeDataForPhysicalLayer(string ident, byte command, byte[] payload, bool hideDataInLog)
+        public List<byte> EncodeDataForPhysicalLayer(string ident, byte command, byte[] payload, bool hideDataInLog)
         {
             var frame = new List<byte> { SyncByte, (byte)(1 + payload.Length), command };
             frame.AddRange(payload);
@@ -46,9 +46,9 @@ namespace Jaltelio.Common.Hardware.Interfaces.Protocols.TransmitProtocol
             return frame;
         }
 
-        public List<byte> DecodeDataForPhysicalLayerUI1236(string ident, byte[] payload, bool hideDataInLog)
+        public List<byte> EncodeDataForPhysicalLayerUI1236(string ident, byte[] payload, bool hideDataInLog)
         {
-            return DecodeDataForPhysicalLayer(ident, UI1236Command, payload, hideDataInLog);
+            return EncodeDataForPhysicalLayer(ident, UI1236Command, payload, hideDataInLog);
         }
 
         public List<byte> DecodeDataForLogicLayer(string ident, List<byte> frame, bool hideDataInLog)

@@ -176,10 +176,8 @@ namespace Jaltelio.Common.Hardware.Interfaces.Ports.SerialPorts
             _payLoadRxCounterPosition = 0;
             _commCounter = 0;
 
-            _rfidTxPayLoad = null;
             _rfidTxPayLoad = new byte[RfidRawPayLoadLength];
 
-            _rawTxPayLoad = new byte[data.Length];
             _rawTxPayLoad = data;
 
             // The first chunk is always exactly 6 bytes, which the length check above guarantees.
@@ -434,8 +432,8 @@ namespace Jaltelio.Common.Hardware.Interfaces.Ports.SerialPorts
         {
             RfidTxProtocol rfidTx = new RfidTxProtocol
             {
-                StartPattern = new byte[RfidStartPatternLength] { 0x01, 0x12, 0xE8, 0x90, 0x00, 0x00, 0x32, 0x00, 0x11, 0x48 },
-                PayLoad = new byte[RfidPayLoadLength] { 0x7D, 0x03, 0x03, 0x03, 0x03, 0x03, 0x03 }
+                StartPattern = new byte[RfidStartPatternLength] { RfidFrameStartId, RfidFrameTxLength, 0xE8, 0x90, 0x00, 0x00, 0x32, 0x00, 0x11, 0x48 },
+                PayLoad = new byte[RfidPayLoadLength] { RfidFramePayloadDataMarker, RfidFramePollingByte, RfidFramePollingByte, RfidFramePollingByte, RfidFramePollingByte, RfidFramePollingByte, RfidFramePollingByte }
             };
 
             int bufferPosition = 0;
@@ -447,7 +445,7 @@ namespace Jaltelio.Common.Hardware.Interfaces.Ports.SerialPorts
                     rfidTx.PayLoad[bufferPosition + 1] = payLoad[bufferPosition];
             }
 
-            rfidTx.ExpectedRxBytes = RfidStartPatternLength;
+            rfidTx.ExpectedRxBytes = RfidFrameExpectedRxLength;
 
             for (bufferPosition = 0; bufferPosition < RfidStartPatternLength; bufferPosition++)
             {

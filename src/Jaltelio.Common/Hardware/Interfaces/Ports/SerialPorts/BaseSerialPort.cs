@@ -441,16 +441,16 @@ namespace Jaltelio.Common.Hardware.Interfaces.Ports.SerialPorts
                         _byteDataLogger.Trace(String.Format("{0} Read timeout({1}ms)", Ident, InterByteReadDelayMs));
                         // continue, close is called to exit loop
                     }
-                    catch (Exception example)
+                    catch (Exception exception)
                     {
                         if (_receiveThread.ThreadState == ThreadState.Aborted || _receiveThread.ThreadState == ThreadState.AbortRequested)
                         {
-                            _byteDataLogger.Warn(example, Ident + " ThreadState is Aborted or AbortRequested but an error occurred while reading records from serial port");
+                            _byteDataLogger.Warn(exception, Ident + " ThreadState is Aborted or AbortRequested but an error occurred while reading records from serial port");
                             // continue, Close() was called
                         }
                         else
                         {
-                            _byteDataLogger.Error(example, Ident + " Error while reading records from serial port");
+                            _byteDataLogger.Error(exception, Ident + " Error while reading records from serial port");
                             // continue, error was while close was called
                         }
                     }
