@@ -53,14 +53,14 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore
                 foreach (var jApplicationDef in rawObject)
                 {
                     // An entry that is not an object holds no application and is passed over.
-                    if (!(jApplicationDef.Value is JObject blaAppDef))
+                    if (!(jApplicationDef.Value is JObject jApplicationObject))
                         continue;
 
                     var appDef = new ApplicationDefinition();
                     // An application's registers take appId as it stands when "registers" is read,
                     // so "id" has to come before "registers" in the JSON or they get 0.
                     byte appId = 0;
-                    foreach (var levelOnePair in blaAppDef)
+                    foreach (var levelOnePair in jApplicationObject)
                     {
                         try
                         {
@@ -257,30 +257,30 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore
             #region Clean lower revision
             // Keeps one definition per GetIdent, the one with the highest Version.Last; on a tie
             // the first one read stays.
-            var lreg = new List<RegisterDefinition>();
+            var newestRegisters = new List<RegisterDefinition>();
             foreach (var r in ConfigRegistersDefinitions)
             {
                 // Items that are not RegisterDefinition are left out of this pass.
-                if (r is RegisterDefinition Reg)
+                if (r is RegisterDefinition registerDefinition)
                 {
-                    if (lreg.Any(a => a.GetIdent() == Reg.GetIdent()))
+                    if (newestRegisters.Any(a => a.GetIdent() == registerDefinition.GetIdent()))
                     {
-                        var ra = lreg.First(a => a.GetIdent() == Reg.GetIdent());
+                        var keptRegister = newestRegisters.First(a => a.GetIdent() == registerDefinition.GetIdent());
                         // Assumes every kept definition has a Version; a null Version throws here,
                         // and it is not caught.
-                        if (ra.RegisterDetail.Version.Last < Reg.RegisterDetail.Version.Last)
+                        if (keptRegister.RegisterDetail.Version.Last < registerDefinition.RegisterDetail.Version.Last)
                         {
-                            lreg.Remove(ra);
-                            lreg.Add(Reg);
+                            newestRegisters.Remove(keptRegister);
+                            newestRegisters.Add(registerDefinition);
                         }
                     }
                     else
                     {
-                        lreg.Add(Reg);
+                        newestRegisters.Add(registerDefinition);
                     }
                 }
             }
-            ConfigRegistersDefinitions = new List<IRegister>(lreg);
+            ConfigRegistersDefinitions = new List<IRegister>(newestRegisters);
             #endregion
         }
         /// <summary>

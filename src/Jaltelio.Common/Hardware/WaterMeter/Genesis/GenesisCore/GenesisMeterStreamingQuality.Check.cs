@@ -14,7 +14,7 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore
         /// <param name="tillDecodedCount">stops the check by itself after that many decoded lines (at 10 Hz); null runs until StopStreamingQualityCheck</param>
         public void StartStreamingQualityCheck(int? tillDecodedCount = null)
         {
-            sd = new StreamingDecoder(false);
+            _tillCountDecoder = new StreamingDecoder(false);
             TillDecodedCount = tillDecodedCount;
             _collectedRecords = new List<string>();
             _stopTime = null;

@@ -121,13 +121,13 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore
             ))
             {
                 _registersPreUpdate.MeterRegisterDic.TryAdd(register.Key, register.Value);
-                _logRegNames.Add((register.Key.GetIdent()));
+                _logRegNames.Add(register.Key.GetIdent());
             }
             _logRegNames.Sort();
 
             foreach (var register in _registersPreUpdate.MeterRegisterDic.Where(r => r.Key.RestoreCapability.CheckRestoreCapability() && r.Key.RegisterDetail.Privilege.Lvl8 == Access.NoAccess))
             {
-                _restoreRegNames.Add((register.Key.GetIdent()));
+                _restoreRegNames.Add(register.Key.GetIdent());
             }
 
             _restoreRegNames.Sort();
@@ -171,15 +171,15 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore
                     }
 
                     registers.Set(register, result);
-                    var result_l = result.ToList();
-                    result_l.Reverse();
-                    string value_str =  "-----";
-                    string hex_str = BitConverter.ToString(result_l.ToArray());
+                    var reversedResult = result.ToList();
+                    reversedResult.Reverse();
+                    string valueString =  "-----";
+                    string hexString = BitConverter.ToString(reversedResult.ToArray());
                     
                     try
                     {
                         var valueText =ConvertToText(result, register.DataType); 
-                        value_str = Regex.Replace(valueText, @"\p{C}+", string.Empty);
+                        valueString = Regex.Replace(valueText, @"\p{C}+", string.Empty);
                     }
                     catch (Exception)
                     {
@@ -187,7 +187,7 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore
                     }
                     finally
                     {
-                        var update = $"{Resources.StrReadRegister}: {registerName} - {hex_str} - {value_str}";
+                        var update = $"{Resources.StrReadRegister}: {registerName} - {hexString} - {valueString}";
                         OnProcessUpdate?.Invoke(this, new ProcessExecEventArgs(Resources.StrReadRegister + $" {ActualRegisterCtr} / {registerNames.Count}", percent, update ));
                     }
                     if(StopRegisterAccess)

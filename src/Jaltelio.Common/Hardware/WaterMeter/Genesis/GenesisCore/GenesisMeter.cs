@@ -22,6 +22,7 @@ using Jaltelio.Common.Hardware.WaterMeter.Genesis.DataPackages.MeasurementRecord
 using Jaltelio.Common.Hardware.WaterMeter.Genesis.Applications;
 using Jaltelio.Common.Hardware.WaterMeter.Genesis.Applications.Const;
 using Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisConfig;
+using Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisConfig.Const;
 using Jaltelio.Common.Hardware.WaterMeter.Genesis.Protocols.ProtocolCore;
 using Jaltelio.Common.Hardware.WaterMeter.Genesis.Protocols.RequestProtocol;
 using Jaltelio.Common.Hardware.WaterMeter.Genesis.Protocols.RequestProtocol.Consts;
@@ -99,7 +100,7 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore
 
         private string _serialNumber = "";
 
-        public int IntermediateUpdateTimeS { get; set; } = 10;
+        public int IntermediateUpdateTimeS { get; set; } = CommunicationConfig.MeasurementUpdateTimeS;
 
         public bool IsDevelopmentUsage { get; set; } = false;
 
@@ -112,10 +113,10 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore
         public string CoreRevision;
         public string RegionRadio;
 
-        public bool SkipPrepearationForTestBench { get; set; } = false;
+        public bool SkipPreparationForTestBench { get; set; } = false;
         private string _currentActionText = "";
         public List<MeterApplications> MeterAppListVersion = new List<MeterApplications>();
-        private readonly CalibFactor[] _calibFactor = new CalibFactor[3];
+        private readonly CalibFactor[] _calibFactor = new CalibFactor[MeterConfig.CalibChannels];
 
         private readonly string[] _registersToStoreCalibFactor =
         {
@@ -347,7 +348,7 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore
                 "SerialConfig.json");
             if (!File.Exists(configFile))
             {
-                configFile = Path.Combine("SerialConfig.json");
+                configFile = "SerialConfig.json";
                 if (!File.Exists(configFile))
                 {
                     throw new ApplicationException("Configuration file " + configFile + " not found ");
@@ -610,7 +611,7 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore
             _logger.Debug($"Slot:{Slot} - Login with password");
             // The password is sent as ASCII in a single fixed-length long write.
             var record = RequestProtocol.CommandToMeter(Commands.MultipleWriteData, passwordReg,
-                Encoding.ASCII.GetBytes(password), null, true, 4);
+                Encoding.ASCII.GetBytes(password), null, true, CommunicationConfig.SkipRetryErrorCode);
 
             if (runImmediately)
             {
@@ -715,7 +716,7 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore
             CommunicationConfig.RequestRetries = 0;
             try
             {
-                PrivilegeCommandToMeter(8, runImmediately);
+                PrivilegeCommandToMeter(LoginLvl, runImmediately);
                 var record = LoginCommandToMeter(password, runImmediately);
                 // When the writes were only queued, the privilege record is moved ahead so that it is
                 // sent before the password write.
@@ -847,9 +848,9 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore
                     {
                         // The indicator bytes are reversed before formatting so that the hex
                         // string reads most significant byte first.
-                        List<byte> twootfors = frequencyIndicator.ToList();
-                        twootfors.Reverse(); //ORDER
-                        var tmpIndicator = BitConverter.ToString(twootfors.ToArray());
+                        List<byte> indicatorBytes = frequencyIndicator.ToList();
+                        indicatorBytes.Reverse(); //ORDER
+                        var tmpIndicator = BitConverter.ToString(indicatorBytes.ToArray());
                         RegionRadio = $"EMEA_" + tmpIndicator;
                     }
                 }
@@ -972,7 +973,7 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore
                 ThreadWatcher.Instance.Start(_keepSessionThread);
                 // The timer fires every 180 seconds, and the thread pokes the meter only when
                 // nothing has been exchanged for 180 seconds, so an idle session is kept alive.
-                _keepSessionTimer = new Timer(180000);
+                _keepSessionTimer = new Timer(CommunicationConfig.KeepSessionTimeS * 1000);
                 _keepSessionTimer.Elapsed += KeepSessionTimerElapsed_SyncKeepSessionThread;
                 _keepSessionTimer.Start();
             }
@@ -1000,7 +1001,7 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore
             }
         }
 
-        private void KeepSessionTimerElapsed_SyncKeepSessionThread(object sender, ElapsedEventArgs eventARgs)
+        private void KeepSessionTimerElapsed_SyncKeepSessionThread(object sender, ElapsedEventArgs eventArgs)
         {
             if (_autoLogon)
             {
@@ -1021,7 +1022,7 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore
                     {
                         _logger.Info($"Slot:{Slot} - Check last communication time");
                         if (RequestProtocol.LastCommTime != null &&
-                            RequestProtocol.LastCommTime.Value.AddSeconds(180) < DateTimeOffset.UtcNow)
+                            RequestProtocol.LastCommTime.Value.AddSeconds(CommunicationConfig.KeepSessionTimeS) < DateTimeOffset.UtcNow)
                         {
                             _logger.Info($"Slot:{Slot} - Force communication to keep session");
                             // Reading any harmless register is enough to count as communication.
@@ -1044,7 +1045,7 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore
 
             StopKeepSession();
             _autoLogon = false;
-            if (PrivilegeCommandToMeter(0, true))
+            if (PrivilegeCommandToMeter(LogoutLvl, true))
             {
                 _logger.Info($"Slot:{Slot} - Successful logged out from meter");
                 IsLoggedOn = false;
@@ -1109,17 +1110,16 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore
 
         public void ResetAlarm(Alarm clear)
         {
-            // GetHashCode on an enum returns its underlying integer value, so this writes the flag
-            // mask itself.
-            WriteRegister(Register.Customer.TriggerAlarmCancel, clear.GetHashCode(), true);            
+            // The flag mask itself is written.
+            WriteRegister(Register.Customer.TriggerAlarmCancel, (int)clear, true);            
         }
 
         /// <summary>
-        /// The read is retried up to retyLeft more times, recursively, while the ID is missing or
+        /// The read is retried up to retryLeft more times, recursively, while the ID is missing or
         /// shorter than 8 characters. The last short ID is returned as is, and a missing ID returns
         /// empty.
         /// </summary>
-        public string GetPcbId(int expectedLength = 12, int retyLeft = 2)
+        public string GetPcbId(int expectedLength = 12, int retryLeft = 2)
         {
             if (RequestPort == null)
             {
@@ -1134,16 +1134,16 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore
                 // The PCB ID is ASCII, cut off at the first NUL padding byte.
                 PcbId = Encoding.ASCII.GetString(pcbIdRaw).Split('\0')[0];
                 // IDs shorter than 8 characters are treated as an incomplete read.
-                if (PcbId.Length < 8 && retyLeft >= 1)
+                if (PcbId.Length < 8 && retryLeft >= 1)
                 {
-                    return GetPcbId(expectedLength, retyLeft - 1);
+                    return GetPcbId(expectedLength, retryLeft - 1);
                 }
 
                 return PcbId;
             }
-            if (retyLeft >= 1)
+            if (retryLeft >= 1)
             {
-                return GetPcbId(expectedLength, retyLeft - 1);
+                return GetPcbId(expectedLength, retryLeft - 1);
             }
             return string.Empty;
         }
@@ -1170,7 +1170,7 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore
             if (release)
             {
                 _logger.Info($"Slot:{Slot} - Set LCD into active mode");
-                WriteRegister(Register.Genesisflow.TriggerIdle, new byte[4].ToArray());
+                WriteRegister(Register.Genesisflow.TriggerIdle, new byte[4]);
             }
             else
             {
@@ -1183,7 +1183,7 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore
                 if (IsLoggedOn)
                 {
                     _logger.Info($"Slot:{Slot} - Set LCD text to {textInHex[0]} {textInHex[1]}");
-                    WriteRegister(Register.Genesisflow.TriggerIdle, new byte[4] { textInHex[1], textInHex[0], 0x00, 0x00 }.ToArray(), true, true);
+                    WriteRegister(Register.Genesisflow.TriggerIdle, new byte[4] { textInHex[1], textInHex[0], 0x00, 0x00 }, true, true);
                 }
             }
         }
@@ -1198,7 +1198,7 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore
         /// bytes, unless it is write-only at privilege level 8. A short or missing read-back counts
         /// as failure.
         /// </summary>
-        public bool WriteRegister<T>(string reg, T value, bool waitForResult = true, bool checkRegister = false, ushort skipRetryErrorCode = 4)
+        public bool WriteRegister<T>(string reg, T value, bool waitForResult = true, bool checkRegister = false, ushort skipRetryErrorCode = CommunicationConfig.SkipRetryErrorCode)
         {
             var regDef = _configRegister.GetRegisterDefinitionByName(reg);
             var data = RegisterConverter.ConvertFrom(value);
@@ -1241,7 +1241,7 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore
             return record.Acknowledge == RequestAcknowledgeState.ACKNOWLEDGE;
         }
 
-        public byte[] ReadRegister(string reg, int? expectedLength = null, ushort skipRetryErrorCode = 4)
+        public byte[] ReadRegister(string reg, int? expectedLength = null, ushort skipRetryErrorCode = CommunicationConfig.SkipRetryErrorCode)
         {
             var regDef = _configRegister.GetRegisterDefinitionByName(reg);
             // The cached value is cleared first, so that a failed read returns null instead of a
@@ -1386,7 +1386,7 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore
             if (webRequest)
             {
                 var url = ServiceUrls.MeterProcessStateUrl();
-                url += $"setState?PcbID={PcbId}&code={newState.GetHashCode()}&version={Assembly.GetExecutingAssembly().GetName().Version}";
+                url += $"setState?PcbID={PcbId}&code={(int)newState}&version={Assembly.GetExecutingAssembly().GetName().Version}";
                 try
                 {
                     LocalWebRequest.PostRequest(url);
@@ -1442,7 +1442,7 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore
                 while ((retryCount > 0) && !downloadComplete)                 
                 {
                     //Store
-                    bool success = this.WriteRegister(r.Key.GetIdent(), (int)1);
+                    bool success = this.WriteRegister(r.Key.GetIdent(), 1);
                     //Download 
                     if(success == false)
                     {
@@ -1451,8 +1451,8 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore
                         continue;
                     }
                     System.Threading.Thread.Sleep(100);
-                    byte[] download_status = this.ReadRegister(r.Key.GetIdent());
-                    if(download_status == null || download_status.ToList().Any(ra => ra != 0))
+                    byte[] downloadStatus = this.ReadRegister(r.Key.GetIdent());
+                    if(downloadStatus == null || downloadStatus.ToList().Any(ra => ra != 0))
                     {   
                         --retryCount;
                         if(retryCount == 0) retVal = false;
@@ -1471,7 +1471,7 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore
             foreach(var app in MeterAppListVersion)
             {
                 galravelAppVersions.Add(new CordonelAppVersion(
-                    (int)app.AppId, 
+                    app.AppId, 
                     app.StrVersion, 
                     app.AppId != 15));                
             }
@@ -1594,7 +1594,7 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore
         public void InitCalibration()
         {
             _logger.Info($"Slot:{Slot} - Init calibration and set calibration values of all channels to default");
-            for (int channel = 0; channel < 3; channel++)
+            for (int channel = 0; channel < MeterConfig.CalibChannels; channel++)
             {
                 _calibFactor[channel] = new CalibFactor(channel, _registersToStoreCalibFactor[channel]);
                 WriteRegister(_registersToStoreCalibFactor[channel], _calibFactor[channel].GetMeterRawCalibFactorDefault(), true, true);
@@ -1618,10 +1618,10 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore
             return GetMeasurementState();
         }
 
-        public void BuildAndCheckCalibFactorsAllChannels(double refVolumeCm, double? refTimeS, double reqDeviationPercent, double maxCalibFactorTolerancePercent = 100)
+        public void BuildAndCheckCalibFactorsAllChannels(double refVolumeCm, double? refTimeS, double reqDeviationPercent, double maxCalibFactorTolerancePercent = MeterConfig.DefaultMaxCalibFactorTolerancePercent)
         {
             //setup 3 calibFactors
-            for (var i = 0; i < 3; i++)
+            for (var i = 0; i < MeterConfig.CalibChannels; i++)
             {
                 _calibFactor[i] = new CalibFactor(i, _registersToStoreCalibFactor[i]);
             }
@@ -1638,11 +1638,11 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore
                 var measurement = m as CalibrationMeasurement;
                 var channel = measurement.GetChannel();
                 // Channel 0 is the main flow measurement, which is never calibrated here.
-                if (channel == 0 || channel > 3)
+                if (channel == 0 || channel > MeterConfig.CalibChannels)
                 {
-                    string ex = $"Slot:{Slot}, Channel:{channel} - Calibration channel out of range";
-                    _logger.Warn(ex);
-                    throw new ApplicationException(ex);
+                    string message = $"Slot:{Slot}, Channel:{channel} - Calibration channel out of range";
+                    _logger.Warn(message);
+                    throw new ApplicationException(message);
                 }
 
                 _logger.Info($"Slot:{Slot}, Channel:{channel} - Calculate Calibrationfactor Relative(RefVolumeCm:{refVolumeCm}, refTimeS:{refTimeS},reqDeviationPercent:{reqDeviationPercent})");
@@ -1650,9 +1650,9 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore
 
                 if (calibFactor == null)
                 {
-                    string ex = $"Slot:{Slot}, Channel:{channel} - Calibration factor not calculated";
-                    _logger.Warn(ex);
-                    throw new ApplicationException(ex);
+                    string message = $"Slot:{Slot}, Channel:{channel} - Calibration factor not calculated";
+                    _logger.Warn(message);
+                    throw new ApplicationException(message);
                 }
 
                 _calibFactor[channel - 1].BuildMeterCalibFactor(calibFactor.Value);
@@ -1667,9 +1667,9 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore
                 {
                     continue;
                 }
-                var ex2 = $"Slot:{Slot}, Channel:{channel} - " + $"Calibration factor is out of range({calibFactor.Value}rel)";
-                _logger.Warn(ex2);
-                throw new ApplicationException(ex2);
+                var outOfRangeMessage = $"Slot:{Slot}, Channel:{channel} - " + $"Calibration factor is out of range({calibFactor.Value}rel)";
+                _logger.Warn(outOfRangeMessage);
+                throw new ApplicationException(outOfRangeMessage);
             }
         }
 
@@ -1680,7 +1680,7 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore
         public void SetCalibFactorsAllChannels(bool justLog = false)
         {
             //Store CalibFactor
-            for (int i = 0; i < 3; i++)
+            for (int i = 0; i < MeterConfig.CalibChannels; i++)
             {
                 if (!_calibFactor[i].IsCalculated)
                 {
@@ -1718,7 +1718,7 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore
             this.ResetAlarm(GenesisMeter.Alarm.REBOOT | GenesisMeter.Alarm.EMPTY_PIPE);
             WriteRegister(Register.Genesisflow.SampleRate, (byte)16, true, true); //16 = 4Hz (CORGROUP-1586 - Sample Rate for PTR)
             WriteRegister(Register.Genesisflow.LedMode, (byte)6, true, true); //6 = flow test mode > CORGROUP-1586
-            WriteRegister("GENESISFLOW_SealDisplay", (int)0, true, true); //0 = Default Display Settings.
+            WriteRegister(Register.Genesisflow.SealDisplay, 0, true, true); //0 = Default Display Settings.
 
             var record = ReadRegister(Register.Genesisflow.TriggerIdle);
             if (record == null)
@@ -1738,13 +1738,13 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore
             if (displayHexState.Substring(0, 2) != "FF" || displayHexState.Substring(0, 5) == "FF-55")
             {
                 //DONT cancel download mode
-                WriteRegister(Register.Genesisflow.TriggerIdle, (int)0, true, true); //reset display state
+                WriteRegister(Register.Genesisflow.TriggerIdle, 0, true, true); //reset display state
 
                 record = ReadRegister(Register.Genesisflow.TriggerIdle);
                 displayHexState = ByteStyler.ToString(record);
                 if (displayHexState != "00-00-00-00")
                 {
-                    WriteRegister(Register.Genesisflow.TriggerActive, (int)1);
+                    WriteRegister(Register.Genesisflow.TriggerActive, 1);
                 }
             }
             else
@@ -1754,7 +1754,7 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore
             
             // The bytes are reversed, so the meter receives FA-00-00-00, which is 250 in
             // little-endian order.
-            WriteRegister("GENESISFLOW_DisplayPow10", ((new byte[] { 0x00, 0x00, 0x00, 0xFA })).Reverse().ToArray());                 //250
+            WriteRegister(Register.Genesisflow.DisplayPow10, new byte[] { 0x00, 0x00, 0x00, 0xFA }.Reverse().ToArray());                 //250
             
             ProcessStatus = ProcessState.MEASURE_INIT_ONGOING;
         }
@@ -1768,7 +1768,7 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore
             {
                 new BaseMeasurement(Slot, typeof(FlowTestRecord), IntermediateUpdateTimeS)
             };
-            for (int channel = 1; channel <= 3; channel++)
+            for (int channel = 1; channel <= MeterConfig.CalibChannels; channel++)
             {
                 _listOfIMeasurement.Add(new CalibrationMeasurement(Slot, typeof(CalibrationRecord), IntermediateUpdateTimeS, channel));
             }
@@ -1838,10 +1838,10 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore
                 }
 
                 var measurementResults = new List<MeasurementResults>();
-                var meter = intermediateMeasurement ? measurementToUse.GetIntermediateMeasurementResult(refVolume, refTimeS) : measurementToUse.GetFinalMeasurementResult(refVolume, refTimeS);
+                var mainResult = intermediateMeasurement ? measurementToUse.GetIntermediateMeasurementResult(refVolume, refTimeS) : measurementToUse.GetFinalMeasurementResult(refVolume, refTimeS);
 
-                measurementResults.Add(meter);
-                _logger.Info($"Slot:{Slot}, Channel:{measurementToUse.GetChannel()} - MeasuredTime({meter.DutTimeS}s), " + $"MeasuredVolume({meter.DutVolumeCm}Qm)");
+                measurementResults.Add(mainResult);
+                _logger.Info($"Slot:{Slot}, Channel:{measurementToUse.GetChannel()} - MeasuredTime({mainResult.DutTimeS}s), " + $"MeasuredVolume({mainResult.DutVolumeCm}Qm)");
 
                 foreach (var m in _listOfIMeasurement.Where(m => m.GetType() != typeof(FlowTestRecord)))
                 {
@@ -1936,13 +1936,12 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore
                 {
                     continue;
                 }
-                var onlyChannel = measurement;
                 // The result is true only when every matching measurement is running; any idle one
                 // makes it false.
-                if (onlyChannel?.MeasurementState == MeasurementStates.MEASURE_ONGOING ||
-                    onlyChannel?.MeasurementState == MeasurementStates.MEASURE_INIT_ONGOING)
+                if (measurement.MeasurementState == MeasurementStates.MEASURE_ONGOING ||
+                    measurement.MeasurementState == MeasurementStates.MEASURE_INIT_ONGOING)
                 {
-                    onlyChannel.RequestIntermediateRecord();
+                    measurement.RequestIntermediateRecord();
                     if (isPositive == null)
                     {
                         isPositive = true;

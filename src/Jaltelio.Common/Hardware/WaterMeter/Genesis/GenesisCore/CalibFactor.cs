@@ -1,4 +1,5 @@
 using System;
+using Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisConfig.Const;
 
 namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore
 {
@@ -10,7 +11,7 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore
         public int Channel { get; }
         public string RegisterToStoreCalibFactor { get; }
         public bool IsCalculated;
-        private ushort _meterRawCalibFactor = 15625;
+        private ushort _meterRawCalibFactor = MeterConfig.CalibrationDefault;
 
         //--------------------------------------------------------------------------------------------------------------
         //------------------ public interface --------------------------------------------------------------------------
@@ -61,9 +62,7 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore
 
         public ushort GetMeterRawCalibFactorDefault()
         {
-            ushort rawCalibFactor = 0;
-            rawCalibFactor = 15625;
-            return rawCalibFactor;
+            return MeterConfig.CalibrationDefault;
         }
 
         public void SetMeterRawCalibFactor(ushort meterRawCalibFactor)

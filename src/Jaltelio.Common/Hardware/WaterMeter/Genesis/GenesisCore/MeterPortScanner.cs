@@ -50,12 +50,12 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore
         public bool ScanAllSerialPorts(int slot, string portConfigFilePathName)
         {
             var sp = new SerialPort();
-            var tmp = new List<string>();
+            var portNames = new List<string>();
 
             _meterBatch = new MeterBatch("");
 
-            tmp.AddRange(SerialPort.GetPortNames());
-            NumberOfPorts = tmp.Count;
+            portNames.AddRange(SerialPort.GetPortNames());
+            NumberOfPorts = portNames.Count;
             ActualPortCtr = 0;
             var slotPortConfigList = new List<SlotConfig>();
 
@@ -63,10 +63,10 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore
             {
                 using (var sr = new StreamReader(portConfigFilePathName))
                 {
-                    var jsoFile = sr.ReadToEnd();
+                    var json = sr.ReadToEnd();
                     // A file that holds JSON null makes DeserializeObject return null, and
                     // AddRange then throws.
-                    slotPortConfigList.AddRange(JsonConvert.DeserializeObject<SlotConfig[]>(jsoFile));
+                    slotPortConfigList.AddRange(JsonConvert.DeserializeObject<SlotConfig[]>(json));
                 }
 
                 //first connect on the default port
@@ -77,7 +77,7 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore
                     // Only the first saved port for this slot is added; it goes last in the list,
                     // so the reverse loop tries it first.
                     NumberOfPorts += 1;
-                    tmp.Add(slotPortConfig.Request.PortName);
+                    portNames.Add(slotPortConfig.Request.PortName);
                     break;
                 }
             }
@@ -88,7 +88,7 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore
 
             // Runs from the end so the saved port is tried before ports the system reports; the
             // saved port can also show up a second time in the list.
-            for (int i = tmp.Count-1; i >= 0; i--)
+            for (int i = portNames.Count-1; i >= 0; i--)
             {
                 // StopPortScan can be set from outside to end the scan after the current port.
                 if (StopPortScan)
@@ -97,7 +97,7 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore
                 }
 
                 ActualPortCtr += 1;
-                sp.PortName = tmp[i];
+                sp.PortName = portNames[i];
 
                 // Progress in percent, for example the 2nd of 4 ports gives 50; the divisor is
                 // kept at least 1.
@@ -119,7 +119,7 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore
                         Type = this._portType
                     };
                     
-                    _currentGenesis = new GenesisMeter(slot, newPort, null, true, (string)null);
+                    _currentGenesis = new GenesisMeter(slot, newPort, null, true, null);
 
                     if (_currentGenesis == null) return false;
 
@@ -158,8 +158,8 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore
                                 Request = newPort
                         });
 
-                        var jsoFile = JsonConvert.SerializeObject(slotPortConfigList);
-                        if (portConfigFilePathName != null) File.WriteAllText(portConfigFilePathName, jsoFile);
+                        var json = JsonConvert.SerializeObject(slotPortConfigList);
+                        if (portConfigFilePathName != null) File.WriteAllText(portConfigFilePathName, json);
                     }
                     break;
                 }

@@ -9,7 +9,7 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore
     {
         private int? TillDecodedCount = null;
         public QualityResult LastQualityResult;
-        private StreamingDecoder sd;
+        private StreamingDecoder _tillCountDecoder;
         public bool IsRunning;
         private DateTimeOffset? _startTime = null;
         private DateTimeOffset? _stopTime = null;
@@ -29,19 +29,19 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore
             public readonly TimeSpan TotalTime;
             public readonly Dictionary<ushort, int> ErrorOccurredCounter;
 
-            public QualityResult(List<string> collectedRecords, TimeSpan ts, int sampleRateHz)
+            public QualityResult(List<string> collectedRecords, TimeSpan totalTime, int sampleRateHz)
             {
                 TotalLinesCount = collectedRecords.Count;
-                TotalTime = ts;
+                TotalTime = totalTime;
                 // Lines expected at the sample rate, for example 2.5 s at 10 Hz gives 25.
-                ExpectedLinesCount = (int)Math.Round(ts.TotalSeconds*sampleRateHz, 0);
+                ExpectedLinesCount = (int)Math.Round(totalTime.TotalSeconds*sampleRateHz, 0);
                 ErrorOccurredCounter = new Dictionary<ushort, int>();
                 foreach (var line in collectedRecords)
                 {
                     // A fresh decoder for each line, so no decoder state carries from one line to
                     // the next.
-                    var sd = new StreamingDecoder(false);
-                    if (!sd.DecodeMsg(line))
+                    var decoder = new StreamingDecoder(false);
+                    if (!decoder.DecodeMsg(line))
                     {
                         TotalTransportErrorCount++;
                         continue;
@@ -49,30 +49,30 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore
                     else
                     {
                         TotalDecodedCount++;
-                        var dr = sd.DataCalib;
-                        var drt = sd.DataFlowTest;
+                        var calibrationRecord = decoder.DataCalib;
+                        var flowTestRecord = decoder.DataFlowTest;
 
                         // Flow-test records always count as error free; calibration records count
                         // only when Validation is 0.
-                        if (drt != null)
+                        if (flowTestRecord != null)
                         {
                             TotalValidationWithoutErrorsCount++;
                         }
-                        else if (dr != null)
+                        else if (calibrationRecord != null)
                         {
-                            if (dr.Validation == 0)
+                            if (calibrationRecord.Validation == 0)
                             {
                                 TotalValidationWithoutErrorsCount++;
                             }
                             else
                             {
-                                if (ErrorOccurredCounter.ContainsKey(dr.Validation))
+                                if (ErrorOccurredCounter.ContainsKey(calibrationRecord.Validation))
                                 {
-                                    ErrorOccurredCounter[dr.Validation] += 1;
+                                    ErrorOccurredCounter[calibrationRecord.Validation] += 1;
                                 }
                                 else
                                 {
-                                    ErrorOccurredCounter.Add(dr.Validation, 1);
+                                    ErrorOccurredCounter.Add(calibrationRecord.Validation, 1);
                                 }
                             }
                         }
@@ -99,7 +99,7 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore
             _collectedRecords.Add(e.GetData().ToString());
             if (TillDecodedCount != null)
             {
-                if (sd.DecodeMsg(e.GetData().ToString()))
+                if (_tillCountDecoder.DecodeMsg(e.GetData().ToString()))
                 {
                     TillDecodedCount--;
                     if (TillDecodedCount <= 0)
