@@ -17,7 +17,7 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisFile
         private const int MaxRawDataSize = 56;
         private const int ExtremeFileWriteTimeoutMs = 30 * 1000;
         private const int ExtendedFileIoTimeoutMs = 5 * 1000;
-        private const int CommandWriteRetries = 2;
+        private const int CommandWriteRetries = CommunicationConfig.DefaultRequestRetries;
 
         private readonly GenesisMeter _currentGenesis;
         private int _filePointer;

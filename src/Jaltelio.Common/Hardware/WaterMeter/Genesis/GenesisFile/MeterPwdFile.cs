@@ -5,6 +5,7 @@ using System.Security.Cryptography;
 using System.Text;
 
 using Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore;
+using Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisPwd;
 
 namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisFile
 {
@@ -29,9 +30,8 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisFile
         #region public_methods
         public bool SetHashedPwdFile(byte[] hashedPwdFile)
         {
-            if (160 != hashedPwdFile.Length) return false;
+            if (MeterPwdDb.PwdFileLength != hashedPwdFile.Length) return false;
 
-            _hashedPasswordFile = new byte[hashedPwdFile.Length];
             _hashedPasswordFile = hashedPwdFile;
 
             return true;
@@ -39,7 +39,7 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisFile
 
         public bool BuildPwdFile(List<byte[]> pwdLevels, ulong processorUid, string dbSkeletonKey)
         {
-            if (!Encoding.UTF8.GetBytes(dbSkeletonKey).SequenceEqual(pwdLevels[2]))
+            if (!Encoding.UTF8.GetBytes(dbSkeletonKey).SequenceEqual(pwdLevels[MeterPwdDb.SkeletonKeyIdx]))
             {
                 throw new ApplicationException("Level 3 Password is unequal to the old Data Base Content!");
             }
@@ -79,7 +79,7 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisFile
                     _meterFile != null &&
                     _genesisMeter != null &&
                     _genesisMeter.IsLoggedOn &&
-                    _hashedPasswordFile.Length == 160)
+                    _hashedPasswordFile.Length == MeterPwdDb.PwdFileLength)
                    && _meterFile.WriteMeterFile(StrPasswordFileName, _hashedPasswordFile);
 
         }
