@@ -15,16 +15,16 @@ namespace Jaltelio.Common.Logic.ProductionOrderCore.OrderData
 {
     public static class OrderRadioParameter
     {
-        public static RadioConfigurationParams GetRadioPramas(string PcbId, string connectionString, string pressure = "")
+        public static RadioConfigurationParams GetRadioParams(string PcbId, string connectionString, string pressure = "")
         {
-            RadioConfigurationParams radioPramas = new RadioConfigurationParams() { PcbId = PcbId }; ;
+            RadioConfigurationParams radioParams = new RadioConfigurationParams() { PcbId = PcbId }; ;
 
-            List<byte> encrykey = new List<byte>();
+            List<byte> defaultEncryptionKey = new List<byte>();
 
-            encrykey.AddRange(new byte[] { 0x00, 0x00, 0x00, 0x00 });
-            encrykey.AddRange(new byte[] { 0x00, 0x00, 0x00, 0x00 });
-            encrykey.AddRange(new byte[] { 0x00, 0x00, 0x00, 0x00 });
-            encrykey.AddRange(new byte[] { 0x00, 0x00, 0x00, 0x00 });
+            defaultEncryptionKey.AddRange(new byte[] { 0x00, 0x00, 0x00, 0x00 });
+            defaultEncryptionKey.AddRange(new byte[] { 0x00, 0x00, 0x00, 0x00 });
+            defaultEncryptionKey.AddRange(new byte[] { 0x00, 0x00, 0x00, 0x00 });
+            defaultEncryptionKey.AddRange(new byte[] { 0x00, 0x00, 0x00, 0x00 });
 
             StringBuilder dQI = new StringBuilder();
             dQI.AppendLine(" declare @PcbId nvarchar(50) ");
@@ -81,7 +81,7 @@ namespace Jaltelio.Common.Logic.ProductionOrderCore.OrderData
                                 // Only the highest-Id passing frequency-offset step is used; if no
                                 // such step exists, FrqOffset keeps any value set by an earlier
                                 // row.
-                                radioPramas.FrqOffset = (short)new Int16Converter().ConvertFromString(freqOffsetData.First().TestValue);
+                                radioParams.FrqOffset = (short)new Int16Converter().ConvertFromString(freqOffsetData.First().TestValue);
                             }
                         }
                         catch (Exception e)
@@ -94,11 +94,11 @@ namespace Jaltelio.Common.Logic.ProductionOrderCore.OrderData
                             {
                                 if (radioTest.TestStepLoopCalibrate.Values.First().SLookupTablePower.Contains("868"))
                                 {
-                                    radioPramas.FrqOffset = 868;
+                                    radioParams.FrqOffset = 868;
                                 }
                                 else
                                 {
-                                    radioPramas.FrqOffset = 434;
+                                    radioParams.FrqOffset = 434;
                                 }
                             }
                             catch (Exception e1)
@@ -135,10 +135,10 @@ namespace Jaltelio.Common.Logic.ProductionOrderCore.OrderData
                         {
                             if (uint.Parse(calibratedPower.First().IPowerLevelCalculated) != 0)
                             {
-                                radioPramas.PowerLevel = uint.Parse(calibratedPower.First().IPowerLevelCalculated);
-                                radioPramas.PowerLevelOption = uint.Parse(calibratedPowerOption.First().IPowerLevelCalculated);
-                                radioPramas.ImpedanceCodeNew = (uint)new UInt32Converter().ConvertFromString(calibratedPower.First().IAntennaMatching);
-                                radioPramas.ImpedanceCodeOption = (uint)new UInt32Converter().ConvertFromString(calibratedPowerOption.First().IAntennaMatching);
+                                radioParams.PowerLevel = uint.Parse(calibratedPower.First().IPowerLevelCalculated);
+                                radioParams.PowerLevelOption = uint.Parse(calibratedPowerOption.First().IPowerLevelCalculated);
+                                radioParams.ImpedanceCodeNew = (uint)new UInt32Converter().ConvertFromString(calibratedPower.First().IAntennaMatching);
+                                radioParams.ImpedanceCodeOption = (uint)new UInt32Converter().ConvertFromString(calibratedPowerOption.First().IAntennaMatching);
                             }
                         }
 
@@ -146,17 +146,17 @@ namespace Jaltelio.Common.Logic.ProductionOrderCore.OrderData
                         // option fields.
                         if (calibratedPower.Any() && !calibratedPowerOption.Any())
                         {
-                            radioPramas.PowerLevel = uint.Parse(calibratedPower.First().IPowerLevelCalculated);
-                            radioPramas.PowerLevelOption = uint.Parse(calibratedPower.First().IPowerLevelCalculated);
-                            radioPramas.ImpedanceCodeNew = (uint)new UInt32Converter().ConvertFromString(calibratedPower.First().IAntennaMatching);
-                            radioPramas.ImpedanceCodeOption = (uint)new UInt32Converter().ConvertFromString(calibratedPower.First().IAntennaMatching);
+                            radioParams.PowerLevel = uint.Parse(calibratedPower.First().IPowerLevelCalculated);
+                            radioParams.PowerLevelOption = uint.Parse(calibratedPower.First().IPowerLevelCalculated);
+                            radioParams.ImpedanceCodeNew = (uint)new UInt32Converter().ConvertFromString(calibratedPower.First().IAntennaMatching);
+                            radioParams.ImpedanceCodeOption = (uint)new UInt32Converter().ConvertFromString(calibratedPower.First().IAntennaMatching);
                         }
                     }
                 }
 
 
                 // if powerlevel === 0 then proceed to look for the 200mm powerlevel
-                if (radioPramas.PowerLevel == 0 && dnString == "50" && LengthString != "200" && LengthString != "311")
+                if (radioParams.PowerLevel == 0 && dnString == "50" && LengthString != "200" && LengthString != "311")
                 {
 
                     foreach (DataRow drRadio in dbRadio.Select().Reverse())
@@ -179,18 +179,18 @@ namespace Jaltelio.Common.Logic.ProductionOrderCore.OrderData
                                                 s.TestStepType == "PCB Send Set Frq Offset").OrderByDescending(o => o.Id);
                                 if (freqOffsetData.Any())
                                 {
-                                    radioPramas.FrqOffset = (short)new Int16Converter().ConvertFromString(freqOffsetData.First().TestValue);
+                                    radioParams.FrqOffset = (short)new Int16Converter().ConvertFromString(freqOffsetData.First().TestValue);
                                 }
                             }
                             else
                             {
                                 if (radioTest.TestStepLoopCalibrate.Values.First().SLookupTablePower.Contains("433"))
                                 {
-                                    radioPramas.FrqOffset = 433;
+                                    radioParams.FrqOffset = 433;
                                 }
                                 else if (radioTest.TestStepLoopCalibrate.Values.First().SLookupTablePower.Contains("868"))
                                 {
-                                    radioPramas.FrqOffset = 868;
+                                    radioParams.FrqOffset = 868;
                                 }
                             }
 
@@ -215,18 +215,18 @@ namespace Jaltelio.Common.Logic.ProductionOrderCore.OrderData
                             {
                                 // Unlike the first pass, the values are taken here even when the
                                 // power level is 0.
-                                radioPramas.PowerLevel = uint.Parse(calibratedPower.First().IPowerLevelCalculated);
-                                radioPramas.PowerLevelOption = uint.Parse(calibratedPowerOption.First().IPowerLevelCalculated);
-                                radioPramas.ImpedanceCodeNew = (uint)new UInt32Converter().ConvertFromString(calibratedPower.First().IAntennaMatching);
-                                radioPramas.ImpedanceCodeOption = (uint)new UInt32Converter().ConvertFromString(calibratedPowerOption.First().IAntennaMatching);
+                                radioParams.PowerLevel = uint.Parse(calibratedPower.First().IPowerLevelCalculated);
+                                radioParams.PowerLevelOption = uint.Parse(calibratedPowerOption.First().IPowerLevelCalculated);
+                                radioParams.ImpedanceCodeNew = (uint)new UInt32Converter().ConvertFromString(calibratedPower.First().IAntennaMatching);
+                                radioParams.ImpedanceCodeOption = (uint)new UInt32Converter().ConvertFromString(calibratedPowerOption.First().IAntennaMatching);
                             }
 
                             if (calibratedPower.Any() && !calibratedPowerOption.Any())
                             {
-                                radioPramas.PowerLevel = uint.Parse(calibratedPower.First().IPowerLevelCalculated);
-                                radioPramas.PowerLevelOption = uint.Parse(calibratedPower.First().IPowerLevelCalculated);
-                                radioPramas.ImpedanceCodeNew = (uint)new UInt32Converter().ConvertFromString(calibratedPower.First().IAntennaMatching);
-                                radioPramas.ImpedanceCodeOption = (uint)new UInt32Converter().ConvertFromString(calibratedPower.First().IAntennaMatching);
+                                radioParams.PowerLevel = uint.Parse(calibratedPower.First().IPowerLevelCalculated);
+                                radioParams.PowerLevelOption = uint.Parse(calibratedPower.First().IPowerLevelCalculated);
+                                radioParams.ImpedanceCodeNew = (uint)new UInt32Converter().ConvertFromString(calibratedPower.First().IAntennaMatching);
+                                radioParams.ImpedanceCodeOption = (uint)new UInt32Converter().ConvertFromString(calibratedPower.First().IAntennaMatching);
                             }
                         }
 
@@ -254,29 +254,29 @@ namespace Jaltelio.Common.Logic.ProductionOrderCore.OrderData
                 // unset.
                 if (pcbTestData.Rows.Count != 1)
                 {
-                    return radioPramas;
+                    return radioParams;
                 }
 
                 // Returns early with no serial number, address or key when the serial number is
                 // missing; calibration values found above are still returned.
                 if (pcbTestData.Rows[0]["MapPcbIdToSerialNumber_SerialNumber"] is DBNull && string.IsNullOrEmpty(pcbTestData.Rows[0]["MapPcbIdToSerialNumber_SerialNumber"].ToString()))
                 {
-                    return radioPramas;
+                    return radioParams;
                 }
                 else
                 {
-                    radioPramas.SerialNumber = Convert.ToUInt32(pcbTestData.Rows[0]["MapPcbIdToSerialNumber_SerialNumber"]);
+                    radioParams.SerialNumber = Convert.ToUInt32(pcbTestData.Rows[0]["MapPcbIdToSerialNumber_SerialNumber"]);
                 }
 
                 // The stored address carries an offset of 10000000000 that is removed here; e.g.
                 // 10012345678 becomes 12345678. The cast to long requires the column to be a
                 // bigint.
                 if (!(pcbTestData.Rows[0]["Adresse"] is DBNull) && pcbTestData.Rows[0]["Adresse"].ToString() != "0")
-                    radioPramas.RadioAddress = Convert.ToUInt32((long)pcbTestData.Rows[0]["Adresse"] - 10000000000);
+                    radioParams.RadioAddress = Convert.ToUInt32((long)pcbTestData.Rows[0]["Adresse"] - 10000000000);
 
                 if (!(pcbTestData.Rows[0]["FunkschluesselIndex"] is DBNull) && pcbTestData.Rows[0]["FunkschluesselIndex"].ToString() != "0")
                 {
-                    radioPramas.EncryptionKey = null;
+                    radioParams.EncryptionKey = null;
                     //get the keys from the server
                     string[] radioConfigData = pcbTestData.Rows[0]["FunkschluesselIndex"].ToString().Split('|');
                     // FunkschluesselIndex is split on '|' and fields 1 and 2 are passed as order
@@ -292,17 +292,17 @@ namespace Jaltelio.Common.Logic.ProductionOrderCore.OrderData
                     {
                         rKey.Add(byte.Parse((convertToHexaKey.Substring(i * 2, 2)), System.Globalization.NumberStyles.HexNumber));
                     }
-                    radioPramas.EncryptionKey = rKey.ToArray();
+                    radioParams.EncryptionKey = rKey.ToArray();
 
                 }
                 else
                 {
                     // Without a key index the 16 bytes built at the top are used.
-                    radioPramas.EncryptionKey = encrykey.ToArray();
+                    radioParams.EncryptionKey = defaultEncryptionKey.ToArray();
                 }
             }
 
-            return radioPramas;
+            return radioParams;
 
         }
 

@@ -21,7 +21,7 @@ namespace Jaltelio.Common.Logic.ProductionOrderCore.OrderData
             internalSerialNr = -1;
             try
             {
-                int serialVale = 0;
+                int serialValue = 0;
                 string prefix = "8SEN20";
                 int numLength = 9;
                 if (Scan.Contains(","))
@@ -46,9 +46,9 @@ namespace Jaltelio.Common.Logic.ProductionOrderCore.OrderData
                         Scan = Scan.TrimEnd(',');
                     }
                 }
-                if (int.TryParse(Scan, out serialVale))
+                if (int.TryParse(Scan, out serialValue))
                 {
-                    internalSerialNr = serialVale;
+                    internalSerialNr = serialValue;
                     return true;
 
                 }

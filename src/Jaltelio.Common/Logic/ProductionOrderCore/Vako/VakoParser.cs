@@ -22,9 +22,9 @@ namespace Jaltelio.Common.Logic.ProductionOrderCore.Vako
                 var length = group.Key.Item2;
 
                 // Throws if the field runs past the end of the string.
-                var acctualChars = rawVako.VakoString.Substring(start, length);
+                var actualChars = rawVako.VakoString.Substring(start, length);
 
-                var items = group.Where(c => c.Charcode == acctualChars);
+                var items = group.Where(c => c.Charcode == actualChars);
 
                 // A field is added only when exactly one mapping matches. If none match, or the
                 // match is ambiguous, the field is left out silently.

@@ -27,7 +27,7 @@ namespace Jaltelio.Common.Logic.ProductionOrderCore.Vako
                 sb.AppendLine($"     where FertigungsauftragNr = {FertigungsAuftragsNr}                                 ");
 
 
-                var result = dbTable.ExecuteQuery(sb.ToString(), (List<SqlParameter>)null);
+                var result = dbTable.ExecuteQuery(sb.ToString(), null);
 
                 if(result.Rows.Count != 1)
                 {
@@ -80,11 +80,11 @@ namespace Jaltelio.Common.Logic.ProductionOrderCore.Vako
 
                 var parameters = new List<SqlParameter> { new SqlParameter("@Basis", (object)Basis ?? DBNull.Value) };
 
-                var dataTbale = dbTable.ExecuteQuery(sb.ToString(), parameters);
+                var dataTable = dbTable.ExecuteQuery(sb.ToString(), parameters);
 
                 List<VakoMap> result = new List<VakoMap>();
 
-                foreach (var row in dataTbale.Rows)
+                foreach (var row in dataTable.Rows)
                 {
                     // Rows of a DataTable are DataRow, so this check never skips one; it only
                     // gives the typed variable.

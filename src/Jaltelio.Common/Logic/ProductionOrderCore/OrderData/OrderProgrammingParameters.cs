@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using Jaltelio.Common.Hardware.WaterMeter.Genesis.DataPackages;
+using Jaltelio.Common.Hardware.WaterMeter.Genesis.Registers;
 using Service.Core;
 using Jaltelio.Common.Logic.ProductionOrderCore.Vako;
 using System.Data;
@@ -49,7 +50,7 @@ namespace Jaltelio.Common.Logic.ProductionOrderCore.OrderData
                 prodOrderNumber = (Int32)comInfoData.Rows[0]["CordonelPressureTest_FertigungsAuftragsNr"];
             }
 
-            var radioParams = OrderRadioParameter.GetRadioPramas(PcbID, connectionString);
+            var radioParams = OrderRadioParameter.GetRadioParams(PcbID, connectionString);
             // BitConverter writes bytes in machine order, little-endian on .NET Framework for
             // Windows. Reversing them gives big-endian, so an address of 0x01020304 becomes 01 02
             // 03 04.
@@ -58,7 +59,7 @@ namespace Jaltelio.Common.Logic.ProductionOrderCore.OrderData
             {
                 programmingParameters.Add(new ProgrammingParameters("SENSUSRADIO_FrequencyOffset", BitConverter.GetBytes(radioParams.FrqOffset.Value).Reverse().ToArray(), ProgrammingSource.Vako));
             }
-            programmingParameters.Add(new ProgrammingParameters("SENSUSRADIO_EncryptionKey", radioParams.EncryptionKey.Reverse().ToArray(), ProgrammingSource.Vako));
+            programmingParameters.Add(new ProgrammingParameters(Register.Sensusradio.EncryptionKey, radioParams.EncryptionKey.Reverse().ToArray(), ProgrammingSource.Vako));
             // The four power and impedance registers are written together or not at all. If any
             // one of them is unset, the board keeps its defaults for all four.
             if (radioParams.PowerLevel > 0 &&
@@ -108,9 +109,9 @@ namespace Jaltelio.Common.Logic.ProductionOrderCore.OrderData
             // Find returns null when a register is absent, and .RegisterValue then throws. So the
             // mapping table must always provide these three registers. Each value is expected to
             // be at least 4 big-endian bytes, which are reversed back for BitConverter.
-            var meterSize = BitConverter.ToUInt32(programmingParameters.Find(a => a.RegisterName == "GENESISFLOW_MeterSize").RegisterValue.Reverse().ToArray(), 0);
-            var displayUnits = BitConverter.ToInt32(programmingParameters.Find(a => a.RegisterName == "GENESISFLOW_DisplayUnits").RegisterValue.Reverse().ToArray(), 0);
-            var flowUnit = BitConverter.ToInt32(programmingParameters.Find(a => a.RegisterName == "METROLOGYASST_FlowUnits").RegisterValue.Reverse().ToArray(), 0);
+            var meterSize = BitConverter.ToUInt32(programmingParameters.Find(a => a.RegisterName == Register.Genesisflow.MeterSize).RegisterValue.Reverse().ToArray(), 0);
+            var displayUnits = BitConverter.ToInt32(programmingParameters.Find(a => a.RegisterName == Register.Genesisflow.DisplayUnits).RegisterValue.Reverse().ToArray(), 0);
+            var flowUnit = BitConverter.ToInt32(programmingParameters.Find(a => a.RegisterName == Register.Metrologyasst.FlowUnits).RegisterValue.Reverse().ToArray(), 0);
 
             using (var da = new SqlDataAccess(connectionString))
             {

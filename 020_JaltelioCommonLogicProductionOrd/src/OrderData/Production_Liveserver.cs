@@ -1,2 +1,0 @@
-namespace Jaltelio.Common.Logic.ProductionOrderCore.OrderData {
-}
