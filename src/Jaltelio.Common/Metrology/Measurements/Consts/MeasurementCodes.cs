@@ -20,8 +20,6 @@ namespace Jaltelio.Common.Metrology.Measurements.Consts
     /// <summary>
     /// Order of a run: NotStarted, then waiting for start, then running while alternating with
     /// waiting for intermediate data, then waiting for end, then completed.
-    /// </summary>
-    /// <summary>
     /// The order matters: a meter's state is the lowest of its channels' states. The names of the
     /// meter (IDLE, MEASURE_...) and of the test-bench controls (WaitInit, Running, ...) stand for
     /// the same states.
