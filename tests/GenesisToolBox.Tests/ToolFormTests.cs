@@ -48,7 +48,7 @@ namespace GenesisToolBox.Tests
         [Fact]
         public void CalenderSecondsGoBothWays()
         {
-            using (var form = new frmCalenderSeconds())
+            using (var form = new FrmCalendarSeconds())
             {
                 form.Field<DateTimePicker>("dtpDate").Value = new DateTime(2000, 1, 2);
                 form.Field<NumericUpDown>("nudHour").Value = 1;
@@ -153,7 +153,7 @@ namespace GenesisToolBox.Tests
         [Fact]
         public void MappingFormMarriesAndLooksUp()
         {
-            using (var form = new FrmReseachMapping())
+            using (var form = new FrmResearchMapping())
             {
                 form.ShowAnswering();
                 form.Field<TextBox>("txtPcbId").Text = "000000000903";

@@ -11,13 +11,13 @@ using Jaltelio.Common.Hardware.WaterMeter.WaterMeterCore;
 
 namespace MiviZo.GenesisToolBox
 {
-    public partial class FrmFileCURD : Form
+    public partial class FrmFileCrud : Form
     {
         private readonly MeterBatch _meterBatch = new MeterBatch("");
         private GenesisMeter _currentGenesis;
         private MeterFile _meterFile;
 
-        public FrmFileCURD()
+        public FrmFileCrud()
         {
             InitializeComponent();
             MeterSlots.Fill(cbSlot);
@@ -88,7 +88,7 @@ namespace MiviZo.GenesisToolBox
             lblState.Text = _meterFile.EraseMeterFile(name) ? $"{name} erased" : "Erase failed";
         }
 
-        private void FrmFileCURD_FormClosing(object sender, FormClosingEventArgs e)
+        private void FrmFileCrud_FormClosing(object sender, FormClosingEventArgs e)
         {
             _meterBatch.Dispose();
         }

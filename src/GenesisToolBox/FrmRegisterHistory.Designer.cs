@@ -16,7 +16,7 @@ namespace MiviZo.GenesisToolBox
         private System.Windows.Forms.DataGridViewTextBoxColumn addressDataGridViewImageColumn;
         private System.Windows.Forms.DataGridViewTextBoxColumn valueDataGridViewImageColumn;
         private System.Windows.Forms.DataGridViewTextBoxColumn dateDataGridViewTextBoxColumn;
-        private System.Windows.Forms.BindingSource registerHisoryBindingSource;
+        private System.Windows.Forms.BindingSource registerHistoryBindingSource;
 
         /// <summary>
         /// Clean up any resources being used.
@@ -50,9 +50,9 @@ namespace MiviZo.GenesisToolBox
             this.addressDataGridViewImageColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.valueDataGridViewImageColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.dateDataGridViewTextBoxColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this.registerHisoryBindingSource = new System.Windows.Forms.BindingSource(this.components);
+            this.registerHistoryBindingSource = new System.Windows.Forms.BindingSource(this.components);
             ((System.ComponentModel.ISupportInitialize)(this.dgvHist)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.registerHisoryBindingSource)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.registerHistoryBindingSource)).BeginInit();
             this.SuspendLayout();
             // 
             // txtPcbId
@@ -110,7 +110,7 @@ namespace MiviZo.GenesisToolBox
             this.valueDataGridViewImageColumn,
             this.dateDataGridViewTextBoxColumn});
             this.dgvHist.AutoSizeColumnsMode = System.Windows.Forms.DataGridViewAutoSizeColumnsMode.AllCells;
-            this.dgvHist.DataSource = this.registerHisoryBindingSource;
+            this.dgvHist.DataSource = this.registerHistoryBindingSource;
             this.dgvHist.Location = new System.Drawing.Point(15, 82);
             this.dgvHist.Name = "dgvHist";
             this.dgvHist.RowHeadersVisible = false;
@@ -169,7 +169,7 @@ namespace MiviZo.GenesisToolBox
             this.Text = "Register History";
             this.Load += new System.EventHandler(this.FrmRegisterHistory_Load);
             ((System.ComponentModel.ISupportInitialize)(this.dgvHist)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.registerHisoryBindingSource)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.registerHistoryBindingSource)).EndInit();
             this.ResumeLayout(false);
             this.PerformLayout();
 

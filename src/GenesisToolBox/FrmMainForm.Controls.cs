@@ -221,7 +221,7 @@ namespace MiviZo.GenesisToolBox
 
         private void btnRelatePCbID_Click(object sender, EventArgs e)
         {
-            var frm = new FrmReseachMapping();
+            var frm = new FrmResearchMapping();
             frm.Show();
             frm.Closed += Form_Closed;
             Hide();
@@ -245,7 +245,7 @@ namespace MiviZo.GenesisToolBox
 
         private void btnCalender_Click(object sender, EventArgs e)
         {
-            var frm = new frmCalenderSeconds();
+            var frm = new FrmCalendarSeconds();
             frm.Show();
             frm.Closed += Form_Closed;
             Hide();
@@ -261,7 +261,7 @@ namespace MiviZo.GenesisToolBox
 
         private void btnFiles_Click(object sender, EventArgs e)
         {
-            var frm = new FrmFileCURD();
+            var frm = new FrmFileCrud();
             frm.Show();
             frm.Closed += Form_Closed;
             Hide();

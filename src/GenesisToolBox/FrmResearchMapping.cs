@@ -9,9 +9,9 @@ using Jaltelio.Common.Logic.RelatePcb;
 
 namespace MiviZo.GenesisToolBox
 {
-    public partial class FrmReseachMapping : Form
+    public partial class FrmResearchMapping : Form
     {
-        public FrmReseachMapping()
+        public FrmResearchMapping()
         {
             InitializeComponent();
         }

@@ -1,6 +1,6 @@
 namespace MiviZo.GenesisToolBox
 {
-    partial class FrmReseachMapping
+    partial class FrmResearchMapping
     {
         private System.ComponentModel.IContainer components = null;
 
@@ -81,7 +81,7 @@ namespace MiviZo.GenesisToolBox
             this.lblState.Name = "lblState";
             this.lblState.Size = new System.Drawing.Size(360, 20);
             // 
-            // FrmReseachMapping
+            // FrmResearchMapping
             // 
             this.ClientSize = new System.Drawing.Size(384, 140);
             this.Controls.Add(this.lblPcbId);
@@ -92,7 +92,7 @@ namespace MiviZo.GenesisToolBox
             this.Controls.Add(this.btnGetSerialNumber);
             this.Controls.Add(this.btnMarry);
             this.Controls.Add(this.lblState);
-            this.Name = "FrmReseachMapping";
+            this.Name = "FrmResearchMapping";
             this.Text = "PcbID -> SerialNumber";
             this.ResumeLayout(false);
             this.PerformLayout();

@@ -51,7 +51,7 @@ namespace MiviZo.GenesisToolBox
             CheckFiles(directoryInfo);
         }
 
-        private void DecodeFile(string Slot, string SerialNumber, string PGNr, string[] Raw, List<BaseLine> Measuremnt)
+        private void DecodeFile(string Slot, string SerialNumber, string PGNr, string[] Raw, List<BaseLine> measurement)
         {
             // Raw.First() and Raw.Last() throw on an empty file, so every LED raw file must hold
             // at least one line.
@@ -140,12 +140,12 @@ namespace MiviZo.GenesisToolBox
                     string serial = filenamedata[3].Replace("SN","");
                     string pgNumber = filenamedata[4].Replace(", Port", "").Replace("PG", "");
                     string[] raw = File.ReadAllLines(item.FullName);
-                    List<BaseLine> Measuremnt = new List<BaseLine>();
-                    // When no flow test log matches, TryGetValue leaves Measuremnt null instead of
+                    List<BaseLine> measurement = new List<BaseLine>();
+                    // When no flow test log matches, TryGetValue leaves measurement null instead of
                     // the new empty list.
-                    BaseLines.TryGetValue("Meter_SlotSlot_" + slot + "_SN"+serial+"_FlowTest.log", out Measuremnt);
+                    BaseLines.TryGetValue("Meter_SlotSlot_" + slot + "_SN"+serial+"_FlowTest.log", out measurement);
 
-                    DecodeFile(slot, serial, pgNumber, raw, Measuremnt);
+                    DecodeFile(slot, serial, pgNumber, raw, measurement);
                 
                 } 
             }

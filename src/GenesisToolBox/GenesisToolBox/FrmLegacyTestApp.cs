@@ -40,7 +40,7 @@ namespace GenesisToolBox
         /// Invoke is synchronous and throws if the window handle does not exist yet, so callers
         /// must run after the form is created.
         /// </summary>
-        private void setBussy(bool val, string action = "")
+        private void SetBusy(bool val, string action = "")
         {
             IsBusy = val;
             if (IsBusy)
@@ -127,7 +127,7 @@ namespace GenesisToolBox
             {
                 isMeasurement = false;
             }
-            setBussy(true, "Init");
+            SetBusy(true, "Init");
             // init runs off the UI thread and swallows its own exceptions, so the continuation
             // always runs and marks the batch as initialised even when PrepareBatch failed.
             Task.Factory.StartNew(() =>
@@ -142,7 +142,7 @@ namespace GenesisToolBox
                     this.Controls.Add(controlBatch);
                     controlBatch.Location = new Point(0, 200);
                     this.Size = new Size(controlBatch.Size.Width, controlBatch.Size.Height + 300);
-                    setBussy(false);
+                    SetBusy(false);
                     isInit = true;
                     isCalibrationCalculated = false;
                     stateChanged();
@@ -152,7 +152,7 @@ namespace GenesisToolBox
 
         private void btnLogin_Click(object sender, EventArgs e)
         {
-            setBussy(true, "Connect");
+            SetBusy(true, "Connect");
             Task.Factory.StartNew(() =>
             {
                 conntect();
@@ -160,7 +160,7 @@ namespace GenesisToolBox
             {
                 this.Invoke(new Action(() =>
                 {
-                    setBussy(false);
+                    SetBusy(false);
                     isConnected = true;
                     stateChanged();
 
@@ -170,7 +170,7 @@ namespace GenesisToolBox
 
         private void btnDisconnect_Click(object sender, EventArgs e)
         {
-            setBussy(true, "Disconnect");
+            SetBusy(true, "Disconnect");
             Task.Factory.StartNew(() =>
             {
                 disconnect();
@@ -178,7 +178,7 @@ namespace GenesisToolBox
             {
                 this.Invoke(new Action(() =>
                 {
-                    setBussy(false);
+                    SetBusy(false);
                     isInit = false;
                     isCalibrationCalculated = false;
                     isConnected = false;
@@ -190,7 +190,7 @@ namespace GenesisToolBox
 
         private void btnMeasurementPreparation_Click(object sender, EventArgs e)
         {
-            setBussy(true, "Preparation");
+            SetBusy(true, "Preparation");
             Task.Factory.StartNew(() =>
             {
                 Preparation();
@@ -198,7 +198,7 @@ namespace GenesisToolBox
             {
                 this.Invoke(new Action(() =>
                 {
-                    setBussy(false);
+                    SetBusy(false);
                 }));
             });
 
@@ -212,11 +212,11 @@ namespace GenesisToolBox
         {
             if (isMeasurement)
             {
-                setBussy(true, "Start Measurement");
+                SetBusy(true, "Start Measurement");
             }
             else
             {
-                setBussy(true, "Start Calibration");
+                SetBusy(true, "Start Calibration");
             }
             startTime = DateTime.Now;
             endTime = null;
@@ -231,7 +231,7 @@ namespace GenesisToolBox
                 {
 
                 }));
-                setBussy(false);
+                SetBusy(false);
                 isMeasurementStarted = true;
                 stateChanged();
             });
@@ -264,22 +264,22 @@ namespace GenesisToolBox
         {
             if (isMeasurement)
             {
-                setBussy(true, "Stop Measurement and wait for result");
+                SetBusy(true, "Stop Measurement and wait for result");
             }
             else
             {
-                setBussy(true, "Stop Calibration and wait for result");
+                SetBusy(true, "Stop Calibration and wait for result");
             }
             // endTime is taken when Stop is pressed, not when the results come back.
             endTime = DateTime.Now;
             Task.Factory.StartNew(() =>
             {
-                StoptMeasurement();
+                StopMeasurement();
             }).ContinueWith(a =>
             {
                 this.Invoke(new Action(() =>
                 {
-                    setBussy(false);
+                    SetBusy(false);
                     isMeasurementStarted = false;
                     stateChanged();
 
@@ -398,7 +398,7 @@ namespace GenesisToolBox
         /// Results are fetched only after StopMeasurement returns; an exception in either call is
         /// logged and the result is dropped.
         /// </summary>
-        private void StoptMeasurement()
+        private void StopMeasurement()
         {
             try
             {
@@ -508,7 +508,7 @@ namespace GenesisToolBox
         /// Only calibration records are logged; other measurement records and non-measurement
         /// events are ignored.
         /// </summary>
-        private void StreamingProtocolOnRecordIsDecoded(object sender, BaseDataEventArgs e, String mETER)
+        private void StreamingProtocolOnRecordIsDecoded(object sender, BaseDataEventArgs e, String meter)
         {
             object eventData = e.GetEventData();
 
@@ -517,7 +517,7 @@ namespace GenesisToolBox
                 if (eventData is CalibrationRecord)
                 {
                     CalibrationRecord cr = (CalibrationRecord)eventData;
-                    Logger.Value.Info(string.Format("Meter{0}; Channel: {1} ;  TemperatureDegC = {2}", mETER, cr.Channel, cr.TemperatureDegC));
+                    Logger.Value.Info(string.Format("Meter{0}; Channel: {1} ;  TemperatureDegC = {2}", meter, cr.Channel, cr.TemperatureDegC));
 
                 }
               

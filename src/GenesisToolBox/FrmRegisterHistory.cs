@@ -22,7 +22,7 @@ namespace MiviZo.GenesisToolBox
         public FrmRegisterHistory()
         {
             InitializeComponent();
-            registerHisoryBindingSource.DataSource =  typeof(RegisterHistory);
+            registerHistoryBindingSource.DataSource =  typeof(RegisterHistory);
             string configurationFileName = "configuration.json";
             FileInfo fileInfo = new FileInfo(configurationFileName);
             if (!fileInfo.Exists)
@@ -68,7 +68,7 @@ namespace MiviZo.GenesisToolBox
         public FrmRegisterHistory(string _pcbID, RegisterDefinition _registerDefinition)
         {
             InitializeComponent();
-            registerHisoryBindingSource.DataSource = typeof(RegisterHistory);
+            registerHistoryBindingSource.DataSource = typeof(RegisterHistory);
             pcbID = _pcbID;
             registerSelection = new Dictionary<string, byte[]>();
             registerSelection.Add(_registerDefinition.GetIdent(), _registerDefinition.RegisterAddress);

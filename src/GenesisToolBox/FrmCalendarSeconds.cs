@@ -11,7 +11,7 @@ namespace MiviZo.GenesisToolBox
     using System.Drawing;
     using System.Windows.Forms;
 
-    public class frmCalenderSeconds : Form
+    public class FrmCalendarSeconds : Form
     {
         private DateTimePicker dtpDate;
         private NumericUpDown nudHour;
@@ -26,7 +26,7 @@ namespace MiviZo.GenesisToolBox
         private Button btnCalFromHEx;
         private IContainer components = null;
 
-        public frmCalenderSeconds()
+        public FrmCalendarSeconds()
         {
             this.InitializeComponent();
         }
@@ -57,7 +57,7 @@ namespace MiviZo.GenesisToolBox
             this.nudMinute.Value = time.Minute;
         }
 
-        private void frmCalenderSeconds_Load(object sender, EventArgs e)
+        private void FrmCalendarSeconds_Load(object sender, EventArgs e)
         {
         }
 
@@ -192,9 +192,9 @@ namespace MiviZo.GenesisToolBox
             base.Controls.Add(this.nudMinute);
             base.Controls.Add(this.nudHour);
             base.Controls.Add(this.dtpDate);
-            base.Name = "frmCalenderSeconds";
+            base.Name = "FrmCalendarSeconds";
             this.Text = "frmCalenderSeconds";
-            base.Load += new EventHandler(this.frmCalenderSeconds_Load);
+            base.Load += new EventHandler(this.FrmCalendarSeconds_Load);
             this.nudHour.EndInit();
             this.nudMinute.EndInit();
             this.nudSeconds.EndInit();

@@ -137,25 +137,23 @@ namespace MiviZo.GenesisToolBox
             List<bool> LoopCount = new List<bool>();
             bool meterIsGoneMarker = false;
             int offset = 1;
-            int errorOnLastXRos = 0;
+            int errorsOnLastRows = 0;
             for (int i = loopCount; i > 0; i--)
             {
                 List<bool> results = new List<bool>();
                 if (requestStop)
                     break;
 
-#if true
                 //set registerconfiguration
                 foreach (var par in reg)
                 {
-                    results.Add(_currentGenesis.WriteRegister(par.Key, par.Value.Item1, true, (par.Value.Item2 == "WR" ? true : false), 0x04));
+                    results.Add(_currentGenesis.WriteRegister(par.Key, par.Value.Item1, true, par.Value.Item2 == "WR", 0x04));
                 }
 
                 if (results.Any(a => a == false))
                 {
-                    DebugM(_currentGenesis, loopCount, i, "Error on communcication ");
+                    DebugMessage(_currentGenesis, loopCount, i, "Error on communcication ");
                 }
-#endif
                 try
                 {
                     if (useStreaming)
@@ -174,25 +172,23 @@ namespace MiviZo.GenesisToolBox
                 }
                 catch (Exception ex)
                 {
-                    DebugM(_currentGenesis, loopCount, i, "Error on Testing ");
+                    DebugMessage(_currentGenesis, loopCount, i, "Error on Testing ");
                     results.Add(false);
                 }
 
-#if true
 
-                bool Zaehlererror = results.All(a => a);
-#endif
+                bool allPassed = results.All(a => a);
 
                 LoopCount.AddRange(results);
 
                 if (LoopCount.Count > errorCount)
                 {
-                    errorOnLastXRos = LoopCount.GetRange(LoopCount.Count - errorCount, errorCount).Count(a => !a);
-                    if (!(errorOnLastXRos < errorCount))
+                    errorsOnLastRows = LoopCount.GetRange(LoopCount.Count - errorCount, errorCount).Count(a => !a);
+                    if (!(errorsOnLastRows < errorCount))
                     {
                         if (!meterIsGoneMarker)
                         {
-                            DebugM(_currentGenesis, loopCount, i, "looks like meter is gone", true);
+                            DebugMessage(_currentGenesis, loopCount, i, "looks like meter is gone", true);
                         }
                         meterIsGoneMarker = true;
                     }
@@ -200,7 +196,7 @@ namespace MiviZo.GenesisToolBox
                     {
                         if (meterIsGoneMarker)
                         {
-                            DebugM(_currentGenesis, loopCount, i, "meter is reachable again", true);
+                            DebugMessage(_currentGenesis, loopCount, i, "meter is reachable again", true);
                         }
                         meterIsGoneMarker = false;
                     }
@@ -210,12 +206,12 @@ namespace MiviZo.GenesisToolBox
                 {
                     offset = 100;
 
-                    DebugM(_currentGenesis, loopCount, i, $"End with {results.Count(a => !a)} errors");
+                    DebugMessage(_currentGenesis, loopCount, i, $"End with {results.Count(a => !a)} errors");
                     if (ctls != null)
                     {
                         this.Invoke(new Action(() =>
                         {
-                            ctls.CustomText = string.Format("Loop {0}/{1}- Total Errors {2}- Errors on the last {3} rows:{4}", (loopCount - i + 1), loopCount, LoopCount.Count(a => !a), errorCount, errorOnLastXRos);
+                            ctls.CustomText = string.Format("Loop {0}/{1}- Total Errors {2}- Errors on the last {3} rows:{4}", (loopCount - i + 1), loopCount, LoopCount.Count(a => !a), errorCount, errorsOnLastRows);
                             if ((loopCount - i + 1) == ctls.Maximum)
                             {
                                 ctls.BackColor = Color.Gray;
@@ -242,7 +238,7 @@ namespace MiviZo.GenesisToolBox
             {
                 this.Invoke(new Action(() =>
                 {
-                    ctls.CustomText = string.Format("Loop {0}/{1}- Total Errors {2}- Errors on the last {3} rows:{4}", loopCount, loopCount, LoopCount.Count(a => !a), errorCount, errorOnLastXRos);
+                    ctls.CustomText = string.Format("Loop {0}/{1}- Total Errors {2}- Errors on the last {3} rows:{4}", loopCount, loopCount, LoopCount.Count(a => !a), errorCount, errorsOnLastRows);
 
                     if ((loopCount + 1) >= ctls.Maximum)
                     {
@@ -265,7 +261,7 @@ namespace MiviZo.GenesisToolBox
             }
         }
 
-        private void DebugM(GenesisMeter _currentGenesis, int loopCount, int currentLoop, string v, bool MBox = false)
+        private void DebugMessage(GenesisMeter _currentGenesis, int loopCount, int currentLoop, string v, bool MBox = false)
         {
             v = $"{DateTime.Now.ToString("HH:mm:ss")} Slot{_currentGenesis.Slot} - Loop{loopCount - currentLoop + 1}/{loopCount} - {v}";
             _currentGenesis.WriteLog(v);

@@ -31,8 +31,8 @@ namespace MiviZo.GenesisToolBox
         public bool IsBusy { get; private set; }
         public int Slot = 0;
         DataTable _dataTable = new DataTable();
-        private int? ProgreessTotal = null;
-        private int? ProgreessCurrent = null;
+        private int? ProgressTotal = null;
+        private int? ProgressCurrent = null;
         readonly ILogger logger = NLogHelper.CreateOrGetLogger("GenesisFwLogger");
         private regStore regsToStore;
 
@@ -85,8 +85,8 @@ namespace MiviZo.GenesisToolBox
             {
                 // The progress values are reset before the UI hides the panel, so a tick that is
                 // still pending cannot show a percentage left over from the previous operation.
-                ProgreessTotal = null;
-                ProgreessCurrent = null;
+                ProgressTotal = null;
+                ProgressCurrent = null;
                 this.Invoke((Action)(() =>
                 {
                     pnlBussy.Visible = false;
@@ -96,10 +96,10 @@ namespace MiviZo.GenesisToolBox
                 }));
             }
         }
-        private void SetProgreess(string text, int total = 0, int current = 0)
+        private void SetProgress(string text, int total = 0, int current = 0)
         {
-            ProgreessTotal = total;
-            ProgreessCurrent = current;
+            ProgressTotal = total;
+            ProgressCurrent = current;
             this.Invoke((Action)(() =>
             {
                 lblProgress.Text = string.Format("{0} ({1}/{2})", text, current, total);
@@ -107,8 +107,8 @@ namespace MiviZo.GenesisToolBox
         }
 
         /// <summary>
-        /// This runs on the UI thread through the WinForms timer, while ProgreessTotal and
-        /// ProgreessCurrent are written from worker tasks through SetProgreess.
+        /// This runs on the UI thread through the WinForms timer, while ProgressTotal and
+        /// ProgressCurrent are written from worker tasks through SetProgress.
         /// </summary>
         private void TimeProgress_tick(object sender, EventArgs e)
         {
@@ -117,11 +117,11 @@ namespace MiviZo.GenesisToolBox
                 // Determinate mode is used only when both total and current are non-zero.
                 // Otherwise the bar keeps cycling 1..100 to show that work is still going on.
                 // Example: current 3 of total 8 gives a value of round(37.5) = 38.
-                if (ProgreessTotal.HasValue && ProgreessCurrent.HasValue && !ProgreessTotal.Value.Equals(0) && !ProgreessCurrent.Value.Equals(0))
+                if (ProgressTotal.HasValue && ProgressCurrent.HasValue && !ProgressTotal.Value.Equals(0) && !ProgressCurrent.Value.Equals(0))
                 {
                     try
                     {
-                        probarBussy.Value = (int)Math.Round(ProgreessCurrent.Value / (double)ProgreessTotal.Value * 100, 0);
+                        probarBussy.Value = (int)Math.Round(ProgressCurrent.Value / (double)ProgressTotal.Value * 100, 0);
                     }
                     catch (Exception)
                     {
@@ -147,7 +147,7 @@ namespace MiviZo.GenesisToolBox
                 if (!string.IsNullOrEmpty(cbComSlot.SelectedItem.ToString()) && int.TryParse(cbComSlot.SelectedItem.ToString(), out slotNR))
                 {
                     SetBusy(true, "Connect");
-                    Task.Factory.StartNew(() => { conntect(slotNR); })
+                    Task.Factory.StartNew(() => { Connect(slotNR); })
                     .ContinueWith((a) =>
                     {
                         // The continuation runs on a pool thread, so grid and label updates go
@@ -338,7 +338,7 @@ namespace MiviZo.GenesisToolBox
         /// A setup failure is only logged, and Login is still attempted on the new meter. Callers
         /// find out about success only through IsLoggedOn in _meterBatch.
         /// </summary>
-        private void conntect(int slotNR)
+        private void Connect(int slotNR)
         {
             try
             {
@@ -546,7 +546,7 @@ namespace MiviZo.GenesisToolBox
                         // being found.
                         MeterRegisters regList = _currentGenesis.GetConfigRegistersDefinitions();
                         var regDef = regList.GetRegisterDefinitionByName(reg);
-                        SetProgreess("Read Register " + regDef.RegisterName, max, count + 1);
+                        SetProgress("Read Register " + regDef.RegisterName, max, count + 1);
                         // Only registers readable at Lvl8 (R or RW) are read. Any other access
                         // level gets "No Access" and no entry in regsToStore.
                         if (regDef.RegisterDetail != null && (regDef.RegisterDetail.Privilege.Lvl8 == Access.R  || regDef.RegisterDetail.Privilege.Lvl8 == Access.RW))
@@ -611,7 +611,7 @@ namespace MiviZo.GenesisToolBox
             var greenBackground = new DataGridViewCellStyle();
             greenBackground.BackColor = Color.Green;
             greenBackground.ForeColor = Color.Black;
-            SetProgreess("Read File " + filename, 0, 0);
+            SetProgress("Read File " + filename, 0, 0);
             var filecontent = File.ReadAllText(filename);
             var registers = Newtonsoft.Json.JsonConvert.DeserializeObject<regStore>(filecontent);
             var count = 1;
@@ -619,7 +619,7 @@ namespace MiviZo.GenesisToolBox
             {
                 if (rowItem is DataRow)
                 {
-                    SetProgreess("Read file", registers.keyValues.Count, count);
+                    SetProgress("Read file", registers.keyValues.Count, count);
                     var reg = ((DataRow)rowItem)["Name"].ToString();
                     MeterRegisters regList = _currentGenesis.GetConfigRegistersDefinitions();
                     var regDef = regList.GetRegisterDefinitionByName(reg);
@@ -701,7 +701,7 @@ namespace MiviZo.GenesisToolBox
         }
         private void showFile(string filename)
         {
-            SetProgreess("Read File " + filename, 0, 0);
+            SetProgress("Read File " + filename, 0, 0);
             var filecontent = File.ReadAllText(filename);
             var registers = Newtonsoft.Json.JsonConvert.DeserializeObject<regStore>(filecontent);
             var count = 1;
@@ -709,7 +709,7 @@ namespace MiviZo.GenesisToolBox
             {
                 if (rowItem is DataRow)
                 {                    
-                    SetProgreess("Compare file", registers.keyValues.Count, count);
+                    SetProgress("Compare file", registers.keyValues.Count, count);
                     // This reads a "regDef" column, which the constructor never adds to
                     // _dataTable, so this lookup relies on that column existing.
                     var regDef = (RegisterDefinition)((DataRow)rowItem)["regDef"];
@@ -867,7 +867,7 @@ namespace MiviZo.GenesisToolBox
             }
         }
 
-        public Tuple<string, bool> _currentGenesis_WriteRegister<T>(string reg, T value, bool waitForResult = true, bool checkRegister = false)
+        public Tuple<string, bool> WriteRegisterAndCheck<T>(string reg, T value, bool waitForResult = true, bool checkRegister = false)
         {
             return new Tuple<string, bool>(reg, _currentGenesis.WriteRegister(reg, value, waitForResult, checkRegister));
         }
@@ -881,8 +881,8 @@ namespace MiviZo.GenesisToolBox
                 {
                     if (reg.RegisterDetail.Privilege.Lvl8 == Access.R || reg.RegisterDetail.Privilege.Lvl8 == Access.RW)
                     {
-                        var creturnvalue1 = _currentGenesis.ReadRegister(reg.GetIdent());
-                        var test = Jaltelio.Common.Hardware.WaterMeter.Genesis.Registers.RegisterCheck.CheckWrite(reg, creturnvalue1);
+                        var readBack = _currentGenesis.ReadRegister(reg.GetIdent());
+                        var test = Jaltelio.Common.Hardware.WaterMeter.Genesis.Registers.RegisterCheck.CheckWrite(reg, readBack);
                         if (!string.IsNullOrEmpty(test))
                         {
                             MessageBox.Show(test);
@@ -906,15 +906,15 @@ namespace MiviZo.GenesisToolBox
             {
                 // The wrapper returns the register name together with the write result, but every
                 // caller here discards that result.
-                _currentGenesis_WriteRegister("GENESISFLOW_LowFlowMaxPeriod", 3932160, true, true);
+                WriteRegisterAndCheck("GENESISFLOW_LowFlowMaxPeriod", 3932160, true, true);
                 _currentGenesis.ResetAlarm(Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore.GenesisMeter.Alarm.NO_FLOW);
-                _currentGenesis_WriteRegister("GENESISFLOW_SealDisplay", new byte[] { 0, 0, 0, 0 }.Reverse().ToArray(), true, true);
+                WriteRegisterAndCheck("GENESISFLOW_SealDisplay", new byte[] { 0, 0, 0, 0 }.Reverse().ToArray(), true, true);
                 _currentGenesis.WriteRegister(Register.Genesisflow.SampleRate, (byte)10, true, true);
                 _currentGenesis.WriteRegister(Register.Genesisflow.LedMode, 6, true, true);
                 _currentGenesis.WriteRegister("GENESISFLOW_TriggerActive", 1);
                 // Each byte array is written in reverse order, so the last listed byte is sent
                 // first. Example: { 0, 0, 0, 0xFA } is sent as { 0xFA, 0, 0, 0 }.
-                _currentGenesis_WriteRegister("GENESISFLOW_DisplayPow10", new byte[] { 0, 0, 0, 0xFA }.Reverse().ToArray(), true, true);
+                WriteRegisterAndCheck("GENESISFLOW_DisplayPow10", new byte[] { 0, 0, 0, 0xFA }.Reverse().ToArray(), true, true);
             }
         }
 
@@ -925,15 +925,15 @@ namespace MiviZo.GenesisToolBox
 
                 // SealDisplay is set to 0 before the unit and locale writes and to 1 after them,
                 // so the other writes happen with the display seal cleared.
-                _currentGenesis_WriteRegister("GENESISFLOW_SealDisplay", new byte[] { 0, 0, 0 ,0}.Reverse().ToArray(), true, true);
-                _currentGenesis_WriteRegister("CUSTOMER_Locale", new byte[] { 0, 0, 0, 0x24 }.Reverse().ToArray(), true, true);
+                WriteRegisterAndCheck("GENESISFLOW_SealDisplay", new byte[] { 0, 0, 0 ,0}.Reverse().ToArray(), true, true);
+                WriteRegisterAndCheck("CUSTOMER_Locale", new byte[] { 0, 0, 0, 0x24 }.Reverse().ToArray(), true, true);
                 // 0x0EC9 = 3785, while button2_Click_1 writes 0x03E8 = 1000.
-                _currentGenesis_WriteRegister("METROLOGYASST_PulseWeight", new byte[] { 0, 0, 0xE, 0xC9 }.Reverse().ToArray(), true, true);
-                _currentGenesis_WriteRegister("METROLOGYASST_FlowPoint", new byte[] { 0, 0, 0,0 }.Reverse().ToArray(), true, true);
-                _currentGenesis_WriteRegister("METROLOGYASST_TemperatureUnits", new byte[] { 0, 0, 0, 1 }.Reverse().ToArray(), true, true);
-                _currentGenesis_WriteRegister("METROLOGYASST_FlowUnits", new byte[] { 0, 0, 0, 6 }.Reverse().ToArray(), true, true);
-                _currentGenesis_WriteRegister("GENESISFLOW_DisplayUnits", new byte[] { 0, 0, 0, 2 }.Reverse().ToArray(), true, true);
-                _currentGenesis_WriteRegister("GENESISFLOW_SealDisplay", new byte[] { 0, 0, 0, 1 }.Reverse().ToArray(), true, true);
+                WriteRegisterAndCheck("METROLOGYASST_PulseWeight", new byte[] { 0, 0, 0xE, 0xC9 }.Reverse().ToArray(), true, true);
+                WriteRegisterAndCheck("METROLOGYASST_FlowPoint", new byte[] { 0, 0, 0,0 }.Reverse().ToArray(), true, true);
+                WriteRegisterAndCheck("METROLOGYASST_TemperatureUnits", new byte[] { 0, 0, 0, 1 }.Reverse().ToArray(), true, true);
+                WriteRegisterAndCheck("METROLOGYASST_FlowUnits", new byte[] { 0, 0, 0, 6 }.Reverse().ToArray(), true, true);
+                WriteRegisterAndCheck("GENESISFLOW_DisplayUnits", new byte[] { 0, 0, 0, 2 }.Reverse().ToArray(), true, true);
+                WriteRegisterAndCheck("GENESISFLOW_SealDisplay", new byte[] { 0, 0, 0, 1 }.Reverse().ToArray(), true, true);
             }
         }
 
@@ -941,14 +941,14 @@ namespace MiviZo.GenesisToolBox
         {
             if (_currentGenesis == null)
                 return;
-            _currentGenesis_WriteRegister("GENESISFLOW_SealDisplay", new byte[] { 0, 0, 0, 0 }.Reverse().ToArray(), true, true);
-            _currentGenesis_WriteRegister("CUSTOMER_Locale", new byte[] { 0, 0, 0, 0xD0 }.Reverse().ToArray(), true, true);
-            _currentGenesis_WriteRegister("METROLOGYASST_PulseWeight", new byte[] { 0, 0, 0x3, 0xE8 }.Reverse().ToArray(), true, true);
-            _currentGenesis_WriteRegister("METROLOGYASST_FlowPoint", new byte[] { 0, 0, 0,0x2 }.Reverse().ToArray(), true, true);
-            _currentGenesis_WriteRegister("METROLOGYASST_TemperatureUnits", new byte[] { 0, 0, 0, 0 }.Reverse().ToArray(), true, true);
-            _currentGenesis_WriteRegister("METROLOGYASST_FlowUnits", new byte[] { 0, 0, 0, 4 }.Reverse().ToArray(), true, true);
-            _currentGenesis_WriteRegister("GENESISFLOW_DisplayUnits", new byte[] { 0, 0, 0, 0 }.Reverse().ToArray(), true, true);
-            _currentGenesis_WriteRegister("GENESISFLOW_SealDisplay", new byte[] { 0, 0, 0, 1 }.Reverse().ToArray(), true, true);
+            WriteRegisterAndCheck("GENESISFLOW_SealDisplay", new byte[] { 0, 0, 0, 0 }.Reverse().ToArray(), true, true);
+            WriteRegisterAndCheck("CUSTOMER_Locale", new byte[] { 0, 0, 0, 0xD0 }.Reverse().ToArray(), true, true);
+            WriteRegisterAndCheck("METROLOGYASST_PulseWeight", new byte[] { 0, 0, 0x3, 0xE8 }.Reverse().ToArray(), true, true);
+            WriteRegisterAndCheck("METROLOGYASST_FlowPoint", new byte[] { 0, 0, 0,0x2 }.Reverse().ToArray(), true, true);
+            WriteRegisterAndCheck("METROLOGYASST_TemperatureUnits", new byte[] { 0, 0, 0, 0 }.Reverse().ToArray(), true, true);
+            WriteRegisterAndCheck("METROLOGYASST_FlowUnits", new byte[] { 0, 0, 0, 4 }.Reverse().ToArray(), true, true);
+            WriteRegisterAndCheck("GENESISFLOW_DisplayUnits", new byte[] { 0, 0, 0, 0 }.Reverse().ToArray(), true, true);
+            WriteRegisterAndCheck("GENESISFLOW_SealDisplay", new byte[] { 0, 0, 0, 1 }.Reverse().ToArray(), true, true);
         }
 
         private void btn_MultiReadWrite_Click(object sender, EventArgs e)
@@ -1004,7 +1004,7 @@ namespace MiviZo.GenesisToolBox
                     try
                     {
 
-                        conntect(slotNR);
+                        Connect(slotNR);
                         foreach (var item in _meterBatch.ListOfMeters)
                         {
                             if (item is GenesisMeter)
@@ -1046,7 +1046,7 @@ namespace MiviZo.GenesisToolBox
                     try
                     {
 
-                        conntect(slotNR);
+                        Connect(slotNR);
                         // The calendar value is the number of seconds since 2000-01-01 UTC and is
                         // converted to Int32. Example: one day after that epoch gives 86400.
                         TimeSpan diff = DateTimeOffset.UtcNow - new DateTimeOffset(2000, 1, 1, 0, 0, 0, TimeSpan.Zero);
@@ -1153,7 +1153,7 @@ namespace MiviZo.GenesisToolBox
                     try
                     {
 
-                        conntect(slotNR);
+                        Connect(slotNR);
                         foreach (var item in _meterBatch.ListOfMeters)
                         {
                             if (item is GenesisMeter)
@@ -1206,7 +1206,7 @@ namespace MiviZo.GenesisToolBox
             var url = $"{ServiceUrls.MeterProcessStateUrl()}SetCordonelProgress?PcbId={_currentGenesis.PcbId}&ProgressName=toolbox&version={Assembly.GetExecutingAssembly().GetName().Version}";
             // The returned task is never awaited or checked, so a failure of the post is not
             // reported here.
-            var resultCorodonel = PostRequest(url, null, apps, null);
+            var resultCordonel = PostRequest(url, null, apps, null);
         }
 
         private void timer1_Tick(object sender, EventArgs e)

@@ -1,6 +1,6 @@
 namespace MiviZo.GenesisToolBox
 {
-    partial class FrmFileCURD
+    partial class FrmFileCrud
     {
         private System.ComponentModel.IContainer components = null;
 
@@ -134,7 +134,7 @@ namespace MiviZo.GenesisToolBox
             this.btnErase.Text = "Erase";
             this.btnErase.Click += new System.EventHandler(this.btnErase_Click);
             // 
-            // FrmFileCURD
+            // FrmFileCrud
             // 
             this.ClientSize = new System.Drawing.Size(484, 290);
             this.Controls.Add(this.cbSlot);
@@ -151,9 +151,9 @@ namespace MiviZo.GenesisToolBox
             this.Controls.Add(this.btnWrite);
             this.Controls.Add(this.btnCreate);
             this.Controls.Add(this.btnErase);
-            this.Name = "FrmFileCURD";
+            this.Name = "FrmFileCrud";
             this.Text = "FileControl";
-            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.FrmFileCURD_FormClosing);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.FrmFileCrud_FormClosing);
             ((System.ComponentModel.ISupportInitialize)(this.nudSize)).EndInit();
             this.ResumeLayout(false);
             this.PerformLayout();
