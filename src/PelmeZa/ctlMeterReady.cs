@@ -559,9 +559,9 @@ namespace PelmeZa
                                     // Path states are recomputed from all records on every tick,
                                     // so only the full set at the end counts. A channel with no
                                     // records yet is NoRecords (red).
-                                    this.Path1State = NewMethod(Path1State, this.PathRecords.Where(c => c.Channel == 1).ToList());
-                                    this.Path2State = NewMethod(Path2State, this.PathRecords.Where(c => c.Channel == 2).ToList());
-                                    this.Path3State = NewMethod(Path3State, this.PathRecords.Where(c => c.Channel == 3).ToList());
+                                    this.Path1State = GetPathState(Path1State, this.PathRecords.Where(c => c.Channel == 1).ToList());
+                                    this.Path2State = GetPathState(Path2State, this.PathRecords.Where(c => c.Channel == 2).ToList());
+                                    this.Path3State = GetPathState(Path3State, this.PathRecords.Where(c => c.Channel == 3).ToList());
                                 }
                             }
                             counter--;
@@ -627,7 +627,7 @@ namespace PelmeZa
         /// <param name="oldstate"></param>
         /// <param name="records"></param>
         /// <returns></returns>
-        private Enums.MeterReadyResults NewMethod(Enums.MeterReadyResults oldstate, List<CalibrationRecord> records)
+        private Enums.MeterReadyResults GetPathState(Enums.MeterReadyResults oldstate, List<CalibrationRecord> records)
         {
             if (records.Any())
             {

@@ -88,10 +88,10 @@ namespace PelmeZa
         /// <summary>
         /// Null means no known total, so timProgress shows a running bar instead of a share.
         /// </summary>
-        private int? ProgreessTotal = null;
-        private int? ProgreessCurrent = null;
+        private int? ProgressTotal = null;
+        private int? ProgressCurrent = null;
         private double StoreRefVolume;
-        private double StoretestTimeRef;
+        private double StoreTestTimeRef;
 
         #endregion
         /// <summary>
@@ -110,7 +110,7 @@ namespace PelmeZa
         /// This maps label name to its value label and the text to show next. Texts are gathered
         /// first and written in one UI call.
         /// </summary>
-        private Dictionary<string, Tuple<Label, string>> lableValueCollection;
+        private Dictionary<string, Tuple<Label, string>> labelValueCollection;
         private bool _useRequest = false;
         private bool _rawLogging = true;
         private bool _isAdjustment = false;
@@ -122,7 +122,7 @@ namespace PelmeZa
         private const int LblPositionLeft = 5;
         private const int LblPositionTop = 20;
         private const int LblPositionSize = 70;
-        private const int LblPositionHieght = 70;
+        private const int LblPositionHeight = 70;
         private const int LblPositionSpace = 15;
         private const int SizeOfMeter = 140;
 
@@ -133,8 +133,8 @@ namespace PelmeZa
             _logger = NLogHelper.CreateOrGetMultiLogger("ctlBatch", "", "Batch", "", "");
             _logger.Info("start construct ctlBatch");
             InitializeComponent();
-            lableValueCollection = new Dictionary<string, Tuple<Label, string>>();
-            intiLableValueCollection();
+            labelValueCollection = new Dictionary<string, Tuple<Label, string>>();
+            initLabelValueCollection();
             grbInfo.SuspendLayout();
             this.SuspendLayout();
             Disposed += CtlBatch_Disposed;
@@ -193,8 +193,8 @@ namespace PelmeZa
                 {
                     // The progress counts are cleared so the next busy phase starts as a running
                     // bar.
-                    ProgreessTotal = null;
-                    ProgreessCurrent = null;
+                    ProgressTotal = null;
+                    ProgressCurrent = null;
                     TryInvoke(new Action(() =>
                     {
                         pnlBussy.Visible = false;
@@ -210,12 +210,12 @@ namespace PelmeZa
             }
         }
 
-        private void setProgreess(string text, int total = 0, int current = 0)
+        private void setProgress(string text, int total = 0, int current = 0)
         {
             try
             {
-                ProgreessTotal = total;
-                ProgreessCurrent = current;
+                ProgressTotal = total;
+                ProgressCurrent = current;
                 TryInvoke(new Action(() =>
                 {
                     lblProgress.Text = string.Format("{0} ({1}/{2})", text, current, total);
@@ -223,7 +223,7 @@ namespace PelmeZa
             }
             catch (Exception ex)
             {
-                _logger.Error(ex, string.Format("error at setProgreess(text={0},total={1},current={2}", text, total, current));
+                _logger.Error(ex, string.Format("error at setProgress(text={0},total={1},current={2}", text, total, current));
             }
         }
 
@@ -254,14 +254,14 @@ namespace PelmeZa
 
                     // A real percentage is shown only when both total and current are non-zero.
                     // Otherwise the bar just advances.
-                    if (ProgreessTotal != null && ProgreessCurrent != null && !ProgreessTotal.Value.Equals(0) && !ProgreessCurrent.Value.Equals(0))
+                    if (ProgressTotal != null && ProgressCurrent != null && !ProgressTotal.Value.Equals(0) && !ProgressCurrent.Value.Equals(0))
                     {
                         try
                         {
                             TryInvoke(new Action(() =>
                             {
                                 // For example, 3 of 12 gives 25.
-                                probarBussy.Value = (int)Math.Round((ProgreessCurrent.Value / (double)ProgreessTotal.Value) * 100, 0);
+                                probarBussy.Value = (int)Math.Round((ProgressCurrent.Value / (double)ProgressTotal.Value) * 100, 0);
                             }));
                         }
                         catch (Exception)
@@ -292,7 +292,7 @@ namespace PelmeZa
             }
         }
 
-        private void RefeshTimerWatch_Tick(object sender, EventArgs e)
+        private void RefreshTimerWatch_Tick(object sender, EventArgs e)
         {
             try
             {
@@ -329,12 +329,12 @@ namespace PelmeZa
             }
             catch (Exception ex)
             {
-                _logger.Error(ex, "error at RefeshTimerWatch_Tick()");
+                _logger.Error(ex, "error at RefreshTimerWatch_Tick()");
             }
         }
 
 
-        private void RefeshTimer_Tick(object sender, EventArgs e)
+        private void RefreshTimer_Tick(object sender, EventArgs e)
         {
         }
 
@@ -372,7 +372,7 @@ namespace PelmeZa
         /// <summary>
         /// init placeholder for info lables
         /// </summary>
-        private void intiLableValueCollection()
+        private void initLabelValueCollection()
         {
             addInfoLbls("MeterDn", "MID", 0, MeterDn);
             addInfoLbls("PulseValence", "Impulswertigkeit", 1, doubleToStringFormat(RefPulseValence, 2));
@@ -396,48 +396,48 @@ namespace PelmeZa
         /// <param name="Value">value string.</param>
         private void addInfoLbls(string Name, string Text, int index, string Value)
         {
-            var infoLablText = new Label();
-            var infoLablValue = new Label();
-            this.grbInfo.Controls.Add(infoLablText);
-            this.grbInfo.Controls.Add(infoLablValue);
-            infoLablText.AutoSize = true;
-            infoLablText.Location = new Point(LblPositionLeft, (LblPositionTop * (index + 1)));
-            infoLablText.Name = "lblInfo" + Name + "Text";
-            infoLablText.Size = new Size(LblPositionSize, LblPositionHieght);
-            infoLablText.TabIndex = index;
-            infoLablText.Text = Text;
-            infoLablValue.AutoSize = true;
-            infoLablValue.Location = new Point(90, (LblPositionTop * (index + 1)));
-            infoLablValue.Name = "lblInfo" + Name + "Value";
-            infoLablValue.Size = new Size(LblPositionSize, LblPositionHieght);
-            infoLablValue.TabIndex = index + 1;
-            infoLablValue.Text = Value.ToString();
+            var infoLabelText = new Label();
+            var infoLabelValue = new Label();
+            this.grbInfo.Controls.Add(infoLabelText);
+            this.grbInfo.Controls.Add(infoLabelValue);
+            infoLabelText.AutoSize = true;
+            infoLabelText.Location = new Point(LblPositionLeft, (LblPositionTop * (index + 1)));
+            infoLabelText.Name = "lblInfo" + Name + "Text";
+            infoLabelText.Size = new Size(LblPositionSize, LblPositionHeight);
+            infoLabelText.TabIndex = index;
+            infoLabelText.Text = Text;
+            infoLabelValue.AutoSize = true;
+            infoLabelValue.Location = new Point(90, (LblPositionTop * (index + 1)));
+            infoLabelValue.Name = "lblInfo" + Name + "Value";
+            infoLabelValue.Size = new Size(LblPositionSize, LblPositionHeight);
+            infoLabelValue.TabIndex = index + 1;
+            infoLabelValue.Text = Value.ToString();
             // Add throws on a name already present, so the map must be cleared before labels are
             // created again.
-            lableValueCollection.Add(Name, new Tuple<Label, string>(infoLablValue, Value));
+            labelValueCollection.Add(Name, new Tuple<Label, string>(infoLabelValue, Value));
         }
 
         /// <summary>
         /// updates the label values.
         /// </summary>
-        public void updateLableCollection()
+        public void updateLabelCollection()
         {
             //change values
-            lableValueCollection["MeterDn"] = new Tuple<Label, string>(lableValueCollection["MeterDn"].Item1, MeterDn);
-            lableValueCollection["PulseValence"] = new Tuple<Label, string>(lableValueCollection["PulseValence"].Item1, doubleToStringFormat(RefPulseValence, 2));
-            lableValueCollection["PredictedQFlow"] = new Tuple<Label, string>(lableValueCollection["PredictedQFlow"].Item1, doubleToStringFormat(PredictedQFlow, 6));
-            lableValueCollection["PredictedTs"] = new Tuple<Label, string>(lableValueCollection["PredictedTs"].Item1, doubleToStringFormat(PredictedTs, 1));
-            lableValueCollection["RefError"] = new Tuple<Label, string>(lableValueCollection["RefError"].Item1, doubleToStringFormat(RefError, 3));
-            lableValueCollection["CurrentPulse"] = new Tuple<Label, string>(lableValueCollection["CurrentPulse"].Item1, CurrentPulse.ToString());
-            lableValueCollection["CurrentRefVolume"] = new Tuple<Label, string>(lableValueCollection["CurrentRefVolume"].Item1, doubleToStringFormat(CurrentRefVolume, 6));
-            lableValueCollection["RemainingPulse"] = new Tuple<Label, string>(lableValueCollection["RemainingPulse"].Item1, RemainingPulse.ToString());
-            lableValueCollection["Period"] = new Tuple<Label, string>(lableValueCollection["Period"].Item1, Period);
-            lableValueCollection["RefFlow"] = new Tuple<Label, string>(lableValueCollection["RefFlow"].Item1, doubleToStringFormat(RefFlowrate, 6));
-            lableValueCollection["RefFlowUncorrected"] = new Tuple<Label, string>(lableValueCollection["RefFlowUncorrected"].Item1, doubleToStringFormat(RefFlowUncorrected, 6));
+            labelValueCollection["MeterDn"] = new Tuple<Label, string>(labelValueCollection["MeterDn"].Item1, MeterDn);
+            labelValueCollection["PulseValence"] = new Tuple<Label, string>(labelValueCollection["PulseValence"].Item1, doubleToStringFormat(RefPulseValence, 2));
+            labelValueCollection["PredictedQFlow"] = new Tuple<Label, string>(labelValueCollection["PredictedQFlow"].Item1, doubleToStringFormat(PredictedQFlow, 6));
+            labelValueCollection["PredictedTs"] = new Tuple<Label, string>(labelValueCollection["PredictedTs"].Item1, doubleToStringFormat(PredictedTs, 1));
+            labelValueCollection["RefError"] = new Tuple<Label, string>(labelValueCollection["RefError"].Item1, doubleToStringFormat(RefError, 3));
+            labelValueCollection["CurrentPulse"] = new Tuple<Label, string>(labelValueCollection["CurrentPulse"].Item1, CurrentPulse.ToString());
+            labelValueCollection["CurrentRefVolume"] = new Tuple<Label, string>(labelValueCollection["CurrentRefVolume"].Item1, doubleToStringFormat(CurrentRefVolume, 6));
+            labelValueCollection["RemainingPulse"] = new Tuple<Label, string>(labelValueCollection["RemainingPulse"].Item1, RemainingPulse.ToString());
+            labelValueCollection["Period"] = new Tuple<Label, string>(labelValueCollection["Period"].Item1, Period);
+            labelValueCollection["RefFlow"] = new Tuple<Label, string>(labelValueCollection["RefFlow"].Item1, doubleToStringFormat(RefFlowrate, 6));
+            labelValueCollection["RefFlowUncorrected"] = new Tuple<Label, string>(labelValueCollection["RefFlowUncorrected"].Item1, doubleToStringFormat(RefFlowUncorrected, 6));
             //change text
             TryInvoke(new Action(() =>
             {
-                foreach (var tuple in lableValueCollection)
+                foreach (var tuple in labelValueCollection)
                 {
                     tuple.Value.Item1.Text = tuple.Value.Item2;
                 }
@@ -772,10 +772,10 @@ namespace PelmeZa
                                     //read the current display code
                                     byte[] DisplaysCodes = ((GenesisMeter)g).ReadRegister(Register.Genesisflow.TriggerIdle, null, 4);
                                     //its the basic display code which was writen after "end of sw test" code aka 0xFF FF FF 00
-                                    string hexRepsentation = Jaltelio.Common.Utils.ByteArrayStyle.ByteStyler.ToString(DisplaysCodes);
+                                    string hexRepresentation = Jaltelio.Common.Utils.ByteArrayStyle.ByteStyler.ToString(DisplaysCodes);
                                     // The first two hex characters are the first byte of the
                                     // register. FF, the basic code, selects 0xFF55.
-                                    if (hexRepsentation.Substring(0, 2) == "FF")
+                                    if (hexRepresentation.Substring(0, 2) == "FF")
                                     {
                                         //if its the basic display code.
                                         displaycode = (MeterConsts.DisplayCodes)0xFF55;
@@ -783,7 +783,7 @@ namespace PelmeZa
                                     else
                                     {
                                         //in case of hardware error code. write Log, continue.
-                                        ((GenesisMeter)g).WriteLog("meter not active because display code has an error on code:"  + hexRepsentation);
+                                        ((GenesisMeter)g).WriteLog("meter not active because display code has an error on code:"  + hexRepresentation);
                                         // With any other first byte, no display code is written.
                                         // Only the log entry records the slot.
                                         return;
@@ -1422,7 +1422,7 @@ namespace PelmeZa
             {
                 pnlEndTime.Visible = false;
                 StoreRefVolume = refVolume;
-                StoretestTimeRef = testTimeRef;
+                StoreTestTimeRef = testTimeRef;
                 UpdateBatch();
                 pnlCalibration.Visible = true;
                 foreach (var m in batch.ListOfMeters)
@@ -1503,9 +1503,9 @@ namespace PelmeZa
                 pnlCalibration.Visible = false;
                 IsFlyingStartStop = isFlyingStartStop;
                 // Clear removes the info labels and their map. They have to be created again
-                // before updateLableCollection, which looks them up by name.
+                // before updateLabelCollection, which looks them up by name.
                 Clear();
-                intiLableValueCollection();
+                initLabelValueCollection();
                 MeterDn = meterDn;
                 RefPulseValence = refPulseValence;
                 PredictedQFlow = predictedQFlow;
@@ -1515,7 +1515,7 @@ namespace PelmeZa
                 // This is the refresh bar range in milliseconds. 10000 means a full bar after 10 s
                 // without an update.
                 pgbUpdate.Maximum = 10000;
-                updateLableCollection();
+                updateLabelCollection();
                 ExpertMode(cbxExpert.Checked);
                 // The expected test time is truncated to whole seconds. updateTotalProgress clamps
                 // to it.
@@ -1571,7 +1571,7 @@ namespace PelmeZa
                 RefFlowrate = refFlowrate;
                 RefTestTime = refTestTime;
                 RefFlowUncorrected = refFlowUncorrected;
-                updateLableCollection();
+                updateLabelCollection();
                 updateTotalProgress(refTestTime);
                 UpdateBatch();
             }
@@ -1740,7 +1740,7 @@ namespace PelmeZa
             try
             {
                 grbInfo.Controls.Clear();
-                lableValueCollection.Clear();
+                labelValueCollection.Clear();
 
 
 
@@ -1838,7 +1838,7 @@ namespace PelmeZa
                                 meter.ReLogin();
                                 // The reference volume and time stored by StartStoreCalibration
                                 // are used here, so that method must run first.
-                                meter.BuildAndCheckCalibFactorsAllChannels(StoreRefVolume, StoretestTimeRef,calfactor, 100);
+                                meter.BuildAndCheckCalibFactorsAllChannels(StoreRefVolume, StoreTestTimeRef,calfactor, 100);
                                 meter.SetCalibFactorsAllChannels(false);
                                 return new Tuple<bool, int>(true, basemeter.Slot);
                             }
@@ -1943,7 +1943,7 @@ namespace PelmeZa
             if (stopWatch != null)
             {
                 stopWatch.Stop();
-                // Setting the stopwatch to null is why RefeshTimerWatch_Tick checks it before use.
+                // Setting the stopwatch to null is why RefreshTimerWatch_Tick checks it before use.
                 stopWatch = null;
             }
         }
