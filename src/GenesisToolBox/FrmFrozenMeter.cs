@@ -147,7 +147,7 @@ namespace MiviZo.GenesisToolBox
                 //set registerconfiguration
                 foreach (var par in reg)
                 {
-                    results.Add(_currentGenesis.WriteRegister(par.Key, par.Value.Item1, true, par.Value.Item2 == "WR", 0x04));
+                    results.Add(_currentGenesis.WriteRegister(par.Key, par.Value.Item1, true, par.Value.Item2 == "WR", CommunicationConfig.SkipRetryErrorCode));
                 }
 
                 if (results.Any(a => a == false))

@@ -770,7 +770,7 @@ namespace PelmeZa
                                 if (((GenesisMeter)g).IsLoggedOn)
                                 {
                                     //read the current display code
-                                    byte[] DisplaysCodes = ((GenesisMeter)g).ReadRegister(Register.Genesisflow.TriggerIdle, null, 4);
+                                    byte[] DisplaysCodes = ((GenesisMeter)g).ReadRegister(Register.Genesisflow.TriggerIdle, null, Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisConfig.CommunicationConfig.SkipRetryErrorCode);
                                     //its the basic display code which was writen after "end of sw test" code aka 0xFF FF FF 00
                                     string hexRepresentation = Jaltelio.Common.Utils.ByteArrayStyle.ByteStyler.ToString(DisplaysCodes);
                                     // The first two hex characters are the first byte of the
